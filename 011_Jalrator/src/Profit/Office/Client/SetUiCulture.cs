@@ -1,0 +1,6 @@
+namespace Jalrator.Profit.Office.Client
+{
+    public class SetUiCulture
+    {
+    }
+}
