@@ -19,11 +19,12 @@ namespace Jalrator.Profit.Office
 
             for (int valueIndex = 0; valueIndex <= _maxValueIndex; ++valueIndex)
             {
-                if (RemoveInternalProperty(GetInternalPropertyName(name, valueIndex)) == true)
+                if (RemoveInternalProperty(GetInternalPropertyName(name, valueIndex)) == false)
                 {
-                    done = true;
                     break;
                 }
+
+                done = true;
             }
 
             return done;

@@ -2,8 +2,6 @@ using System;
 using System.IO;
 using System.Runtime.InteropServices;
 using Jalrator.Profit.Office.Analysis;
-using Jalrator.Profit.Office.Http;
-using Jalrator.Profit.Office.Ofba;
 using Guid = System.Guid;
 
 namespace Jalrator.Profit.Office.Analysis
