@@ -67,6 +67,10 @@ namespace Jalrator.Profit.Office
 
         public static bool TryDeleteFile(string filePath)
         {
+            // kernel32 is Windows only; elsewhere (Mono) the managed delete does the same.
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+                return File.Exists(filePath) && ExceptionHandler.Try(() => File.Delete(filePath));
+
             return WinApi.DeleteFileApi(filePath);
         }
 

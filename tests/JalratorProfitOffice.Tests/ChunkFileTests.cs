@@ -39,6 +39,9 @@ public class ChunkFileTests : IDisposable
             Assert.Equal(new byte[] { 1, 2, 3, 4 }, first);
             Assert.Equal(new byte[] { 5, 6 }, rest);
             Assert.StartsWith("Nothing left to read at offset 6", Assert.Throws<Exception>(() => chunkFile.Read(6, 4, out _)).Message);
+            chunkFile.DeleteOnDispose = true;
         }
+
+        Assert.False(File.Exists(ChunkFile.GetFilePath(_folder, id)));
     }
 }
