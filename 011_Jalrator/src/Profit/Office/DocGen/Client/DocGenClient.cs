@@ -4,6 +4,7 @@ using Jalrator.DocGenServiceReference;
 using System;
 using System.ServiceModel;
 
+using ProfitCredentials = Jalrator.Profit.Office.Client.ProfitCredentials;
 using SR = Jalrator.Profit.Office.Client.SR;
 
 namespace Jalrator.Profit.Office.DocGen.Client
