@@ -15,7 +15,6 @@ namespace Microsoft.Office.Core
     /// must not change.
     /// </summary>
     [ComImport]
-    [TypeIdentifier]
     [Guid("2DF8D04D-5BFA-101B-BDE5-00AA0044DE52")]
     public interface DocumentProperties : IEnumerable
     {

@@ -8,7 +8,6 @@ namespace Microsoft.Office.Core
     /// its value.
     /// </summary>
     [ComImport]
-    [TypeIdentifier]
     [Guid("2DF8D04E-5BFA-101B-BDE5-00AA0044DE52")]
     [DefaultMember("Value")]
     public interface DocumentProperty

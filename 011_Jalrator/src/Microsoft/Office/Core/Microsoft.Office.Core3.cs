@@ -4,7 +4,6 @@ namespace Microsoft.Office.Core
     /// <summary>
     /// Numbers are fixed by the Office type library; renumbering breaks interop.
     /// </summary>
-    [TypeIdentifier("2df8d04c-5bfa-101b-bde5-00aa0044de52", "Microsoft.Office.Core.MsoDocProperties")]
     public enum MsoDocProperties
     {
         msoPropertyTypeNumber = 1,
