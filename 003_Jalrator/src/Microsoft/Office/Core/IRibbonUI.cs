@@ -5,7 +5,6 @@ namespace Microsoft.Office.Core
 
     [ComImport]
     [Guid("000C03A7-0000-0000-C000-000000000046")]
-    [TypeIdentifier]
     public interface IRibbonUI
     {
         /// <summary>

@@ -10,7 +10,7 @@ namespace Microsoft.Office.Interop.Outlook
     /// own type. Members are matched by DispId, not by name, so both must stay exactly as Outlook
     /// defines them.
     /// </summary>
-    [ComImport, Guid("0006304B-0000-0000-C000-000000000046"), TypeIdentifier, CompilerGenerated]
+    [ComImport, Guid("0006304B-0000-0000-C000-000000000046")]
     public interface AddressEntry
     {
         [DispId(0xfaf1)][MethodImpl(MethodImplOptions.InternalCall)][return: MarshalAs(UnmanagedType.Interface)] ExchangeUser GetExchangeUser();
@@ -21,10 +21,9 @@ namespace Microsoft.Office.Interop.Outlook
     /// <summary>
     /// Setting Cancel to true stops the item from being sent.
     /// </summary>
-    [TypeIdentifier("00062fff-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Outlook.ApplicationEvents_11_ItemSendEventHandler")]
     public delegate void ApplicationEvents_11_ItemSendEventHandler([In, MarshalAs(UnmanagedType.IDispatch)] object Item, ref bool Cancel);
 
-    [Guid("00063007-0000-0000-C000-000000000046"), ComImport, TypeIdentifier, CompilerGenerated]
+    [Guid("00063007-0000-0000-C000-000000000046"), ComImport]
     public interface Attachment
     {
         [DispId(0x3001)] string DisplayName { [MethodImpl(MethodImplOptions.InternalCall)][param: In, MarshalAs(UnmanagedType.BStr)][DispId(0x3001)] set; [MethodImpl(MethodImplOptions.InternalCall)][DispId(0x3001)][return: MarshalAs(UnmanagedType.BStr)] get; }
@@ -52,22 +51,17 @@ namespace Microsoft.Office.Interop.Outlook
         void SaveAsFile([In, MarshalAs(UnmanagedType.BStr)] string Path);
     }
 
-    [TypeIdentifier("00062fff-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Outlook.ExplorerEvents_10_SelectionChangeEventHandler")]
     public delegate void ExplorerEvents_10_SelectionChangeEventHandler();
 
-    [TypeIdentifier("00062fff-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Outlook.InspectorEvents_10_ActivateEventHandler")]
     public delegate void InspectorEvents_10_ActivateEventHandler();
 
-    [TypeIdentifier("00062fff-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Outlook.InspectorEvents_10_CloseEventHandler")]
     public delegate void InspectorEvents_10_CloseEventHandler();
 
-    [TypeIdentifier("00062fff-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Outlook.InspectorsEvents_NewInspectorEventHandler")]
     public delegate void InspectorsEvents_NewInspectorEventHandler([In, MarshalAs(UnmanagedType.Interface)] Inspector Inspector);
 
-    [TypeIdentifier("00062fff-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Outlook.ItemsEvents_ItemAddEventHandler")]
     public delegate void ItemsEvents_ItemAddEventHandler([In, MarshalAs(UnmanagedType.IDispatch)] object Item);
 
-    [Guid("00063006-0000-0000-C000-000000000046"), ComImport, CompilerGenerated, TypeIdentifier]
+    [Guid("00063006-0000-0000-C000-000000000046"), ComImport]
     public interface MAPIFolder
     {
         [DispId(0x3106)] OlItemType DefaultItemType { [MethodImpl(MethodImplOptions.InternalCall)][DispId(0x3106)] get; }
@@ -79,7 +73,6 @@ namespace Microsoft.Office.Interop.Outlook
     /// Values must equal Outlook's numbers. The order of listing does not matter, since each member
     /// sets its value explicitly.
     /// </summary>
-    [TypeIdentifier("00062fff-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Outlook.OlAttachmentType")]
     public enum OlAttachmentType
     {
         olByReference = 4,
@@ -88,7 +81,6 @@ namespace Microsoft.Office.Interop.Outlook
         olOLE = 6
     }
 
-    [TypeIdentifier("00062fff-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Outlook.OlItemType")]
     public enum OlItemType
     {
         olAppointmentItem = 1,
@@ -103,7 +95,6 @@ namespace Microsoft.Office.Interop.Outlook
         olTaskItem = 3
     }
 
-    [TypeIdentifier("00062fff-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Outlook.OlSaveAsType")]
     public enum OlSaveAsType
     {
         olDoc = 4,
@@ -119,7 +110,6 @@ namespace Microsoft.Office.Interop.Outlook
         olVCard = 6
     }
 
-    [TypeIdentifier("00062fff-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Outlook.OlUserPropertyType")]
     public enum OlUserPropertyType
     {
         /// <summary>
