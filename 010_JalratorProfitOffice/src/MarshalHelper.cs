@@ -12,5 +12,17 @@ namespace Jalrator.Profit.Office
         {
             Marshal.FinalReleaseComObject(instance);
         }
+
+        /// <summary>
+        /// Releases one reference of a COM wrapper; anything that is not a COM object (a managed
+        /// stand-in) holds none and is left alone.
+        /// </summary>
+        public static void Release(object instance)
+        {
+            if (Marshal.IsComObject(instance))
+            {
+                Marshal.ReleaseComObject(instance);
+            }
+        }
     }
 }

@@ -39,9 +39,9 @@ namespace Jalrator.Profit.Office.Addin.Outlook
 			finally
 			{
 				if (customProperty != null)
-					Marshal.ReleaseComObject(customProperty);
+					MarshalHelper.Release(customProperty);
 				if (customProperties != null)
-					Marshal.ReleaseComObject(customProperties);
+					MarshalHelper.Release(customProperties);
 			}
 		}
 
@@ -67,7 +67,7 @@ namespace Jalrator.Profit.Office.Addin.Outlook
 				}
 
 				if (customProperty != null)
-					Marshal.ReleaseComObject(customProperty);
+					MarshalHelper.Release(customProperty);
 			}
 			catch (Exception)
 			{
@@ -75,7 +75,7 @@ namespace Jalrator.Profit.Office.Addin.Outlook
 			finally
 			{
 				if (customProperties != null)
-					Marshal.ReleaseComObject(customProperties);
+					MarshalHelper.Release(customProperties);
 			}
 
 			return returnValue;
@@ -119,7 +119,7 @@ namespace Jalrator.Profit.Office.Addin.Outlook
 			finally
 			{
 				if (customProperty != null)
-					Marshal.ReleaseComObject(customProperty);
+					MarshalHelper.Release(customProperty);
 			}
 		}
 
@@ -190,7 +190,7 @@ namespace Jalrator.Profit.Office.Addin.Outlook
 					activeMailitem = currentItem as Microsoft.Office.Interop.Outlook.MailItem;
 				}
 
-				Marshal.ReleaseComObject(currentInspector);
+				MarshalHelper.Release(currentInspector);
 				currentInspector = null;
 			}
 			else
@@ -218,7 +218,7 @@ namespace Jalrator.Profit.Office.Addin.Outlook
 					activeMailitem = Globals.ThisAddIn.Application.ActiveExplorer().Selection[1];
 				}
 
-				Marshal.ReleaseComObject(activeExplorer);
+				MarshalHelper.Release(activeExplorer);
 				activeExplorer = null;
 			}
 
@@ -271,7 +271,7 @@ namespace Jalrator.Profit.Office.Addin.Outlook
 			finally
 			{
 				if (attachments != null)
-					Marshal.ReleaseComObject(attachments);
+					MarshalHelper.Release(attachments);
 			}
 
 			return list.ToList();
@@ -306,7 +306,7 @@ namespace Jalrator.Profit.Office.Addin.Outlook
 			finally
 			{
 				if (recipients != null)
-					Marshal.ReleaseComObject(recipients);
+					MarshalHelper.Release(recipients);
 			}
 
 			// Distribution lists are removed, so only individual recipients remain; an error while
@@ -330,26 +330,22 @@ namespace Jalrator.Profit.Office.Addin.Outlook
 			string returnValue = (exchangeUser != null ? exchangeUser.PrimarySmtpAddress : recipient.Address);
 
 			if (exchangeUser != null)
-				Marshal.ReleaseComObject(exchangeUser);
+				MarshalHelper.Release(exchangeUser);
 
 			return returnValue;
 		}
 
-		internal static void ShowProgressScreen()
+		internal static Progress ShowProgressScreen()
 		{
 			Progress progress = new Progress();
 			try
 			{
 				progress.Show();
-                // Blocks the calling thread for 1.1 seconds so the progress window is visible
-                // before it closes.
-                System.Threading.Thread.Sleep(1100);
+				progress.Refresh();
             }
 			catch (Exception) { }
-			finally
-			{
-				progress.Close();
-			}
+			// The caller closes it once the save is done.
+			return progress;
 		}
 
 		internal static void SuppressUserPropertyPrinting(Microsoft.Office.Interop.Outlook.MailItem mailItem)
@@ -388,7 +384,7 @@ namespace Jalrator.Profit.Office.Addin.Outlook
 					userPropertyType.InvokeMember(printingOrNotPrintingProperty,
 						System.Reflection.BindingFlags.SetProperty, null, userProperty, args);
 
-					Marshal.ReleaseComObject(userProperty);
+					MarshalHelper.Release(userProperty);
 				}
 			}
 			catch (Exception)
@@ -397,7 +393,7 @@ namespace Jalrator.Profit.Office.Addin.Outlook
 			finally
 			{
 				if (userProperties != null)
-					Marshal.ReleaseComObject(userProperties);
+					MarshalHelper.Release(userProperties);
 			}
 		}
 

@@ -66,7 +66,7 @@ namespace Jalrator.Profit.Office.Addin.Outlook
       {
         // Releases this wrapper's reference to the Outlook item; the item must not be used
         // afterwards. Without a finalizer, this happens only through Dispose.
-        Marshal.ReleaseComObject(this._nativeMailItem);
+        MarshalHelper.Release(this._nativeMailItem);
         this._nativeMailItem = null;
       }
     }

@@ -65,8 +65,8 @@ namespace Jalrator.Profit.Office.Addin.Outlook
         // Events are disconnected before the COM objects are released, so no handler runs against
         // a released explorer.
         this.ConnectEvents(false);
-        Marshal.ReleaseComObject(this._nativeApplication);
-        Marshal.ReleaseComObject(this._activeExplorer);
+        MarshalHelper.Release(this._nativeApplication);
+        MarshalHelper.Release(this._activeExplorer);
         this._nativeApplication = null;
       }
     }
@@ -100,7 +100,7 @@ namespace Jalrator.Profit.Office.Addin.Outlook
             this.OnSelectionChanged(new SelectionChangedEventArgs(true));
             // The temporary reference is released right after the event. Subscribers get only a
             // flag, not the item.
-            Marshal.ReleaseComObject(mailItem);
+            MarshalHelper.Release(mailItem);
           }
           else
           {
@@ -113,7 +113,7 @@ namespace Jalrator.Profit.Office.Addin.Outlook
         }
       }
 
-      Marshal.ReleaseComObject(folder);
+      MarshalHelper.Release(folder);
     }
 
     /// <summary>

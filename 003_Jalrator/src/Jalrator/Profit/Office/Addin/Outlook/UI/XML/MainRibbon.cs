@@ -223,7 +223,7 @@ namespace Jalrator.Profit.Office.Addin.Outlook.UI.XML
                 return;
             }
 
-            MailFunctions.ShowProgressScreen();
+            var progress = MailFunctions.ShowProgressScreen();
             
             // With no choice made yet, the environment comes from GetEnvironmentSettingInsiteOnly.
             if(System.String.IsNullOrEmpty(this._chosenEnvironment)) {
@@ -244,6 +244,7 @@ namespace Jalrator.Profit.Office.Addin.Outlook.UI.XML
             };
 
             command.Execute(null);
+            progress.Close();
         }
 
         public void toggleBtn_Click(Microsoft.Office.Core.IRibbonControl control, bool isPressed)
