@@ -10,7 +10,21 @@ namespace Jalrator.Profit.Office
         /// </summary>
         public static void FinalRelease(object instance)
         {
-            Marshal.FinalReleaseComObject(instance);
+            if (Marshal.IsComObject(instance))
+            {
+                Marshal.FinalReleaseComObject(instance);
+            }
+        }
+
+        /// <summary>
+        /// Releases one reference of a COM wrapper; a managed object has none to release.
+        /// </summary>
+        public static void Release(object instance)
+        {
+            if (Marshal.IsComObject(instance))
+            {
+                Marshal.ReleaseComObject(instance);
+            }
         }
     }
 }

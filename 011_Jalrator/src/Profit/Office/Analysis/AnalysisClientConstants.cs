@@ -30,10 +30,10 @@ namespace Jalrator.Profit.Office.Analysis
         {
             switch (fileFormat)
             {
-                case AnalysisFileFormat.FileFormatLegacy:
+                case AnalysisFileFormat.Legacy:
                     return FileFormatLegacyExtension;
 
-                case AnalysisFileFormat.FileFormatBinary:
+                case AnalysisFileFormat.Binary:
                     return FileFormatBinaryExtension;
 
                 default:

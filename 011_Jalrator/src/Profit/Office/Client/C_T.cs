@@ -62,7 +62,7 @@ namespace Jalrator.Profit.Office.Client
         {
             if (instance != null)
             {
-                Marshal.ReleaseComObject(instance);
+                MarshalHelper.Release(instance);
                 instance = null;
             }
         }
@@ -140,7 +140,7 @@ namespace Jalrator.Profit.Office.Client
             {
                 foreach (var instance in _instances)
                 {
-                    Marshal.ReleaseComObject(instance);
+                    MarshalHelper.Release(instance);
                 }
                 // After Dispose the list is null, so a later Add or Clear throws
                 // NullReferenceException.

@@ -31,7 +31,7 @@ namespace Jalrator.Profit.Office.Client
                 // Quit comes before releasing the reference so the Word process exits. GC.Collect
                 // lets implicitly created wrappers be finalized as well.
                 _wordApplication.Quit();
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(_wordApplication);
+                MarshalHelper.Release(_wordApplication);
                 GC.Collect();
             }
         }
@@ -71,8 +71,8 @@ namespace Jalrator.Profit.Office.Client
             document.Close(WdSaveOptions.wdDoNotSaveChanges);
 
             // Release COM objects
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(documents);
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(document);
+            MarshalHelper.Release(documents);
+            MarshalHelper.Release(document);
         }
 
         /// <summary>

@@ -107,7 +107,7 @@ namespace Jalrator.Profit.Office.Client {
 
             oMissing = System.Reflection.Missing.Value;
             ((Word._Document)document).Close(ref oMissing, ref oMissing, ref oMissing);
-            Marshal.ReleaseComObject(document);
+            MarshalHelper.Release(document);
 
           } catch (Exception ex) {
             FriendlyMessageBox.ShowFriendlyMessage(SR.PrintingFailed, ex);
@@ -118,10 +118,10 @@ namespace Jalrator.Profit.Office.Client {
         FriendlyMessageBox.ShowFriendlyMessage(SR.PrintingFailed, ex);
         WriteLog.WriteErrorLog("Somthing went wrong with printing the file", ex);
       } finally {
-        System.Runtime.InteropServices.Marshal.ReleaseComObject(oWordBasic);
+        MarshalHelper.Release(oWordBasic);
         oWordBasic = null;
         wordInstance.Quit(ref oMissing, ref oMissing, ref oMissing);
-        Marshal.ReleaseComObject(wordInstance);
+        MarshalHelper.Release(wordInstance);
         wordInstance = null;
         GC.Collect();
       }

@@ -1,4 +1,3 @@
-using Jalrator.JalratorConnectors.OSCConnector;
 
 namespace Jalrator.Profit.Office.Client
 {

@@ -81,21 +81,21 @@ namespace Jalrator.Profit.Office.Client {
     public ProxyUsage ProxyUsageType {
       get {
         switch (ProxyType) {
-          case ProxyType.None: return ProxyUsage.SystemDefault;
-          case ProxyType.ProxySettings:
-          case ProxyType.CustomProxyCredentials:
-          case ProxyType.DefaultCredentials: return ProxyUsage.Custom;
-          case ProxyType.ProxyOff: return ProxyUsage.None;
-          default: return ProxyUsage.SystemDefault;
+          case ProxyType.IESettingsProxy: return ProxyUsage.IEProxy;
+          case ProxyType.Anonymous:
+          case ProxyType.UsernamePassword:
+          case ProxyType.WindowsAuthentication: return ProxyUsage.CustomProxy;
+          case ProxyType.DoNotUseProxy: return ProxyUsage.NoProxy;
+          default: return ProxyUsage.IEProxy;
         }
       }
       set {
         switch (value) {
-          case ProxyUsage.SystemDefault: ProxyType = ProxyType.None; break;
-          case ProxyUsage.None: ProxyType = ProxyType.ProxyOff; break;
-          case ProxyUsage.Custom:
-            if (ProxyType == ProxyType.None || ProxyType == ProxyType.ProxyOff)
-              ProxyType = ProxyType.ProxySettings;
+          case ProxyUsage.IEProxy: ProxyType = ProxyType.IESettingsProxy; break;
+          case ProxyUsage.NoProxy: ProxyType = ProxyType.DoNotUseProxy; break;
+          case ProxyUsage.CustomProxy:
+            if (ProxyType == ProxyType.IESettingsProxy || ProxyType == ProxyType.DoNotUseProxy)
+              ProxyType = ProxyType.Anonymous;
             break;
         }
       }
@@ -292,11 +292,11 @@ namespace Jalrator.Profit.Office.Client {
     /// </summary>
     public IWebProxy GetWebProxy() {
       switch (ProxyType) {
-        case ProxyType.ProxySettings: return new WebProxy(ProxyURL) { Credentials = null };
-        case ProxyType.CustomProxyCredentials: return new WebProxy(ProxyURL) { Credentials = new NetworkCredential(ProxyUsername, ProxyPassword) };
-        case ProxyType.DefaultCredentials: return new WebProxy(ProxyURL) { Credentials = CredentialCache.DefaultCredentials };
-        case ProxyType.None: return WebRequest.GetSystemWebProxy();
-        case ProxyType.ProxyOff:
+        case ProxyType.Anonymous: return new WebProxy(ProxyURL) { Credentials = null };
+        case ProxyType.UsernamePassword: return new WebProxy(ProxyURL) { Credentials = new NetworkCredential(ProxyUsername, ProxyPassword) };
+        case ProxyType.WindowsAuthentication: return new WebProxy(ProxyURL) { Credentials = CredentialCache.DefaultCredentials };
+        case ProxyType.IESettingsProxy: return WebRequest.GetSystemWebProxy();
+        case ProxyType.DoNotUseProxy:
         default:
           return null;
       }

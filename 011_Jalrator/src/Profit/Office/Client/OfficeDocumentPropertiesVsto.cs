@@ -12,7 +12,7 @@ namespace Jalrator.Profit.Office.Client
     {
         #region Fields
 
-        private C<object> _properties;
+        private C<dynamic> _properties;
 
         #endregion
 
@@ -66,7 +66,7 @@ namespace Jalrator.Profit.Office.Client
         /// </returns>
         protected override bool RemoveInternalProperty(string name)
         {
-            using (C<object> property = GetPropertyOrNull(name))
+            using (C<dynamic> property = GetPropertyOrNull(name))
             {
                 if (property != null)
                 {
@@ -86,7 +86,7 @@ namespace Jalrator.Profit.Office.Client
         /// <returns>The property value or <c>null</c> if the property was not found.</returns>
         protected override string GetInternalPropertyValueOrNull(string name)
         {
-            using (C<object> property = GetPropertyOrNull(name))
+            using (C<dynamic> property = GetPropertyOrNull(name))
             {
                 if (property != null)
                 {
@@ -106,7 +106,7 @@ namespace Jalrator.Profit.Office.Client
         /// <param name="value">The property value.</param>
         protected override void SetInternalPropertyValue(string name, string value)
         {
-            using (C<object> property = GetPropertyOrNull(name))
+            using (C<dynamic> property = GetPropertyOrNull(name))
             {
                 if (property != null)
                 {
@@ -116,7 +116,7 @@ namespace Jalrator.Profit.Office.Client
                 {
                     // New properties are string typed and not linked to content. The returned
                     // object is not needed, so it is disposed at once.
-                    new C<object>(_properties.Com.Add(name, false, MsoDocProperties.msoPropertyTypeString, value, null), true).Dispose();
+                    new C<dynamic>(_properties.Com.Add(name, false, MsoDocProperties.msoPropertyTypeString, value, null), true).Dispose();
                 }
             }
         }
@@ -126,13 +126,13 @@ namespace Jalrator.Profit.Office.Client
         /// </summary>
         /// <param name="name">The name of the property.</param>
         /// <returns>The property or <c>null</c> if the property was not found.</returns>
-        private C<object> GetPropertyOrNull(string name)
+        private C<dynamic> GetPropertyOrNull(string name)
         {
             // The COM collection is 1-based, so the loop runs from 1 to Count inclusive. Count is
             // read once, before the first item.
             for (int count = _properties.Com.Count, i = 1; i <= count; i++)
             {
-                using (C<object> property = C.WrapDynamic(_properties.Com[i]))
+                using (C<dynamic> property = C.WrapDynamic(_properties.Com[i]))
                 {
                     if (property.Com.Name == name)
                     {

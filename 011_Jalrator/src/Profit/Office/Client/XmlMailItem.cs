@@ -41,12 +41,13 @@ using System.Xml.Linq;
         public List<MailDossierPart> GetSubjectList()
         {
             return _doc.Element("Mail").Elements("Part")
-                       .Select(e => new MailDossierPart(
+                       .Select((e, index) => new MailDossierPart(
                            this,
                            e.Attribute("Path").Value,
                            e.Attribute("FileName").Value,
                            e.Attribute("Subject").Value,
-                           e.Attribute("IsAttachment").Value == "1"))
+                           e.Attribute("IsAttachment").Value == "1",
+                           index))
                        .ToList();
         }
 
@@ -55,7 +56,7 @@ using System.Xml.Linq;
             ;
         }
 
-        public string SaveAttachment(string attachmentFileName)
+        public string SaveAttachment(string attachmentFileName, int index)
         {
             // Returns the name unchanged, so the name is used as the saved file path.
             return attachmentFileName;

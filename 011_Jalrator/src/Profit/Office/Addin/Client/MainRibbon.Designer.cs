@@ -125,5 +125,13 @@ namespace Jalrator.Profit.Office.Addin.Client
         }
 
         #endregion
+
+        internal Microsoft.Office.Tools.Ribbon.RibbonTab profitSaveTab;
+        internal Microsoft.Office.Tools.Ribbon.RibbonGroup saveOneGroup;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton saveOneButton;
+        internal Microsoft.Office.Tools.Ribbon.RibbonGroup saveMoreGroup;
+        internal Microsoft.Office.Tools.Ribbon.RibbonMenu saveMoreButton;
+        internal Microsoft.Office.Tools.Ribbon.RibbonGroup updateGroup;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton saveAgainButton;
     }
 }

@@ -8,6 +8,10 @@ namespace Jalrator.Profit.Office.Addin.Client
 {
     public partial class MainRibbon
     {
+        private IManagedApplication _managedApp;
+        private RibbonCommandList _ribbonCommandList;
+        private System.Collections.Generic.Dictionary<string, EnvironmentSetting> _environmentSettings;
+
         /// <summary>
         /// Must run before the ribbon is used: it sets the app, builds the command list and fills
         /// the environment menu, and wires events. ManagedItemOpened relies on _environmentSettings

@@ -14,7 +14,7 @@ public static class ProfitSaveFunctions
 	/// </summary>
 	public static void SaveFiscalReport(IProgress<int> progress, bool ask, OSCClient client, EnvironmentSetting settings, IManagedItem item)
 	{
-		if (ask && !MessageBoxHelper.ConfirmOkCancel(SR.FiscalSaveQuestion, root: false))
+		if (ask && !MessageBoxHelper.ConfirmOkCancel(SR.FiscalSaveQuestion, defaultIsOk: false))
 		{
 			return;
 		}
@@ -24,7 +24,7 @@ public static class ProfitSaveFunctions
 		string fileId;
 		try
 		{
-			fileId = ChunkedFileUploader.UploadFile(tempFile, settings, temporary: false, item.DocumentSettings.DocumentToken);
+			fileId = ChunkedFileUploader.UploadFile(tempFile, settings, finishFileUpload: false, item.DocumentSettings.DocumentToken);
 		}
 		catch (Exception innerException)
 		{
@@ -40,7 +40,7 @@ public static class ProfitSaveFunctions
 		try
 		{
 			// The report name is the temp file name without its extension.
-			client.UpdateFiscalReport(fileId, text, item.DocumentSettings.DocumentToken, temp: false, @new: true);
+			client.UpdateFiscalReport(fileId, text, item.DocumentSettings.DocumentToken, close: false, save: true);
 		}
 		catch (Exception innerException2)
 		{
@@ -51,7 +51,7 @@ public static class ProfitSaveFunctions
 
 	public static void SaveItem(IProgress<int> progress, bool ask, OSCClient client, EnvironmentSetting settings, IManagedItem item)
 	{
-		if (ask && !MessageBoxHelper.ConfirmOkCancel(SR.DocumentSaveQuestion, root: false))
+		if (ask && !MessageBoxHelper.ConfirmOkCancel(SR.DocumentSaveQuestion, defaultIsOk: false))
 		{
 			return;
 		}
@@ -131,7 +131,7 @@ public static class ProfitSaveFunctions
 
 	public static void SaveNewSubject(IProgress<int> progress, bool ask, OSCClient client, EnvironmentSetting settings, IManagedItem item)
 	{
-		if (ask && !MessageBoxHelper.ConfirmOkCancel(SR.SaveInProfit, root: false))
+		if (ask && !MessageBoxHelper.ConfirmOkCancel(SR.SaveInProfit, defaultIsOk: false))
 		{
 			return;
 		}
