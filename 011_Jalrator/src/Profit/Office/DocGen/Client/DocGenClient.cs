@@ -99,14 +99,14 @@ namespace Jalrator.Profit.Office.DocGen.Client
         /// </summary>
         private Jalrator.DocGenServiceReference.ProfitCredentials GetProfitCredentials()
         {
-            Profit.Office.Client.ProfitCredentials profitCredentials;
+            ProfitCredentials profitCredentials;
             if (string.IsNullOrEmpty(_securityToken))
             {
                 profitCredentials = _environmentSettings.GetProfitCredentials();
             }
             else
             {
-                profitCredentials = new Profit.Office.Client.ProfitCredentials
+                profitCredentials = new ProfitCredentials
                 {
                     EnvironmentName = _environmentSettings.EnvironmentId,
                     SecurityToken = _securityToken
