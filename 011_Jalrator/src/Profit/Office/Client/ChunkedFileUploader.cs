@@ -200,6 +200,13 @@ namespace Jalrator.Profit.Office.Client
                 }
             }
 
+            // Only a cancellation ends the work without completing and without an exception; it
+            // must not look like a finished upload to the caller.
+            if (!hasCompleted)
+            {
+                throw new OperationCanceledException(ct);
+            }
+
             // This is the chunked file id, not a file id issued by FinishFileUpload.
             return chunkedFileId;
 

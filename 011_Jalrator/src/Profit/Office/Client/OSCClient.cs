@@ -82,7 +82,7 @@ namespace Jalrator.Profit.Office.Client
         {
             // Null or empty documentToken falls back to the user token, as in the other chunk
             // calls.
-            ExecuteUsingConnection(connection => connection.Client.DeleteChunkedFileAsync("", "", "", GetEffectiveDocumentToken(documentToken), chunkedFileId));
+            ExecuteUsingConnection(connection => connection.Client.DeleteChunkedFile("", "", "", GetEffectiveDocumentToken(documentToken), chunkedFileId));
         }
 
         /// <summary>

@@ -53,7 +53,7 @@ namespace Jalrator.Profit.Office.Client
                         _pccSettings.EnvironmentSettings.Add(setting.EnvironmentId, setting);
                     }
 
-                    Instance.Save();
+                    Save();
                     TryToDelete(file);
                     FriendlyMessageBox.ShowFriendlyMessage(SR.SaveEnviromentOk);
                 }
@@ -177,7 +177,7 @@ namespace Jalrator.Profit.Office.Client
         private string GetSettingsLocation(string fileName = "PCCSettings.xml")
         {
             string companyFolder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
-            companyFolder = Path.Combine(companyFolder, @"Jalrator Software\OSCSettings");
+            companyFolder = Path.Combine(companyFolder, "Jalrator Software", "OSCSettings");
 
             string pccFileLocation = Path.Combine(companyFolder, fileName);
             try
