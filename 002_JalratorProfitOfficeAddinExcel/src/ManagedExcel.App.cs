@@ -44,8 +44,8 @@ namespace Jalrator.Profit.Office.Addin.Excel
             {
                 ConnectEvents(false);
 
-                Marshal.ReleaseComObject(_nativeApplication);
-                Marshal.ReleaseComObject(_nativeWorkbooks);
+                MarshalHelper.Release(_nativeApplication);
+                MarshalHelper.Release(_nativeWorkbooks);
                 foreach (ManagedWorkbook managedWorkbook in _managedWorkbooks)
                 {
                     managedWorkbook.Dispose();
@@ -88,7 +88,7 @@ namespace Jalrator.Profit.Office.Addin.Excel
                     // ActiveWorkbook is null when no workbook is open, so it is released only when
                     // present.
                     if (activeWorkbook != null)
-                        Marshal.ReleaseComObject(activeWorkbook);
+                        MarshalHelper.Release(activeWorkbook);
                 }
             }
         }
@@ -130,7 +130,7 @@ namespace Jalrator.Profit.Office.Addin.Excel
             {
                 OnManagedItemOpened(managedWorkbook, EventArgs.Empty);
                 // The tracked wrapper holds its own reference, so the event's copy is released.
-                Marshal.ReleaseComObject(nativeWorkbook);
+                MarshalHelper.Release(nativeWorkbook);
             }
             else
             {
@@ -139,7 +139,7 @@ namespace Jalrator.Profit.Office.Addin.Excel
                 OnOpenWorkbook(nativeWorkbook);
             }
 
-            Marshal.ReleaseComObject(nativeWindow);
+            MarshalHelper.Release(nativeWindow);
         }
 
         void NativeApplication_WindowDeactivate(Excel.Workbook nativeWorkbook, Excel.Window nativeWindow)
@@ -151,8 +151,8 @@ namespace Jalrator.Profit.Office.Addin.Excel
             // still be cancelled there.
             ValidateClosedWorkbooks();
 
-            Marshal.ReleaseComObject(nativeWorkbook);
-            Marshal.ReleaseComObject(nativeWindow);
+            MarshalHelper.Release(nativeWorkbook);
+            MarshalHelper.Release(nativeWindow);
         }
 
         void NativeApplication_WorkbookBeforeClose(Excel.Workbook nativeWorkbook, ref bool cancel)
@@ -171,7 +171,7 @@ namespace Jalrator.Profit.Office.Addin.Excel
             }
             finally
             {
-                Marshal.ReleaseComObject(nativeWorkbook);
+                MarshalHelper.Release(nativeWorkbook);
             }
         }
 
@@ -198,7 +198,7 @@ namespace Jalrator.Profit.Office.Addin.Excel
             }
             finally
             {
-                Marshal.ReleaseComObject(nativeWorkbook);
+                MarshalHelper.Release(nativeWorkbook);
             }
         }
 
@@ -271,7 +271,7 @@ namespace Jalrator.Profit.Office.Addin.Excel
                 this.OnOpenWorkbook(workbooks[1]);
             }
 
-            Marshal.ReleaseComObject(workbooks);
+            MarshalHelper.Release(workbooks);
         }
 
         #endregion

@@ -35,7 +35,7 @@ namespace Jalrator.Profit.Office.Addin.Excel
         {
             if (disposing)
             {
-                Marshal.ReleaseComObject(_nativeWorkbook);
+                MarshalHelper.Release(_nativeWorkbook);
                 _nativeWorkbook = null;
             }
         }
@@ -76,7 +76,7 @@ namespace Jalrator.Profit.Office.Addin.Excel
                     managedWorkbook.Saved = true;
                 }
 
-                Marshal.ReleaseComObject(documentProperties);
+                MarshalHelper.Release(documentProperties);
             }
 
             return managedWorkbook;

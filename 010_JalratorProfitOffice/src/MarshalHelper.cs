@@ -10,7 +10,22 @@ namespace Jalrator.Profit.Office
         /// </summary>
         public static void FinalRelease(object instance)
         {
-            Marshal.FinalReleaseComObject(instance);
+            if (Marshal.IsComObject(instance))
+            {
+                Marshal.FinalReleaseComObject(instance);
+            }
+        }
+
+        /// <summary>
+        /// Releases one reference of a COM wrapper. An object that is no COM wrapper holds no
+        /// reference to release.
+        /// </summary>
+        public static void Release(object instance)
+        {
+            if (Marshal.IsComObject(instance))
+            {
+                Marshal.ReleaseComObject(instance);
+            }
         }
     }
 }

@@ -8,7 +8,7 @@ namespace Microsoft.Office.Tools.Ribbon
     /// <summary>
     /// Base of a designer-made ribbon. Disposing it raises Disposed.
     /// </summary>
-    public class RibbonBase : Component
+    public class RibbonBase : Component, IRibbonExtension
     {
         private readonly List<RibbonTab> _tabs = new List<RibbonTab>();
 

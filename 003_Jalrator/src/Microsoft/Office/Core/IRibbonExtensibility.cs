@@ -5,7 +5,6 @@ namespace Microsoft.Office.Core
 
     [Guid("000C0396-0000-0000-C000-000000000046")]
     [ComImport]
-    [TypeIdentifier]
     public interface IRibbonExtensibility
     {
         /// <summary>
