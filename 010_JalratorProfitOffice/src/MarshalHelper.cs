@@ -17,19 +17,8 @@ namespace Jalrator.Profit.Office
         }
 
         /// <summary>
-        /// Releases one reference of a COM wrapper; a managed object has none to release.
-        /// </summary>
-        public static void Release(object instance)
-        {
-            if (Marshal.IsComObject(instance))
-            {
-                Marshal.ReleaseComObject(instance);
-            }
-        }
-
-        /// <summary>
-        /// Releases one reference of a COM wrapper; anything that is not a COM object (a managed
-        /// stand-in) holds none and is left alone.
+        /// Releases one reference of a COM wrapper. An object that is no COM wrapper holds no
+        /// reference to release.
         /// </summary>
         public static void Release(object instance)
         {
