@@ -325,7 +325,15 @@ namespace Jalrator.NotificationHub.Client
 
             if (ex is HttpClientException httpClientException && httpClientException.Response?.Content != null)
             {
-                var responseString = await httpClientException.Response.Content.ReadAsStringAsync();
+                // SignalR.Client 2.4 disposes a failed response before it throws; its body is then unknown.
+                string responseString = null;
+                try
+                {
+                    responseString = await httpClientException.Response.Content.ReadAsStringAsync();
+                }
+                catch (ObjectDisposedException)
+                {
+                }
 
                 if (!string.IsNullOrEmpty(responseString))
                 {

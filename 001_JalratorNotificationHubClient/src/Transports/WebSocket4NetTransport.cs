@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
+using System.Net.Http;
 using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.AspNet.SignalR.Client;
@@ -19,6 +20,47 @@ namespace Jalrator.NotificationHub.Client.Transports
     /// </summary>
     public class WebSocket4NetTransport : ClientTransportBase
     {
+        /// <summary>
+        /// SignalR.Client 2.4 disposes a failed response before it throws HttpClientException;
+        /// this client keeps the failed response's body readable, since NotificationHubClient
+        /// reads the hub's ErrorInfo from it.
+        /// </summary>
+        private class ErrorBodyKeepingHttpClient : DefaultHttpClient
+        {
+            protected override HttpMessageHandler CreateHandler()
+            {
+                return new ErrorBodyKeepingHandler { InnerHandler = base.CreateHandler() };
+            }
+        }
+
+        private class ErrorBodyKeepingHandler : DelegatingHandler
+        {
+            protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
+            {
+                var response = await base.SendAsync(request, cancellationToken);
+                if (!response.IsSuccessStatusCode && response.Content != null)
+                {
+                    var content = response.Content;
+                    response.Content = new KeptContent(await content.ReadAsByteArrayAsync());
+                    content.Dispose();
+                }
+
+                return response;
+            }
+        }
+
+        private class KeptContent : ByteArrayContent
+        {
+            public KeptContent(byte[] content) : base(content)
+            {
+            }
+
+            protected override void Dispose(bool disposing)
+            {
+                // kept: the bytes are in memory
+            }
+        }
+
         #region Fields
 
         private IConnection _connection;
@@ -28,7 +70,7 @@ namespace Jalrator.NotificationHub.Client.Transports
 
         #region Constructors
 
-        public WebSocket4NetTransport() : base(new DefaultHttpClient(), "webSockets")
+        public WebSocket4NetTransport() : base(new ErrorBodyKeepingHttpClient(), "webSockets")
         {
         }
 
