@@ -56,7 +56,7 @@ namespace Jalrator.NotificationHub.Client.Tests
 
                 Assert.Equal(1, server.NotifyUser("user-1", new Notification { Id = Guid.NewGuid(), Body = "file ready" }));
                 Assert.Same(client.Notification.Task, await Task.WhenAny(client.Notification.Task, Task.Delay(10000)));
-                Assert.Equal("file ready", client.Notification.Task.Result.Body);
+                Assert.Equal("file ready", (await client.Notification.Task).Body);
                 cancellation.Cancel();
             }
         }
@@ -69,7 +69,7 @@ namespace Jalrator.NotificationHub.Client.Tests
             using (var client = new TestHubClient(server.EndpointUrl, "forged", cancellation.Token))
             {
                 Assert.Same(client.Error.Task, await Task.WhenAny(client.Error.Task, Task.Delay(20000)));
-                var error = Assert.IsType<InvalidTokenException>(client.Error.Task.Result);
+                var error = Assert.IsType<InvalidTokenException>(await client.Error.Task);
                 Assert.Equal(HttpStatusCode.Unauthorized, error.ErrorInfo.StatusCode);
                 cancellation.Cancel();
             }
