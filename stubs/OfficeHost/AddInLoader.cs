@@ -1,6 +1,8 @@
 // Stand-in for the Office host: how the VSTO runtime loads an add-in assembly and starts and stops
 // its startup object (ThisAddIn).
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using Microsoft.Office.Core;
@@ -57,6 +59,8 @@ namespace OfficeHost
 
     public static class AddInLoader
     {
+        private static readonly List<string> _addInFolders = new List<string>();
+
         /// <summary>
         /// Loads the add-in assembly and starts its startup object as the VSTO runtime does: the
         /// object is made with the host's factory, Initialize takes the host items (the
@@ -64,6 +68,12 @@ namespace OfficeHost
         /// </summary>
         public static LoadedAddIn Start(string assemblyPath, object application)
         {
+            if (_addInFolders.Count == 0)
+            {
+                AppDomain.CurrentDomain.AssemblyResolve += ResolveFromAddInFolders;
+            }
+
+            _addInFolders.Add(Path.GetDirectoryName(Path.GetFullPath(assemblyPath)));
             Assembly assembly = Assembly.LoadFrom(assemblyPath);
             Type startupType = assembly.GetTypes()
                 .FirstOrDefault(t => t.GetCustomAttributes(typeof(StartupObjectAttribute), false).Any() && typeof(AddInBase).IsAssignableFrom(t));
@@ -85,6 +95,18 @@ namespace OfficeHost
             entryPoint.FinishInitialization();
 
             return new LoadedAddIn(assembly.GetName().Name, addIn, ribbon);
+        }
+
+        /// <summary>
+        /// The runtime gives an add-in its own folder as the application base, with the binding
+        /// redirects of its configuration: an assembly the add-in asks for (in whatever version) is
+        /// taken from the add-in's folder.
+        /// </summary>
+        private static Assembly ResolveFromAddInFolders(object sender, ResolveEventArgs args)
+        {
+            string fileName = new AssemblyName(args.Name).Name + ".dll";
+            string path = _addInFolders.Select(folder => Path.Combine(folder, fileName)).FirstOrDefault(File.Exists);
+            return path == null ? null : Assembly.LoadFrom(path);
         }
 
         /// <summary>
