@@ -17,8 +17,7 @@ namespace Jalrator.Profit.Office
         }
 
         /// <summary>
-        /// Releases one reference of a COM wrapper. An object that is no COM wrapper holds no
-        /// reference to release.
+        /// Releases one reference of a COM wrapper; a managed object has none to release.
         /// </summary>
         public static void Release(object instance)
         {
