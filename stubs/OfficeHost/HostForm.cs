@@ -16,6 +16,7 @@ namespace OfficeHost
     {
         private readonly List<LoadedAddIn> _addIns = new List<LoadedAddIn>();
         private readonly HashSet<RibbonBase> _disposedRibbons = new HashSet<RibbonBase>();
+        private readonly List<XmlRibbon> _xmlRibbons = new List<XmlRibbon>();
         private Dictionary<string, string> _ribbonState = new Dictionary<string, string>();
         private StringBuilder _output;
         private TextWriter _outputWriter;
@@ -29,6 +30,8 @@ namespace OfficeHost
             {
                 case "excel":
                     return new ExcelHost();
+                case "outlook":
+                    return new OutlookHost();
                 default:
                     return null;
             }
@@ -55,6 +58,14 @@ namespace OfficeHost
         /// The Office application object the add-ins are given.
         /// </summary>
         protected abstract object Application { get; }
+
+        /// <summary>
+        /// The ribbon ID and the window object of the window in front, for ribbons made in XML.
+        /// </summary>
+        protected virtual Tuple<string, object> RibbonWindow
+        {
+            get { return Tuple.Create<string, object>(null, Application); }
+        }
 
         public override object InitializeLifetimeService()
         {
@@ -86,6 +97,11 @@ namespace OfficeHost
         {
             LoadedAddIn addIn = AddInLoader.Start(Path.GetFullPath(assemblyPath), Application);
             _addIns.Add(addIn);
+            if (addIn.Ribbon != null && !(addIn.Ribbon is RibbonManager))
+            {
+                _xmlRibbons.Add(new XmlRibbon(addIn.Name, addIn.Ribbon, () => RibbonWindow));
+            }
+
             foreach (RibbonBase ribbon in addIn.DesignerRibbons.OfType<RibbonBase>())
             {
                 ribbon.Disposed += (sender, e) =>
@@ -213,6 +229,13 @@ namespace OfficeHost
                 return;
             }
 
+            XmlRibbon xmlRibbon = _xmlRibbons.FirstOrDefault(x => x.Has(args[0]));
+            if (xmlRibbon != null)
+            {
+                xmlRibbon.Click(args);
+                return;
+            }
+
             RibbonControl control = FindControls().Select(c => c.Control).FirstOrDefault(c => c.Name == args[0]);
             if (control == null)
             {
@@ -311,6 +334,11 @@ namespace OfficeHost
                     }
                 }
             }
+
+            foreach (XmlRibbon xmlRibbon in _xmlRibbons)
+            {
+                xmlRibbon.Show();
+            }
         }
 
         private void ShowRibbonChanges()
@@ -344,6 +372,14 @@ namespace OfficeHost
             foreach ((RibbonGroup group, RibbonControl control) in FindControls())
             {
                 state[control.Name ?? "?"] = ControlText(control);
+            }
+
+            foreach (XmlRibbon xmlRibbon in _xmlRibbons)
+            {
+                foreach (KeyValuePair<string, string> entry in xmlRibbon.State())
+                {
+                    state[entry.Key] = entry.Value;
+                }
             }
 
             return state;
