@@ -16,6 +16,9 @@ namespace OfficeHost
                 return 2;
             }
 
+            AppDomain.CurrentDomain.UnhandledException += (sender, e) =>
+                Console.WriteLine("[host] an add-in thread failed: " + ((Exception)e.ExceptionObject).GetBaseException().Message);
+
             foreach (string addIn in args.Skip(1))
             {
                 try
