@@ -36,4 +36,9 @@ namespace Jalrator.Annotations
         WithMembers = Itself | Members,
         Default = Itself
     }
+
+    [AttributeUsage(AttributeTargets.Method)]
+    public sealed class NotifyPropertyChangedInvocatorAttribute : Attribute
+    {
+    }
 }

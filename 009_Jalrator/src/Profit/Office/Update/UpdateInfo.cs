@@ -53,7 +53,7 @@ namespace Jalrator.Profit.Office.Update
             sw.Start();
             foreach (var environment in SettingsManager.Instance.PccSettings.EnvironmentSettings.ToList())
             {
-                if (environment.Value.GetRestServiceUrl() == "")
+                if (string.IsNullOrEmpty(environment.Value.RestServiceUrl) && string.IsNullOrEmpty(environment.Value.WebServiceUrl) || environment.Value.GetRestServiceUrl() == "")
                     continue;
 
                 var url = new Uri(UrlHelper.CombineUrl(environment.Value.GetRestServiceUrl(),
@@ -97,7 +97,7 @@ namespace Jalrator.Profit.Office.Update
 
             var jsonObject = JObject.Parse(updateInfoRawData);
 
-            if (jsonObject.Count == 0)
+            if (!(jsonObject["rows"] is JArray rows) || rows.Count == 0)
                 return null;
             
             return UpdateInfo.Parse(updateInfoRawData);
