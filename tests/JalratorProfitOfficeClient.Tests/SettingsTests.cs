@@ -14,6 +14,15 @@ public class SettingsTests
     }
 
     [Fact]
+    public void First_run_imports_settings_poci_with_a_token_and_saves_it()
+    {
+        Assert.NotNull(_fixture.FirstRunSettingsXml);
+        Assert.Contains("POCI1", _fixture.FirstRunSettingsXml);
+        Assert.False(_fixture.FirstRunPociLeft);
+        Assert.Equal(ClientSettingsFixture.Token, SettingsManager.Instance.PccSettings.EnvironmentSettings["POCI1"].UserToken);
+    }
+
+    [Fact]
     public void Settings_are_saved_to_and_loaded_from_the_user_folder_with_the_token_encrypted()
     {
         var manager = SettingsManager.Instance;
