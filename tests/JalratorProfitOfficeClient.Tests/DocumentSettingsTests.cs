@@ -56,3 +56,22 @@ public class DocumentSettingsTests
         Assert.Equal("Other", properties[1].Name);
     }
 }
+
+public class OfficeDocumentPropertiesVstoTests
+{
+    [Fact]
+    public void Properties_are_set_read_and_removed_through_the_late_bound_collection()
+    {
+        var collection = new DocumentPropertyCollection();
+        using (var properties = new Jalrator.Profit.Office.Client.OfficeDocumentPropertiesVsto(collection))
+        {
+            properties["POCProps"] = "one";
+            properties["POCProps"] = "two";
+
+            Assert.Equal("two", properties["POCProps"]);
+            Assert.Equal(1, collection.Count);
+            Assert.True(properties.RemoveProperty("POCProps"));
+            Assert.Equal(0, collection.Count);
+        }
+    }
+}
