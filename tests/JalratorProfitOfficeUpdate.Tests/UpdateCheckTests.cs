@@ -5,6 +5,7 @@ using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading.Tasks;
+using Jalrator.Profit.Office;
 using Jalrator.Profit.Office.Client;
 using Jalrator.Profit.Office.Update;
 using Xunit;
@@ -48,7 +49,7 @@ namespace JalratorProfitOfficeUpdate.Tests
             environments.Add("Server", new EnvironmentSetting
             {
                 EnvironmentId = "Server", SettingsVersion = 2, RestServiceUrl = _baseUrl + "ProfitRestServices/",
-                UserToken = Token, ProxyType = ProxyType.ProxyOff
+                UserToken = Token, ProxyType = ProxyType.DoNotUseProxy
             });
         }
 
