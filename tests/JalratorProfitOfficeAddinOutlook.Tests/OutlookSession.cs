@@ -65,6 +65,29 @@ namespace JalratorProfitOfficeAddinOutlook.Tests
             return Host.Output.Substring(start);
         }
 
+        /// <summary>
+        /// What the output last showed of a ribbon control (or "group ID"): label, image, state.
+        /// </summary>
+        public static string Shown(string output, string control)
+        {
+            string shown = null;
+            foreach (string line in output.Split('\n'))
+            {
+                string text = line.TrimEnd('\r');
+                if (text.StartsWith("[ribbon] "))
+                {
+                    text = text.Substring(9).TrimStart();
+                    if (text.StartsWith(control + " "))
+                    {
+                        shown = text.Substring(control.Length + 1);
+                        shown = shown.StartsWith("now ") ? shown.Substring(4) : shown;
+                    }
+                }
+            }
+
+            return shown;
+        }
+
         public static EnvironmentSetting Env(string id, string site = "http://127.0.0.1:1/insite")
         {
             return new EnvironmentSetting { EnvironmentId = id, InsiteSite = site };

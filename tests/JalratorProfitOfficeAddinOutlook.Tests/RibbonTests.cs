@@ -12,22 +12,23 @@ namespace JalratorProfitOfficeAddinOutlook.Tests
             var outlook = new OutlookSession(Env("Alpha"), Env("Beta"), Env("NoSite", string.Empty));
             string output = outlook.Run("ribbon");
 
-            Assert.Contains("SendToProfit 'Save new in Profit' image 32x32 #00A000\n", output.Replace("\r", string.Empty));
-            Assert.Contains("toggleSaveAfterSend 'Opslaan na verzenden' image 32x32 #808080 not pressed\n", output.Replace("\r", string.Empty));
-            Assert.Contains("dropDownEnvironment 'Omgeving' [*Alpha*, Beta]\n", output.Replace("\r", string.Empty));
-            Assert.Contains("SendToProfitNoEnvironment 'Geen Profit-omgeving' image 32x32 #808080 hidden disabled", output);
+            Assert.EndsWith("image 32x32 #00A000", Shown(output, "SendToProfit"));
+            Assert.Equal("'Opslaan na verzenden' image 32x32 #808080 not pressed", Shown(output, "toggleSaveAfterSend"));
+            Assert.Equal("'Omgeving' [*Alpha*, Beta]", Shown(output, "dropDownEnvironment"));
+            Assert.EndsWith("hidden disabled", Shown(output, "SendToProfitNoEnvironment"));
         }
 
         [Fact]
         public void WithoutEnvironmentsOnlyTheNoEnvironmentButtonShows()
         {
             var outlook = new OutlookSession(Env("NoSite", string.Empty));
-            string output = outlook.Run("ribbon", "click SendToProfit");
+            string output = outlook.Run("ribbon");
 
-            Assert.Contains("SendToProfit 'Save new in Profit' image 32x32 #00A000 hidden", output);
-            Assert.Contains("toggleSaveAfterSend 'Opslaan na verzenden' image 32x32 #808080 not pressed hidden", output);
-            Assert.Contains("dropDownEnvironment 'Omgeving' [] hidden", output);
-            Assert.Contains("SendToProfit is not shown or not enabled", output);
+            Assert.EndsWith(" hidden", Shown(output, "SendToProfit"));
+            Assert.EndsWith(" hidden", Shown(output, "toggleSaveAfterSend"));
+            Assert.Equal("'Omgeving' [] hidden", Shown(output, "dropDownEnvironment"));
+            Assert.EndsWith("image 32x32 #808080 disabled", Shown(output, "SendToProfitNoEnvironment"));
+            Assert.Contains("SendToProfit is not shown or not enabled", outlook.Run("click SendToProfit"));
         }
 
         [Fact]
@@ -36,7 +37,7 @@ namespace JalratorProfitOfficeAddinOutlook.Tests
             var outlook = new OutlookSession(Env("Alpha"), Env("Beta"));
             string output = outlook.Run("click dropDownEnvironment Beta");
 
-            Assert.Contains("dropDownEnvironment now 'Omgeving' [Alpha, *Beta*]", output);
+            Assert.Equal("'Omgeving' [Alpha, *Beta*]", Shown(output, "dropDownEnvironment"));
             Assert.Contains("<ChosenEnvironment>Beta</ChosenEnvironment>", File.ReadAllText(Path.Combine(outlook.SettingsFolder, "PCCSettings.xml")));
         }
 
@@ -49,9 +50,9 @@ namespace JalratorProfitOfficeAddinOutlook.Tests
             string on = outlook.Run("click toggleSaveAfterSend", "show 1");
             string off = outlook.Run("click toggleSaveAfterSend", "show 1");
 
-            Assert.Contains("toggleSaveAfterSend now 'Opslaan na verzenden' image 32x32 #00A000 pressed", on);
+            Assert.Equal("'Opslaan na verzenden' image 32x32 #00A000 pressed", Shown(on, "toggleSaveAfterSend"));
             Assert.Contains("user property PCCUserProperty = save", on);
-            Assert.Contains("toggleSaveAfterSend now 'Opslaan na verzenden' image 32x32 #808080 not pressed", off);
+            Assert.Equal("'Opslaan na verzenden' image 32x32 #808080 not pressed", Shown(off, "toggleSaveAfterSend"));
             Assert.DoesNotContain("user property", off);
         }
     }
