@@ -109,8 +109,9 @@ namespace JalratorProfitOfficeAddinOutlook.Tests
                 display++;
             }
 
-            _xvfb = Process.Start(new ProcessStartInfo("Xvfb", ":" + display + " -nolisten tcp") { UseShellExecute = false });
-            AppDomain.CurrentDomain.ProcessExit += (sender, e) => _xvfb.Kill();
+            // Xvfb ends with the test process.
+            string script = "Xvfb :" + display + " -nolisten tcp & x=$!; while kill -0 " + Process.GetCurrentProcess().Id + " 2>/dev/null; do sleep 1; done; kill $x";
+            _xvfb = Process.Start(new ProcessStartInfo("sh", "-c \"" + script + "\"") { UseShellExecute = false });
             System.Environment.SetEnvironmentVariable("DISPLAY", ":" + display);
             for (int i = 0; i < 50 && !File.Exists("/tmp/.X11-unix/X" + display); i++)
             {
