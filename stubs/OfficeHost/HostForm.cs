@@ -2,6 +2,7 @@
 // stops, their ribbons (shown, clicked by control name) and the typed commands that drive it. The
 // Excel, Word and Outlook forms add their own documents and commands.
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
@@ -17,6 +18,8 @@ namespace OfficeHost
         private readonly List<LoadedAddIn> _addIns = new List<LoadedAddIn>();
         private readonly HashSet<RibbonBase> _disposedRibbons = new HashSet<RibbonBase>();
         private Dictionary<string, string> _ribbonState = new Dictionary<string, string>();
+        private static readonly AsyncLocal<object> _commandWork = new AsyncLocal<object>(OnCommandWorkChanged);
+        private static readonly ConcurrentDictionary<Thread, bool> _busyThreads = new ConcurrentDictionary<Thread, bool>();
         private StringBuilder _output;
         private TextWriter _outputWriter;
 
@@ -113,6 +116,7 @@ namespace OfficeHost
 
             string verb = words[0].ToLowerInvariant();
             string[] args = words.Skip(1).ToArray();
+            _commandWork.Value = new object();
             try
             {
                 switch (verb)
@@ -144,6 +148,10 @@ namespace OfficeHost
             catch (Exception ex)
             {
                 Console.WriteLine("[host] " + verb + " failed: " + ex.GetType().Name + ": " + ex.Message);
+            }
+            finally
+            {
+                _commandWork.Value = null;
             }
 
             ShowRibbonChanges();
@@ -261,19 +269,16 @@ namespace OfficeHost
         }
 
         /// <summary>
-        /// The add-ins' commands run in the background (Task.Run): this waits until the thread pool
-        /// has no work left for a moment, or a minute has passed.
+        /// The add-ins' commands run in the background (Task.Run): this waits until no thread runs
+        /// work that a command started, for a moment, or until a minute has passed.
         /// </summary>
         private static void WaitForAddIns()
         {
-            int own = Thread.CurrentThread.IsThreadPoolThread ? 1 : 0;
             Stopwatch stopwatch = Stopwatch.StartNew();
             int idleChecks = 0;
             while (idleChecks < 6)
             {
-                ThreadPool.GetAvailableThreads(out int workers, out int ports);
-                ThreadPool.GetMaxThreads(out int maxWorkers, out int maxPorts);
-                idleChecks = maxWorkers - workers + maxPorts - ports <= own ? idleChecks + 1 : 0;
+                idleChecks = _busyThreads.Keys.Any(t => t.IsAlive) ? 0 : idleChecks + 1;
                 if (stopwatch.Elapsed > TimeSpan.FromMinutes(1))
                 {
                     Console.WriteLine("[host] the add-ins are still busy");
@@ -281,6 +286,29 @@ namespace OfficeHost
                 }
 
                 Thread.Sleep(50);
+            }
+        }
+
+        /// <summary>
+        /// Keeps the threads that run work started from a command: the command's execution context
+        /// carries a marker that flows into the tasks it starts. Only pool threads count: a thread of
+        /// its own (a window's, a timer's) may live on after the work is done. A thread that died
+        /// with the work unfinished no longer counts.
+        /// </summary>
+        private static void OnCommandWorkChanged(AsyncLocalValueChangedArgs<object> e)
+        {
+            if (!e.ThreadContextChanged || !Thread.CurrentThread.IsThreadPoolThread)
+            {
+                return;
+            }
+
+            if (e.CurrentValue != null && e.PreviousValue == null)
+            {
+                _busyThreads[Thread.CurrentThread] = true;
+            }
+            else if (e.CurrentValue == null && e.PreviousValue != null)
+            {
+                _busyThreads.TryRemove(Thread.CurrentThread, out bool _);
             }
         }
 
