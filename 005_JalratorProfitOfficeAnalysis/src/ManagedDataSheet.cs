@@ -14,14 +14,14 @@ namespace Jalrator.Profit.Office.Analysis
         public const string DataSheetPivotTableExtendedTag = "1";
         public const string DataSheetPivotTableNotExtendedTag = "2";
 
-        private Client.C<Worksheet> _nativeSheet;
+        private C<Worksheet> _nativeSheet;
         private AnalysisMemberMetaData _memberMetaData;
         private ManagedWorkbook _managedWorkbook;
         private Guid _instanceId;
-        private Client.C<Range> _fieldHeaderRange;
+        private C<Range> _fieldHeaderRange;
         private bool _isValidatingOnChange;
 
-        public ManagedDataSheet(ManagedWorkbook managedWorkbook, Client.C<Worksheet> nativeSheet, AnalysisMemberMetaData memberMetaData)
+        public ManagedDataSheet(ManagedWorkbook managedWorkbook, C<Worksheet> nativeSheet, AnalysisMemberMetaData memberMetaData)
         {
             _instanceId = Guid.NewGuid();
             _managedWorkbook = managedWorkbook;
@@ -93,9 +93,9 @@ namespace Jalrator.Profit.Office.Analysis
             }
         }
 
-        public Client.C<Range> GetFieldDataRange()
+        public C<Range> GetFieldDataRange()
         {
-            Client.C<Range> result;
+            C<Range> result;
 
             if (!TryGetDataRange(out result))
                 throw new Exception($"Sheet {Name} has no valid datarange defined.");
@@ -107,9 +107,9 @@ namespace Jalrator.Profit.Office.Analysis
         /// Spans the header row from its leftmost to its rightmost non-empty cell, which can be
         /// wider than the field header columns when calculation columns sit beside them.
         /// </summary>
-        public Client.C<Range> GetFullHeaderRange()
+        public C<Range> GetFullHeaderRange()
         {
-            Client.C<Range> fieldHeaderRange = FieldHeaderRange;
+            C<Range> fieldHeaderRange = FieldHeaderRange;
 
             int headerRow = fieldHeaderRange.Com.Row;
             int left;
@@ -123,7 +123,7 @@ namespace Jalrator.Profit.Office.Analysis
                     // Find starts after the first cell of the range, so column 1 is checked
                     // directly; if it holds a formula or value, the left edge is 1.
                     if (String.IsNullOrEmpty(headerTopLeft.Com.Formula as string))
-                        using (var search = Client.C.Wrap(headerRowRange.Com.Find("*", Type.Missing, XlFindLookIn.xlFormulas, Type.Missing, XlSearchOrder.xlByColumns, XlSearchDirection.xlNext, Type.Missing, Type.Missing, Type.Missing)))
+                        using (var search = C.Wrap(headerRowRange.Com.Find("*", Type.Missing, XlFindLookIn.xlFormulas, Type.Missing, XlSearchOrder.xlByColumns, XlSearchDirection.xlNext, Type.Missing, Type.Missing, Type.Missing)))
                             left = search.Com != null ? search.Com.Column : fieldHeaderRange.Com.Column;
                     else
                         left = 1;
@@ -131,12 +131,12 @@ namespace Jalrator.Profit.Office.Analysis
 
                 int colCount = headerRowRange.GetColumnCount();
 
-                using (Client.C<Range> headerTopRight = _nativeSheet.GetCellRange(headerRow, colCount))
+                using (C<Range> headerTopRight = _nativeSheet.GetCellRange(headerRow, colCount))
                 {
                     // The same applies to the last column, since a backward search never looks at
                     // that cell itself.
                     if (String.IsNullOrEmpty(headerTopRight.Com.Formula as string))
-                        using (var search = Client.C.Wrap(headerRowRange.Com.Find("*", Type.Missing, XlFindLookIn.xlFormulas, Type.Missing, XlSearchOrder.xlByRows, XlSearchDirection.xlPrevious, Type.Missing, Type.Missing, Type.Missing)))
+                        using (var search = C.Wrap(headerRowRange.Com.Find("*", Type.Missing, XlFindLookIn.xlFormulas, Type.Missing, XlSearchOrder.xlByRows, XlSearchDirection.xlPrevious, Type.Missing, Type.Missing, Type.Missing)))
                             right = search.Com != null ? search.Com.Column : fieldHeaderRange.GetLastColumn();
                     else
                         right = colCount;
@@ -150,7 +150,7 @@ namespace Jalrator.Profit.Office.Analysis
         /// Returns the header row plus data rows for use as a pivot source, either down to the last
         /// non-empty row in those columns or to the end of the stored data range.
         /// </summary>
-        public Client.C<Range> GetPivotTableDataSourceRange(bool extendBottomRows)
+        public C<Range> GetPivotTableDataSourceRange(bool extendBottomRows)
         {
             int firstRow;
             int firstCol;
@@ -166,12 +166,12 @@ namespace Jalrator.Profit.Office.Analysis
             if (extendBottomRows)
             {
                 using (var columnRange = _nativeSheet.GetColumnRange(firstCol, lastCol))
-                using (var lastRowInCols = Client.C.Wrap(columnRange.Com.Find("*", Type.Missing, XlFindLookIn.xlFormulas, Type.Missing, XlSearchOrder.xlByRows, XlSearchDirection.xlPrevious, Type.Missing, Type.Missing, Type.Missing)))
+                using (var lastRowInCols = C.Wrap(columnRange.Com.Find("*", Type.Missing, XlFindLookIn.xlFormulas, Type.Missing, XlSearchOrder.xlByRows, XlSearchDirection.xlPrevious, Type.Missing, Type.Missing, Type.Missing)))
                     lastRow = lastRowInCols.Com != null ? lastRowInCols.Com.Row : firstRow;
             }
             else
             {
-                Client.C<Range> dataRange;
+                C<Range> dataRange;
                 if (TryGetDataRange(out dataRange))
                 {
                     using (dataRange)
@@ -195,13 +195,13 @@ namespace Jalrator.Profit.Office.Analysis
         /// Drops metadata columns whose header cell is no longer on this sheet, then rebuilds the
         /// header range and throws if the rest are not on one row or not consecutive.
         /// </summary>
-        public Client.C<Range> InvalidateFieldColumnHeaderRange()
+        public C<Range> InvalidateFieldColumnHeaderRange()
         {
             // ToArray takes a copy, so removing items inside the loop does not change the
             // collection being looped over.
             foreach (var col in _memberMetaData.FieldColumns.ToArray())
             {
-                Client.C<Range> cellRange;
+                C<Range> cellRange;
                 if (col.FieldCellReference.TryGetTargetRangeOnSheet(_nativeSheet, out cellRange))
                     cellRange.Dispose();
                 else
@@ -213,9 +213,9 @@ namespace Jalrator.Profit.Office.Analysis
             return _nativeSheet.GetRange(row, left, row, right);
         }
 
-        public bool TryGetDataRange(out Client.C<Range> dataRange)
+        public bool TryGetDataRange(out C<Range> dataRange)
         {
-            Client.C<Range> metaRange;
+            C<Range> metaRange;
 
             if (_memberMetaData.DataRangeReference.TryGetTargetRange(_managedWorkbook, out metaRange))
             {
@@ -233,7 +233,7 @@ namespace Jalrator.Profit.Office.Analysis
             return false;
         }
 
-        public bool TryGetDataRangeWithHeader(out Client.C<Range> dataRange)
+        public bool TryGetDataRangeWithHeader(out C<Range> dataRange)
         {
             return _memberMetaData.DataRangeReference.TryGetTargetRange(_managedWorkbook, out dataRange);
         }
@@ -242,7 +242,7 @@ namespace Jalrator.Profit.Office.Analysis
         /// Writes made during validation raise change events again, and this flag stops that
         /// re-entry.
         /// </summary>
-        public void ValidateOnChange(Client.C<Range> target)
+        public void ValidateOnChange(C<Range> target)
         {
             if (!_isValidatingOnChange)
             {
@@ -258,7 +258,7 @@ namespace Jalrator.Profit.Office.Analysis
             }
         }
 
-        public Client.C<Range> FieldHeaderRange
+        public C<Range> FieldHeaderRange
         {
             // Built lazily on first use, which also removes field columns missing from the sheet.
             get { return _fieldHeaderRange ?? (_fieldHeaderRange = InvalidateFieldColumnHeaderRange()); }
@@ -278,7 +278,7 @@ namespace Jalrator.Profit.Office.Analysis
             set { _nativeSheet.Com.Name = value; }
         }
 
-        public Client.C<Worksheet> NativeSheet => _nativeSheet;
+        public C<Worksheet> NativeSheet => _nativeSheet;
 
         /// <summary>
         /// Copies the edited formula row up to the first data row and down to the last, so every
@@ -293,14 +293,14 @@ namespace Jalrator.Profit.Office.Analysis
 
                 if (targetFirstRow > firstDataRow)
                 {
-                    Client.C<Range> fillRange = tempRanges.Set(_nativeSheet.GetRange(firstDataRow, targetFirstColumn, targetFirstRow, targetLastColumn));
+                    C<Range> fillRange = tempRanges.Set(_nativeSheet.GetRange(firstDataRow, targetFirstColumn, targetFirstRow, targetLastColumn));
                     fillRange.Com.FillUp();
                     isModified = true;
                 }
 
                 if (targetFirstRow < lastDataRow)
                 {
-                    Client.C<Range> fillRange = tempRanges.Set(_nativeSheet.GetRange(targetFirstRow, targetFirstColumn, lastDataRow, targetLastColumn));
+                    C<Range> fillRange = tempRanges.Set(_nativeSheet.GetRange(targetFirstRow, targetFirstColumn, lastDataRow, targetLastColumn));
                     fillRange.Com.FillDown();
                     isModified = true;
                 }
@@ -310,24 +310,24 @@ namespace Jalrator.Profit.Office.Analysis
                 if (isModified)
                 {
                     // make sure that the number format is correct after fill operation
-                    Client.C<Range> targetFirstCell = tempRanges.Set(_nativeSheet.GetRange(targetFirstRow, targetFirstColumn));
-                    Client.C<Range> targetCol = tempRanges.Set(_nativeSheet.GetRange(firstDataRow, targetFirstColumn, lastDataRow, targetFirstColumn));
+                    C<Range> targetFirstCell = tempRanges.Set(_nativeSheet.GetRange(targetFirstRow, targetFirstColumn));
+                    C<Range> targetCol = tempRanges.Set(_nativeSheet.GetRange(firstDataRow, targetFirstColumn, lastDataRow, targetFirstColumn));
                     targetCol.Com.NumberFormat = targetFirstCell.Com.NumberFormat;
                 }
             }
         }
 
-        private bool TryGetPivotCacheWithSameRange(Client.C<Range> range, out Client.C<PivotCache> foundCache)
+        private bool TryGetPivotCacheWithSameRange(C<Range> range, out C<PivotCache> foundCache)
         {
-            Client.C<Workbook> nativeWorkbook = _managedWorkbook.NativeWorkbook;
+            C<Workbook> nativeWorkbook = _managedWorkbook.NativeWorkbook;
 
             using (var caches = nativeWorkbook.GetPivotCaches())
             {
-                foreach (Client.C<PivotCache> cache in caches)
+                foreach (C<PivotCache> cache in caches)
                 {
                     if (cache.Com.SourceType == XlPivotTableSourceType.xlDatabase)
                     {
-                        Client.C<Range> cacheRange;
+                        C<Range> cacheRange;
 
                         // Only worksheet sources given as a string range reference can be
                         // compared.
@@ -356,14 +356,14 @@ namespace Jalrator.Profit.Office.Analysis
         {
             for (int col = targetFirstColumn; col <= targetLastColumn; ++col)
             {
-                using (Client.C<Range> range = _nativeSheet.GetRange(headerRow, col))
+                using (C<Range> range = _nativeSheet.GetRange(headerRow, col))
                 {
                     // Cells that show no text are cleared so empty-string values do not count as
                     // used header cells.
                     if (String.IsNullOrEmpty((string) range.Com.Text))
                         range.Com.Value = Type.Missing;
 
-                    using (Client.C<Interior> interior = Client.C.Wrap(range.Com.Interior))
+                    using (C<Interior> interior = C.Wrap(range.Com.Interior))
                     {
                         // A header without a solid fill is taken as unstyled and gets the
                         // calculation header style.
@@ -387,7 +387,7 @@ namespace Jalrator.Profit.Office.Analysis
             // columns were moved or inserted.
             FieldHeaderRange = _nativeSheet.GetRange(headerRow, left, headerRow, right);
 
-            Client.C<Range> range;
+            C<Range> range;
 
             if (TryGetDataRange(out range))
             {
@@ -398,7 +398,7 @@ namespace Jalrator.Profit.Office.Analysis
             return false;
         }
 
-        private void ValidateDataSheetIntegrity(Client.C<Range> changedRange)
+        private void ValidateDataSheetIntegrity(C<Range> changedRange)
         {
             int left = changedRange.Com.Column;
             int right = changedRange.GetLastColumn();
@@ -417,14 +417,14 @@ namespace Jalrator.Profit.Office.Analysis
                 throw new MessageException(SR.SheetIntegrityCompromised(Name));
             }
 
-            Client.C<Range> fieldHeaderRange = FieldHeaderRange;
+            C<Range> fieldHeaderRange = FieldHeaderRange;
 
             int headerRow = fieldHeaderRange.Com.Row;
             int firstDataColumn = fieldHeaderRange.Com.Column;
             int lastDataColumn = fieldHeaderRange.GetLastColumn();
 
-            using (Client.C<Worksheet> worksheet = changedRange.GetWorkSheet())
-            using (Client.C<Range> usedRange = Client.C.Wrap(worksheet.Com.UsedRange))
+            using (C<Worksheet> worksheet = changedRange.GetWorkSheet())
+            using (C<Range> usedRange = C.Wrap(worksheet.Com.UsedRange))
             {
                 // Clips the change to the used range, so a whole-row or whole-column edit only
                 // covers columns that hold content.
@@ -436,7 +436,7 @@ namespace Jalrator.Profit.Office.Analysis
             // columns.
             if (left < firstDataColumn || right > lastDataColumn) // calculation range changed
             {
-                Client.C<Range> dataRange;
+                C<Range> dataRange;
 
                 if (TryGetDataRange(out dataRange))
                 {
@@ -487,7 +487,7 @@ namespace Jalrator.Profit.Office.Analysis
 
             foreach (var col in _memberMetaData.FieldColumns)
             {
-                Client.C<Range> cellRange;
+                C<Range> cellRange;
 
                 if (col.FieldCellReference.TryGetTargetRangeOnSheet(_nativeSheet, out cellRange))
                 {

@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using Jalrator.Profit.Office.Client;
 using Microsoft.Office.Interop.Excel;
 using Application = Microsoft.Office.Interop.Excel.Application;
 
@@ -90,7 +91,7 @@ namespace Jalrator.Profit.Office.Analysis
 
         public int GetWorkbookCount()
         {
-            using (var workbooks = Client.C.Wrap(_nativeExcel.Workbooks))
+            using (var workbooks = C.Wrap(_nativeExcel.Workbooks))
             {
                 return workbooks.Com.Count;
             }
@@ -189,7 +190,7 @@ namespace Jalrator.Profit.Office.Analysis
 
         private void NativeExcel_SheetActivate(object sheet)
         {
-            using (var managedSheet = Client.C.Wrap(sheet))
+            using (var managedSheet = C.Wrap(sheet))
             {
                 NotifyActiveSheetChanged(managedSheet.Com);
             }

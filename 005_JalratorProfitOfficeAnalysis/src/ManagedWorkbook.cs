@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Text;
-using Jalrator.Profit.Dialogs;
 using Jalrator.Profit.Office.Client;
 
 namespace Jalrator.Profit.Office.Analysis
@@ -775,6 +774,27 @@ namespace Jalrator.Profit.Office.Analysis
       using (C.Wrap(sh))
       {
         ExceptionHandler.Handle(ValidateIntegrity);
+      }
+    }
+
+    /// <summary>
+    /// Private, so the base constructor's call connects only WorkbookWrapper's handler; this one
+    /// is connected by Initialize.
+    /// </summary>
+    private void ConnectEvents(bool connect)
+    {
+      var workbook = NativeWorkbook.Com;
+      if (connect)
+      {
+        workbook.BeforeSave += Workbook_BeforeSave;
+        workbook.SheetChange += Workbook_SheetChange;
+        workbook.SheetActivate += WorkbookOnSheetActivate;
+      }
+      else
+      {
+        workbook.BeforeSave -= Workbook_BeforeSave;
+        workbook.SheetChange -= Workbook_SheetChange;
+        workbook.SheetActivate -= WorkbookOnSheetActivate;
       }
     }
 

@@ -377,7 +377,7 @@ namespace Jalrator.Profit.Office.Analysis
         // unattended session does not stay open.
         if (startupInfo.IsUnattended)
         {
-          ExceptionHandler.Ignore(() => managedWorkbook.Close(saveIfNeeded: false));
+          ExceptionHandler.Ignore(() => managedWorkbook.Close(saveChanges: false));
         }
       }
     }

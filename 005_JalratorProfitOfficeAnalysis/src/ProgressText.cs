@@ -1,5 +1,4 @@
 using System;
-using Jalrator.Profit.Office.Helpers;
 
 namespace Jalrator.Profit.Office.Analysis
 {

@@ -1,4 +1,3 @@
-using Jalrator.Profit.Core.Primitives;
 using Jalrator.Profit.Office.Client;
 using Microsoft.CSharp.RuntimeBinder;
 
@@ -81,6 +80,36 @@ namespace Jalrator.Profit.Office.Analysis
 
         public static DisposableList<C<EX.Worksheet>> GetWorksheets(this ManagedWorkbook workbook)
             => workbook.NativeWorkbook.GetWorksheets();
+
+        /// <summary>
+        /// All sheets of the workbook, chart sheets included, each wrapped as owner.
+        /// </summary>
+        public static DisposableList<C<object>> GetSheets(this C<EX.Workbook> workbook)
+        {
+            using var sheets = workbook.Com.Sheets.Wrap();
+            var count = sheets.Com.Count;
+            var result = new DisposableList<C<object>>(count);
+
+            for (var i = 1; i <= count; i++)
+                result.Add(C.WrapDynamic(sheets.Com[i]));
+
+            return result;
+        }
+
+        /// <summary>
+        /// The worksheets of the workbook (no chart sheets), each wrapped as owner.
+        /// </summary>
+        public static DisposableList<C<EX.Worksheet>> GetWorksheets(this C<EX.Workbook> workbook)
+        {
+            using var worksheets = workbook.Com.Worksheets.Wrap();
+            var count = worksheets.Com.Count;
+            var result = new DisposableList<C<EX.Worksheet>>(count);
+
+            for (var i = 1; i <= count; i++)
+                result.Add(((EX.Worksheet)worksheets.Com[i]).Wrap());
+
+            return result;
+        }
 
         public static bool TryDelete(this C<EX.Worksheet> sheet)
         {

@@ -43,6 +43,12 @@ namespace Jalrator.Profit.Office.Analysis
 			}
 		}
 
+		/// <summary>
+		/// Moves only the bottom edge: positive adds rows, negative removes them.
+		/// </summary>
+		public static C<Range> GetAdjustedRange(this C<Range> range, int bottomRows)
+			=> range.GetAdjustedRange(0, 0, bottomRows, 0);
+
 		public static C<Range> GetCellRange(this C<Worksheet> range, int row, int column)
 		{
 			using (var cells = range.Com.Cells.Wrap<Range>())
@@ -98,6 +104,20 @@ namespace Jalrator.Profit.Office.Analysis
 
 			return sheetName + "!" + address;
 		}
+
+		/// <summary>
+		/// The A1 address with the sheet name in front, e.g. 'Q1 Data'!$A$1:$C$5.
+		/// </summary>
+		public static string GetFullAddress(this C<Range> range, bool rowAbsolute, bool columnAbsolute)
+		{
+			using (var sheet = range.GetWorkSheet())
+			{
+				return sheet.GetFullAddress(range.Com.get_Address(rowAbsolute, columnAbsolute));
+			}
+		}
+
+		public static string GetFullAddress(this C<Range> range, bool absolute)
+			=> range.GetFullAddress(absolute, absolute);
 
 		public static int GetLastUsedColumn(this C<Worksheet> nativeSheet)
 		{

@@ -12,7 +12,7 @@ namespace Jalrator.Profit.Office
         /// </summary>
         /// <param name="dataType">The data type.</param>
         /// <returns>True when numeric, otherwise false.</returns>
-        public static bool IsNumericDataType(ProfitLannetixDataType dataType)
+        public static bool IsNumericDataType(this ProfitLannetixDataType dataType)
         {
             // Every member not listed below falls to the default and counts as non-numeric, so a
             // new numeric type must be added here as well.
@@ -40,7 +40,7 @@ namespace Jalrator.Profit.Office
         /// </summary>
         /// <param name="dataType">The data type.</param>
         /// <returns>True when text, otherwise false.</returns>
-        public static bool IsTextDataType(ProfitLannetixDataType dataType)
+        public static bool IsTextDataType(this ProfitLannetixDataType dataType)
         {
             // Date, Time, Bool and Guid count as text here, so a type can be in neither this list
             // nor the numeric one.
