@@ -110,6 +110,21 @@ namespace Jalrator.Profit.Office
 		/// <summary>
 		///  Radio
 		/// </summary>
-		Radio = 21
+		Radio = 21,
+
+		/// <summary>
+		///  MaskMetAantalUnit
+		/// </summary>
+		MaskMetAantalUnit = 22,
+
+		/// <summary>
+		///  DateTimeSpinner
+		/// </summary>
+		DateTimeSpinner = 23,
+
+		/// <summary>
+		///  TimeSpinner
+		/// </summary>
+		TimeSpinner = 24
 	}
 }

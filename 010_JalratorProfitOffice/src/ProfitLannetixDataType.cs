@@ -115,6 +115,71 @@ namespace Jalrator.Profit.Office
         /// <summary>
         /// Corresponds to a NTEXT database column.
         /// </summary>
-        NText = 22
+        NText = 22,
+
+        /// <summary>
+        /// Amount (data type name used by the analysis service).
+        /// </summary>
+        Amount = 23,
+
+        /// <summary>
+        /// TimeSpan (data type name used by the analysis service).
+        /// </summary>
+        TimeSpan = 24,
+
+        /// <summary>
+        /// SepaPercentage (data type name used by the analysis service).
+        /// </summary>
+        SepaPercentage = 25,
+
+        /// <summary>
+        /// LongInt (data type name used by the analysis service).
+        /// </summary>
+        LongInt = 26,
+
+        /// <summary>
+        /// Double (data type name used by the analysis service).
+        /// </summary>
+        Double = 27,
+
+        /// <summary>
+        /// SetNumber (data type name used by the analysis service).
+        /// </summary>
+        SetNumber = 28,
+
+        /// <summary>
+        /// Date (data type name used by the analysis service).
+        /// </summary>
+        Date = 29,
+
+        /// <summary>
+        /// Time (data type name used by the analysis service).
+        /// </summary>
+        Time = 30,
+
+        /// <summary>
+        /// Blob (data type name used by the analysis service).
+        /// </summary>
+        Blob = 31,
+
+        /// <summary>
+        /// XmlHandle (data type name used by the analysis service).
+        /// </summary>
+        XmlHandle = 32,
+
+        /// <summary>
+        /// Short (data type name used by the analysis service).
+        /// </summary>
+        Short = 33,
+
+        /// <summary>
+        /// Bool (data type name used by the analysis service).
+        /// </summary>
+        Bool = 34,
+
+        /// <summary>
+        /// IbanNr (data type name used by the analysis service).
+        /// </summary>
+        IbanNr = 35
     }
 }

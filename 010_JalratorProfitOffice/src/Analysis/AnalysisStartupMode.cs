@@ -19,5 +19,15 @@ namespace Jalrator.Profit.Office.Analysis
 		/// Edit.
 		/// </summary>
 		Edit = 2,
+
+		/// <summary>
+		/// Connect: opened to view, without Edit.
+		/// </summary>
+		Connect = 3,
+
+		/// <summary>
+		/// Maintenance: the analysis itself is maintained and saved in Profit.
+		/// </summary>
+		Maintenance = 4,
 	}
 }
