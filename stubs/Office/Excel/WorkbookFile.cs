@@ -1,0 +1,307 @@
+// Stand-in for the Office host API: how the stand-in Excel reads and writes workbook files. A file
+// is an OPC package (System.IO.Packaging): the sheets, cells and names go to a part of the
+// stand-in's own, the custom document properties to /docProps/custom.xml as Office writes them,
+// and other parts of the package are kept.
+using System;
+using System.Globalization;
+using System.IO;
+using System.IO.Packaging;
+using System.Linq;
+using System.Xml.Linq;
+using Microsoft.Office.Core;
+
+namespace Microsoft.Office.Interop.Excel
+{
+    internal static class WorkbookFile
+    {
+        private const string CustomPropertiesRelationship = "http://schemas.openxmlformats.org/officeDocument/2006/relationships/custom-properties";
+        private const string FormatId = "{D5CDD505-2E9C-101B-9397-08002B2CF9AE}";
+
+        private static readonly Uri _workbookPartUri = new Uri("/standin/workbook.xml", UriKind.Relative);
+        private static readonly Uri _customPropertiesUri = new Uri("/docProps/custom.xml", UriKind.Relative);
+        private static readonly XNamespace _custom = "http://schemas.openxmlformats.org/officeDocument/2006/custom-properties";
+        private static readonly XNamespace _vt = "http://schemas.openxmlformats.org/officeDocument/2006/docPropsVTypes";
+
+        /// <summary>
+        /// A file that is no package, or holds no part of the stand-in, opens with one empty sheet.
+        /// </summary>
+        public static void Load(Workbook workbook)
+        {
+            Package package = TryOpen(workbook.FullName);
+            if (package == null)
+            {
+                workbook.AddWorksheet(null);
+                return;
+            }
+
+            using (package)
+            {
+                if (package.PartExists(_workbookPartUri))
+                {
+                    using (Stream stream = package.GetPart(_workbookPartUri).GetStream())
+                    {
+                        ReadWorkbook(workbook, XElement.Load(stream));
+                    }
+                }
+                else
+                {
+                    workbook.AddWorksheet(null);
+                }
+
+                if (package.PartExists(_customPropertiesUri))
+                {
+                    using (Stream stream = package.GetPart(_customPropertiesUri).GetStream())
+                    {
+                        ReadCustomProperties((DocumentPropertyCollection)workbook.CustomDocumentProperties, XElement.Load(stream));
+                    }
+                }
+            }
+
+            workbook.Saved = true;
+        }
+
+        public static void Save(Workbook workbook, string fullName)
+        {
+            if (File.Exists(fullName) && TryOpenClose(fullName) == false)
+            {
+                File.Delete(fullName);
+            }
+
+            using (Package package = Package.Open(fullName, FileMode.OpenOrCreate, FileAccess.ReadWrite))
+            {
+                WritePart(package, _workbookPartUri, "application/xml", WriteWorkbook(workbook));
+                WritePart(package, _customPropertiesUri, "application/vnd.openxmlformats-officedocument.custom-properties+xml",
+                    WriteCustomProperties((DocumentPropertyCollection)workbook.CustomDocumentProperties));
+                if (!package.GetRelationshipsByType(CustomPropertiesRelationship).Any())
+                {
+                    package.CreateRelationship(_customPropertiesUri, TargetMode.Internal, CustomPropertiesRelationship);
+                }
+            }
+        }
+
+        private static object ParseValue(string type, string text)
+        {
+            switch (type)
+            {
+                case "n":
+                    return double.Parse(text, CultureInfo.InvariantCulture);
+                case "b":
+                    return text == "1";
+                case "d":
+                    return DateTime.FromBinary(long.Parse(text, CultureInfo.InvariantCulture));
+                default:
+                    return text;
+            }
+        }
+
+        private static void ReadCustomProperties(DocumentPropertyCollection properties, XElement xProperties)
+        {
+            foreach (XElement xProperty in xProperties.Elements(_custom + "property"))
+            {
+                XElement xValue = xProperty.Elements().FirstOrDefault();
+                if (xValue == null)
+                {
+                    continue;
+                }
+
+                MsoDocProperties type;
+                object value;
+                switch (xValue.Name.LocalName)
+                {
+                    case "i4":
+                        type = MsoDocProperties.msoPropertyTypeNumber;
+                        value = int.Parse(xValue.Value, CultureInfo.InvariantCulture);
+                        break;
+                    case "r8":
+                        type = MsoDocProperties.msoPropertyTypeFloat;
+                        value = double.Parse(xValue.Value, CultureInfo.InvariantCulture);
+                        break;
+                    case "bool":
+                        type = MsoDocProperties.msoPropertyTypeBoolean;
+                        value = xValue.Value == "true" || xValue.Value == "1";
+                        break;
+                    case "filetime":
+                        type = MsoDocProperties.msoPropertyTypeDate;
+                        value = DateTime.Parse(xValue.Value, CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind);
+                        break;
+                    default:
+                        type = MsoDocProperties.msoPropertyTypeString;
+                        value = xValue.Value;
+                        break;
+                }
+
+                properties.Add((string)xProperty.Attribute("name"), false, type, value, null);
+            }
+        }
+
+        private static void ReadWorkbook(Workbook workbook, XElement xWorkbook)
+        {
+            foreach (XElement xSheet in xWorkbook.Elements("sheet"))
+            {
+                string name = (string)xSheet.Attribute("name");
+                if ((string)xSheet.Attribute("kind") == "chart")
+                {
+                    workbook.SheetList.Add(new Chart(workbook, name));
+                    continue;
+                }
+
+                var sheet = new Worksheet(workbook, name);
+                workbook.SheetList.Add(sheet);
+                foreach (XElement xCell in xSheet.Elements("cell"))
+                {
+                    var cell = new Cell
+                    {
+                        Formula = (string)xCell.Attribute("f"),
+                        NumberFormat = (string)xCell.Attribute("nf") ?? "General",
+                        HorizontalAlignment = (int?)xCell.Attribute("ha") ?? (int)XlHAlign.xlHAlignGeneral,
+                        Pattern = (int?)xCell.Attribute("pattern") ?? (int)XlPattern.xlPatternNone,
+                        Color = (int?)xCell.Attribute("color") ?? 0xFFFFFF,
+                    };
+                    string type = (string)xCell.Attribute("t");
+                    if (type != null)
+                    {
+                        cell.Value = ParseValue(type, xCell.Value);
+                    }
+
+                    sheet.SetCell((int)xCell.Attribute("r"), (int)xCell.Attribute("c"), cell);
+                }
+
+                // Hidden states are set last: the last visible sheet cannot be hidden.
+                sheet.SetVisibleOnLoad((XlSheetVisibility)((int?)xSheet.Attribute("visible") ?? (int)XlSheetVisibility.xlSheetVisible));
+            }
+
+            foreach (XElement xName in xWorkbook.Elements("name"))
+            {
+                workbook.Names.Add((string)xName.Attribute("name"), (string)xName.Attribute("refersTo"));
+            }
+
+            object first = workbook.SheetList.FirstOrDefault(Workbook.IsVisible);
+            if (first != null)
+            {
+                workbook.ActivateSheet(first);
+            }
+        }
+
+        private static Package TryOpen(string path)
+        {
+            try
+            {
+                return Package.Open(path, FileMode.Open, FileAccess.Read);
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+        private static bool TryOpenClose(string path)
+        {
+            using (Package package = TryOpen(path))
+            {
+                return package != null;
+            }
+        }
+
+        private static byte[] WriteCustomProperties(DocumentPropertyCollection properties)
+        {
+            int pid = 2;
+            var xProperties = new XElement(_custom + "Properties", new XAttribute(XNamespace.Xmlns + "vt", _vt));
+            foreach (DocumentPropertyItem item in properties)
+            {
+                XElement xValue;
+                switch (item.Type)
+                {
+                    case MsoDocProperties.msoPropertyTypeNumber:
+                        xValue = new XElement(_vt + "i4", Convert.ToInt32(item.Value).ToString(CultureInfo.InvariantCulture));
+                        break;
+                    case MsoDocProperties.msoPropertyTypeFloat:
+                        xValue = new XElement(_vt + "r8", Convert.ToDouble(item.Value).ToString("R", CultureInfo.InvariantCulture));
+                        break;
+                    case MsoDocProperties.msoPropertyTypeBoolean:
+                        xValue = new XElement(_vt + "bool", Convert.ToBoolean(item.Value) ? "true" : "false");
+                        break;
+                    case MsoDocProperties.msoPropertyTypeDate:
+                        xValue = new XElement(_vt + "filetime", Convert.ToDateTime(item.Value).ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ssZ", CultureInfo.InvariantCulture));
+                        break;
+                    default:
+                        xValue = new XElement(_vt + "lpwstr", Convert.ToString(item.Value));
+                        break;
+                }
+
+                xProperties.Add(new XElement(_custom + "property",
+                    new XAttribute("fmtid", FormatId), new XAttribute("pid", pid++), new XAttribute("name", item.Name), xValue));
+            }
+
+            return System.Text.Encoding.UTF8.GetBytes(xProperties.ToString(SaveOptions.DisableFormatting));
+        }
+
+        private static void WritePart(Package package, Uri uri, string contentType, byte[] content)
+        {
+            if (package.PartExists(uri))
+            {
+                package.DeletePart(uri);
+            }
+
+            using (Stream stream = package.CreatePart(uri, contentType).GetStream())
+            {
+                stream.Write(content, 0, content.Length);
+            }
+        }
+
+        private static byte[] WriteWorkbook(Workbook workbook)
+        {
+            var xWorkbook = new XElement("workbook");
+            foreach (object item in workbook.SheetList)
+            {
+                if (item is Chart chart)
+                {
+                    xWorkbook.Add(new XElement("sheet", new XAttribute("name", chart.Name), new XAttribute("kind", "chart")));
+                    continue;
+                }
+
+                var sheet = (Worksheet)item;
+                var xSheet = new XElement("sheet", new XAttribute("name", sheet.Name), new XAttribute("visible", (int)sheet.Visible));
+                foreach (var entry in sheet.CellMap.OrderBy(i => i.Key.Row).ThenBy(i => i.Key.Column))
+                {
+                    Cell cell = entry.Value;
+                    var xCell = new XElement("cell", new XAttribute("r", entry.Key.Row), new XAttribute("c", entry.Key.Column),
+                        new XAttribute("nf", Convert.ToString(cell.NumberFormat, CultureInfo.InvariantCulture)),
+                        new XAttribute("ha", cell.HorizontalAlignment), new XAttribute("pattern", cell.Pattern), new XAttribute("color", cell.Color));
+                    if (cell.Formula != null)
+                    {
+                        xCell.Add(new XAttribute("f", cell.Formula));
+                    }
+                    else if (cell.Value != null)
+                    {
+                        switch (cell.Value)
+                        {
+                            case double number:
+                                xCell.Add(new XAttribute("t", "n"), number.ToString("R", CultureInfo.InvariantCulture));
+                                break;
+                            case bool flag:
+                                xCell.Add(new XAttribute("t", "b"), flag ? "1" : "0");
+                                break;
+                            case DateTime date:
+                                xCell.Add(new XAttribute("t", "d"), date.ToBinary().ToString(CultureInfo.InvariantCulture));
+                                break;
+                            default:
+                                xCell.Add(new XAttribute("t", "s"), Convert.ToString(cell.Value, CultureInfo.InvariantCulture));
+                                break;
+                        }
+                    }
+
+                    xSheet.Add(xCell);
+                }
+
+                xWorkbook.Add(xSheet);
+            }
+
+            foreach (Name name in workbook.Names)
+            {
+                xWorkbook.Add(new XElement("name", new XAttribute("name", name.Name), new XAttribute("refersTo", name.RefersTo)));
+            }
+
+            return System.Text.Encoding.UTF8.GetBytes(xWorkbook.ToString());
+        }
+    }
+}
