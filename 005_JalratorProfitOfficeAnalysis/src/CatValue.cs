@@ -30,7 +30,7 @@ namespace Jalrator.Profit.Office.Analysis
             switch (valueType)
             {
                 case CategoryValueType.Numeric:
-                    return ((decimal)value).ToString(CultureInfo.CurrentCulture);
+                    return ((decimal)value).ToString("G29", CultureInfo.CurrentCulture);
                 case CategoryValueType.Date:
                     return ((DateTime)value).ToString("d", CultureInfo.CurrentCulture);
                 default:

@@ -38,10 +38,10 @@ internal sealed class AnalysisWorkbook : IDisposable
                 Fields = new[] { Field("CODE", "Article code"), Field("NAME", "Name"), Field("AMOUNT", "Amount") },
             },
         });
-        AddFieldColumn(member, "CODE", "Data!$B$2");
-        AddFieldColumn(member, "NAME", "Data!$C$2");
-        AddFieldColumn(member, "AMOUNT", "Data!$D$2");
-        member.DataRangeReference.TargetAddress = "Data!$B$2:$D$4";
+        AddFieldColumn(member, "CODE", "Data!B2");
+        AddFieldColumn(member, "NAME", "Data!C2");
+        AddFieldColumn(member, "AMOUNT", "Data!D2");
+        member.DataRangeReference.TargetAddress = "Data!B2:D4";
         Workbook.MetaData.Members.Add(member);
 
         DataSheet = new ManagedDataSheet(Workbook, sheet.WrapReference(), member);
