@@ -170,8 +170,6 @@ namespace Microsoft.Office.Interop.Excel
             }
 
             SaveCore(fullName);
-            FullName = fullName;
-            Name = Path.GetFileName(fullName);
         }
 
         internal static bool IsSet(object value)
@@ -300,6 +298,8 @@ namespace Microsoft.Office.Interop.Excel
             }
 
             WorkbookFile.Save(this, fullName);
+            FullName = fullName;
+            Name = Path.GetFileName(fullName);
             _saved = true;
             Console.WriteLine("[Excel] saved " + fullName);
             if (Application.EnableEvents)
