@@ -127,7 +127,11 @@ namespace Microsoft.Office.Interop.Excel
             if (previous != null && EnableEvents)
             {
                 WorkbookDeactivate?.Invoke(previous);
-                OnWindowDeactivate(previous);
+                if (workbook != null)
+                {
+                    // A closing workbook's window goes once the workbook is closed (Workbook.Close).
+                    OnWindowDeactivate(previous);
+                }
             }
 
             ActiveWorkbook = workbook;

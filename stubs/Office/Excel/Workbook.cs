@@ -130,12 +130,18 @@ namespace Microsoft.Office.Interop.Excel
                 Save();
             }
 
+            bool active = Application.ActiveWorkbook == this && Application.EnableEvents;
             if (Application.ActiveWorkbook == this && Application.EnableEvents)
             {
                 Application.Activate(null);
             }
 
             Application.Workbooks.Remove(this);
+            if (active)
+            {
+                Application.OnWindowDeactivate(this);
+            }
+
             Application.Removed(this);
             Console.WriteLine("[Excel] closed " + FullName);
         }
