@@ -13,15 +13,13 @@ using Microsoft.Office.Tools.Ribbon;
 
 namespace OfficeHost
 {
-    public abstract class HostForm : MarshalByRefObject
+    public abstract class HostForm
     {
         private readonly List<LoadedAddIn> _addIns = new List<LoadedAddIn>();
         private readonly HashSet<RibbonBase> _disposedRibbons = new HashSet<RibbonBase>();
         private Dictionary<string, string> _ribbonState = new Dictionary<string, string>();
         private static readonly AsyncLocal<object> _commandWork = new AsyncLocal<object>(OnCommandWorkChanged);
         private static readonly ConcurrentDictionary<Thread, bool> _busyThreads = new ConcurrentDictionary<Thread, bool>();
-        private StringBuilder _output;
-        private TextWriter _outputWriter;
 
         /// <summary>
         /// The host form for an Office application name (excel, word, outlook); null for another.
@@ -37,53 +35,12 @@ namespace OfficeHost
             }
         }
 
-        /// <summary>
-        /// Makes the host form in an application domain of its own, as the VSTO runtime gives each
-        /// add-in one, so that a second session in the same process starts with fresh statics.
-        /// </summary>
-        public static HostForm CreateInNewDomain(string application, string baseDirectory)
-        {
-            AppDomain domain = AppDomain.CreateDomain("OfficeHost " + application, null, new AppDomainSetup
-            {
-                ApplicationBase = baseDirectory,
-                ConfigurationFile = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile,
-            });
-            var factory = (Factory)domain.CreateInstanceAndUnwrap(typeof(Factory).Assembly.FullName, typeof(Factory).FullName);
-            return factory.Create(application);
-        }
-
         public bool Quitted { get; private set; }
 
         /// <summary>
         /// The Office application object the add-ins are given.
         /// </summary>
         protected abstract object Application { get; }
-
-        public override object InitializeLifetimeService()
-        {
-            return null;
-        }
-
-        /// <summary>
-        /// From now on what the host and the add-ins write to the console is also kept, for Output.
-        /// </summary>
-        public void CaptureOutput()
-        {
-            _output = new StringBuilder();
-            _outputWriter = TextWriter.Synchronized(new TeeWriter(Console.Out, new StringWriter(_output)));
-            Console.SetOut(_outputWriter);
-        }
-
-        public string Output
-        {
-            get
-            {
-                lock (_outputWriter)
-                {
-                    return _output.ToString();
-                }
-            }
-        }
 
         public void StartAddIn(string assemblyPath)
         {
@@ -445,52 +402,6 @@ namespace OfficeHost
             }
 
             return words.ToArray();
-        }
-
-        /// <summary>
-        /// Makes a host form inside another application domain.
-        /// </summary>
-        private class Factory : MarshalByRefObject
-        {
-            public HostForm Create(string application)
-            {
-                return HostForm.Create(application);
-            }
-        }
-
-        private class TeeWriter : TextWriter
-        {
-            private readonly TextWriter _first;
-            private readonly TextWriter _second;
-
-            public TeeWriter(TextWriter first, TextWriter second)
-            {
-                _first = first;
-                _second = second;
-            }
-
-            public override Encoding Encoding
-            {
-                get { return _first.Encoding; }
-            }
-
-            public override void Write(char value)
-            {
-                _first.Write(value);
-                _second.Write(value);
-            }
-
-            public override void Write(string value)
-            {
-                _first.Write(value);
-                _second.Write(value);
-            }
-
-            public override void Flush()
-            {
-                _first.Flush();
-                _second.Flush();
-            }
         }
     }
 }
