@@ -2,6 +2,7 @@
 // stops, their ribbons (shown, clicked by control name) and the typed commands that drive it. The
 // Excel, Word and Outlook forms add their own documents and commands.
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
@@ -12,14 +13,14 @@ using Microsoft.Office.Tools.Ribbon;
 
 namespace OfficeHost
 {
-    public abstract class HostForm : MarshalByRefObject
+    public abstract class HostForm
     {
         private readonly List<LoadedAddIn> _addIns = new List<LoadedAddIn>();
         private readonly HashSet<RibbonBase> _disposedRibbons = new HashSet<RibbonBase>();
         private readonly List<XmlRibbon> _xmlRibbons = new List<XmlRibbon>();
         private Dictionary<string, string> _ribbonState = new Dictionary<string, string>();
-        private StringBuilder _output;
-        private TextWriter _outputWriter;
+        private static readonly AsyncLocal<object> _commandWork = new AsyncLocal<object>(OnCommandWorkChanged);
+        private static readonly ConcurrentDictionary<Thread, bool> _busyThreads = new ConcurrentDictionary<Thread, bool>();
 
         /// <summary>
         /// The host form for an Office application name (excel, word, outlook); null for another.
@@ -37,21 +38,6 @@ namespace OfficeHost
             }
         }
 
-        /// <summary>
-        /// Makes the host form in an application domain of its own, as the VSTO runtime gives each
-        /// add-in one, so that a second session in the same process starts with fresh statics.
-        /// </summary>
-        public static HostForm CreateInNewDomain(string application, string baseDirectory)
-        {
-            AppDomain domain = AppDomain.CreateDomain("OfficeHost " + application, null, new AppDomainSetup
-            {
-                ApplicationBase = baseDirectory,
-                ConfigurationFile = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile,
-            });
-            var factory = (Factory)domain.CreateInstanceAndUnwrap(typeof(Factory).Assembly.FullName, typeof(Factory).FullName);
-            return factory.Create(application);
-        }
-
         public bool Quitted { get; private set; }
 
         /// <summary>
@@ -65,32 +51,6 @@ namespace OfficeHost
         protected virtual Tuple<string, object> RibbonWindow
         {
             get { return Tuple.Create<string, object>(null, Application); }
-        }
-
-        public override object InitializeLifetimeService()
-        {
-            return null;
-        }
-
-        /// <summary>
-        /// From now on what the host and the add-ins write to the console is also kept, for Output.
-        /// </summary>
-        public void CaptureOutput()
-        {
-            _output = new StringBuilder();
-            _outputWriter = TextWriter.Synchronized(new TeeWriter(Console.Out, new StringWriter(_output)));
-            Console.SetOut(_outputWriter);
-        }
-
-        public string Output
-        {
-            get
-            {
-                lock (_outputWriter)
-                {
-                    return _output.ToString();
-                }
-            }
         }
 
         public void StartAddIn(string assemblyPath)
@@ -129,6 +89,7 @@ namespace OfficeHost
 
             string verb = words[0].ToLowerInvariant();
             string[] args = words.Skip(1).ToArray();
+            _commandWork.Value = new object();
             try
             {
                 switch (verb)
@@ -160,6 +121,10 @@ namespace OfficeHost
             catch (Exception ex)
             {
                 Console.WriteLine("[host] " + verb + " failed: " + ex.GetType().Name + ": " + ex.Message);
+            }
+            finally
+            {
+                _commandWork.Value = null;
             }
 
             ShowRibbonChanges();
@@ -284,19 +249,16 @@ namespace OfficeHost
         }
 
         /// <summary>
-        /// The add-ins' commands run in the background (Task.Run): this waits until the thread pool
-        /// has no work left for a moment, or a minute has passed.
+        /// The add-ins' commands run in the background (Task.Run): this waits until no thread runs
+        /// work that a command started, for a moment, or until a minute has passed.
         /// </summary>
         private static void WaitForAddIns()
         {
-            int own = Thread.CurrentThread.IsThreadPoolThread ? 1 : 0;
             Stopwatch stopwatch = Stopwatch.StartNew();
             int idleChecks = 0;
             while (idleChecks < 6)
             {
-                ThreadPool.GetAvailableThreads(out int workers, out int ports);
-                ThreadPool.GetMaxThreads(out int maxWorkers, out int maxPorts);
-                idleChecks = maxWorkers - workers + maxPorts - ports <= own ? idleChecks + 1 : 0;
+                idleChecks = _busyThreads.Keys.Any(t => t.IsAlive) ? 0 : idleChecks + 1;
                 if (stopwatch.Elapsed > TimeSpan.FromMinutes(1))
                 {
                     Console.WriteLine("[host] the add-ins are still busy");
@@ -304,6 +266,29 @@ namespace OfficeHost
                 }
 
                 Thread.Sleep(50);
+            }
+        }
+
+        /// <summary>
+        /// Keeps the threads that run work started from a command: the command's execution context
+        /// carries a marker that flows into the tasks it starts. Only pool threads count: a thread of
+        /// its own (a window's, a timer's) may live on after the work is done. A thread that died
+        /// with the work unfinished no longer counts.
+        /// </summary>
+        private static void OnCommandWorkChanged(AsyncLocalValueChangedArgs<object> e)
+        {
+            if (!e.ThreadContextChanged || !Thread.CurrentThread.IsThreadPoolThread)
+            {
+                return;
+            }
+
+            if (e.CurrentValue != null && e.PreviousValue == null)
+            {
+                _busyThreads[Thread.CurrentThread] = true;
+            }
+            else if (e.CurrentValue == null && e.PreviousValue != null)
+            {
+                _busyThreads.TryRemove(Thread.CurrentThread, out bool _);
             }
         }
 
@@ -453,52 +438,6 @@ namespace OfficeHost
             }
 
             return words.ToArray();
-        }
-
-        /// <summary>
-        /// Makes a host form inside another application domain.
-        /// </summary>
-        private class Factory : MarshalByRefObject
-        {
-            public HostForm Create(string application)
-            {
-                return HostForm.Create(application);
-            }
-        }
-
-        private class TeeWriter : TextWriter
-        {
-            private readonly TextWriter _first;
-            private readonly TextWriter _second;
-
-            public TeeWriter(TextWriter first, TextWriter second)
-            {
-                _first = first;
-                _second = second;
-            }
-
-            public override Encoding Encoding
-            {
-                get { return _first.Encoding; }
-            }
-
-            public override void Write(char value)
-            {
-                _first.Write(value);
-                _second.Write(value);
-            }
-
-            public override void Write(string value)
-            {
-                _first.Write(value);
-                _second.Write(value);
-            }
-
-            public override void Flush()
-            {
-                _first.Flush();
-                _second.Flush();
-            }
         }
     }
 }

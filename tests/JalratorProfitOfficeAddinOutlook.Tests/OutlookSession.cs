@@ -1,121 +1,139 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Runtime.Serialization;
 using Jalrator.Profit.Office.Client;
-using OfficeHost;
-using Xunit;
-
-// The sessions share the process environment (XDG_CONFIG_HOME), so they run one at a time.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace JalratorProfitOfficeAddinOutlook.Tests
 {
     /// <summary>
-    /// The add-in started in the stand-in Outlook (in an application domain of its own), with
-    /// PCCSettings.xml holding the given environments.
+    /// Runs Outlook in OfficeHost with the add-in, as a user does, on a PCCSettings.xml with the
+    /// given environments in a temporary application-data folder of its own.
     /// </summary>
     internal sealed class OutlookSession
     {
-        private static Process _xvfb;
+        private static readonly object DisplayLock = new object();
+        private static string _display;
 
         public OutlookSession(params EnvironmentSetting[] environments)
         {
-            EnsureDisplay();
-            ConfigFolder = Path.Combine(Path.GetTempPath(), "outlook-addin-" + Guid.NewGuid().ToString("N"));
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", ConfigFolder);
+            Folder = Path.Combine(Path.GetTempPath(), "o003-" + Guid.NewGuid().ToString("N"));
             var settings = new PCCSettings();
             foreach (EnvironmentSetting environment in environments)
             {
                 settings.EnvironmentSettings.Add(environment.EnvironmentId, environment);
             }
 
+            // Under Mono the application-data folder is $XDG_CONFIG_HOME.
             Directory.CreateDirectory(SettingsFolder);
             using (FileStream file = File.Create(Path.Combine(SettingsFolder, "PCCSettings.xml")))
             {
                 new DataContractSerializer(typeof(PCCSettings)).WriteObject(file, settings);
             }
-
-            string folder = AppDomain.CurrentDomain.BaseDirectory;
-            Host = HostForm.CreateInNewDomain("outlook", folder);
-            Host.CaptureOutput();
-            Host.StartAddIn(Path.Combine(folder, "JalratorProfitOfficeAddinOutlook.dll"));
         }
 
-        public HostForm Host { get; }
-
-        public string ConfigFolder { get; }
+        public string Folder { get; }
 
         public string SettingsFolder
         {
-            get { return Path.Combine(ConfigFolder, "Jalrator Software", "OSCSettings"); }
+            get { return Path.Combine(Folder, "Jalrator Software", "OSCSettings"); }
         }
 
         /// <summary>
-        /// Runs the commands and gives what they printed.
+        /// Starts OfficeHost.exe outlook JalratorProfitOfficeAddinOutlook.dll, types the commands and
+        /// quit, and returns what it printed.
         /// </summary>
         public string Run(params string[] commands)
         {
-            int start = Host.Output.Length;
-            foreach (string command in commands)
+            string baseDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            string host = Path.Combine(baseDirectory, "OfficeHost.exe");
+            string arguments = "outlook \"" + Path.Combine(baseDirectory, "JalratorProfitOfficeAddinOutlook.dll") + "\"";
+            bool mono = Type.GetType("Mono.Runtime") != null;
+            var start = new ProcessStartInfo(mono ? "mono" : host, mono ? "\"" + host + "\" " + arguments : arguments)
             {
-                Host.Execute(command);
+                UseShellExecute = false,
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                WorkingDirectory = Folder,
+            };
+            start.EnvironmentVariables["XDG_CONFIG_HOME"] = Folder;
+            if (mono)
+            {
+                // The progress window is a Windows Forms window.
+                start.EnvironmentVariables["DISPLAY"] = Display();
             }
 
-            return Host.Output.Substring(start);
+            using (Process process = Process.Start(start))
+            {
+                process.StandardInput.WriteLine(string.Join("\n", commands) + "\nquit");
+                process.StandardInput.Close();
+                string output = process.StandardOutput.ReadToEnd();
+                process.WaitForExit();
+                return output.Replace("\r", string.Empty);
+            }
         }
 
         /// <summary>
-        /// What the output last showed of a ribbon control (or "group ID"): label, image, state.
+        /// What a command printed, from its echo up to the next command.
+        /// </summary>
+        public static string After(string output, string command)
+        {
+            int start = output.IndexOf("> " + command + "\n", StringComparison.Ordinal);
+            int end = output.IndexOf("\n> ", start + 1, StringComparison.Ordinal);
+            return output.Substring(start, (end < 0 ? output.Length : end) - start);
+        }
+
+        /// <summary>
+        /// What the output last showed of a ribbon control: label, image, state.
         /// </summary>
         public static string Shown(string output, string control)
         {
-            string shown = null;
-            foreach (string line in output.Split('\n'))
-            {
-                string text = line.TrimEnd('\r');
-                if (text.StartsWith("[ribbon] "))
-                {
-                    text = text.Substring(9).TrimStart();
-                    if (text.StartsWith(control + " "))
-                    {
-                        shown = text.Substring(control.Length + 1);
-                        shown = shown.StartsWith("now ") ? shown.Substring(4) : shown;
-                    }
-                }
-            }
-
-            return shown;
+            return output.Split('\n')
+                .Where(l => l.StartsWith("[ribbon] "))
+                .Select(l => l.Substring(9).TrimStart())
+                .Where(l => l.StartsWith(control + " "))
+                .Select(l => l.Substring(control.Length + 1))
+                .Select(l => l.StartsWith("now ") ? l.Substring(4) : l)
+                .LastOrDefault();
         }
 
-        public static EnvironmentSetting Env(string id, string site = "http://127.0.0.1:1/insite")
+        public static EnvironmentSetting Env(string id, string site = "http://127.0.0.1:9/insite/")
         {
             return new EnvironmentSetting { EnvironmentId = id, InsiteSite = site };
         }
 
         /// <summary>
-        /// The progress window is a Windows Forms window: without a display one is started (Xvfb).
+        /// $DISPLAY, or else a display of an Xvfb started here, which ends with the test process.
         /// </summary>
-        private static void EnsureDisplay()
+        private static string Display()
         {
-            if (!string.IsNullOrEmpty(System.Environment.GetEnvironmentVariable("DISPLAY")) || _xvfb != null)
+            lock (DisplayLock)
             {
-                return;
-            }
+                if (_display == null)
+                {
+                    _display = Environment.GetEnvironmentVariable("DISPLAY");
+                }
 
-            int display = 90;
-            while (File.Exists("/tmp/.X" + display + "-lock"))
-            {
-                display++;
-            }
+                if (string.IsNullOrEmpty(_display))
+                {
+                    int number = 90;
+                    while (File.Exists("/tmp/.X" + number + "-lock"))
+                    {
+                        number++;
+                    }
 
-            // Xvfb ends with the test process.
-            string script = "Xvfb :" + display + " -nolisten tcp & x=$!; while kill -0 " + Process.GetCurrentProcess().Id + " 2>/dev/null; do sleep 1; done; kill $x";
-            _xvfb = Process.Start(new ProcessStartInfo("sh", "-c \"" + script + "\"") { UseShellExecute = false });
-            System.Environment.SetEnvironmentVariable("DISPLAY", ":" + display);
-            for (int i = 0; i < 50 && !File.Exists("/tmp/.X11-unix/X" + display); i++)
-            {
-                System.Threading.Thread.Sleep(100);
+                    string script = "Xvfb :" + number + " -nolisten tcp & x=$!; while kill -0 " + Process.GetCurrentProcess().Id + " 2>/dev/null; do sleep 1; done; kill $x";
+                    Process.Start(new ProcessStartInfo("sh", "-c \"" + script + "\"") { UseShellExecute = false });
+                    for (int i = 0; i < 50 && !File.Exists("/tmp/.X11-unix/X" + number); i++)
+                    {
+                        System.Threading.Thread.Sleep(100);
+                    }
+
+                    _display = ":" + number;
+                }
+
+                return _display;
             }
         }
     }

@@ -9,8 +9,7 @@ namespace JalratorProfitOfficeAddinOutlook.Tests
         [Fact]
         public void RibbonShowsSaveToggleAndEnvironmentListWithSeveralEnvironments()
         {
-            var outlook = new OutlookSession(Env("Alpha"), Env("Beta"), Env("NoSite", string.Empty));
-            string output = outlook.Run("ribbon");
+            string output = new OutlookSession(Env("Alpha"), Env("Beta"), Env("NoSite", string.Empty)).Run("ribbon");
 
             Assert.EndsWith("image 32x32 #00A000", Shown(output, "SendToProfit"));
             Assert.Equal("'Opslaan na verzenden' image 32x32 #808080 not pressed", Shown(output, "toggleSaveAfterSend"));
@@ -21,20 +20,21 @@ namespace JalratorProfitOfficeAddinOutlook.Tests
         [Fact]
         public void WithoutEnvironmentsOnlyTheNoEnvironmentButtonShows()
         {
-            var outlook = new OutlookSession(Env("NoSite", string.Empty));
-            string output = outlook.Run("ribbon");
+            string output = new OutlookSession(Env("NoSite", string.Empty)).Run("ribbon", "click SendToProfit");
 
-            Assert.EndsWith(" hidden", Shown(output, "SendToProfit"));
-            Assert.EndsWith(" hidden", Shown(output, "toggleSaveAfterSend"));
-            Assert.Equal("'Omgeving' [] hidden", Shown(output, "dropDownEnvironment"));
-            Assert.EndsWith("image 32x32 #808080 disabled", Shown(output, "SendToProfitNoEnvironment"));
-            Assert.Contains("SendToProfit is not shown or not enabled", outlook.Run("click SendToProfit"));
+            string ribbon = After(output, "ribbon");
+            Assert.EndsWith(" hidden", Shown(ribbon, "SendToProfit"));
+            Assert.EndsWith(" hidden", Shown(ribbon, "toggleSaveAfterSend"));
+            Assert.Equal("'Omgeving' [] hidden", Shown(ribbon, "dropDownEnvironment"));
+            Assert.EndsWith("image 32x32 #808080 disabled", Shown(ribbon, "SendToProfitNoEnvironment"));
+            Assert.Contains("SendToProfit is not shown or not enabled", After(output, "click SendToProfit"));
         }
 
         [Fact]
         public void ChoosingAnEnvironmentInTheDropdownIsKeptInTheSettings()
         {
             var outlook = new OutlookSession(Env("Alpha"), Env("Beta"));
+
             string output = outlook.Run("click dropDownEnvironment Beta");
 
             Assert.Equal("'Omgeving' [Alpha, *Beta*]", Shown(output, "dropDownEnvironment"));
@@ -44,16 +44,14 @@ namespace JalratorProfitOfficeAddinOutlook.Tests
         [Fact]
         public void ToggleMarksTheSelectedMailAndClearsTheMarkAgain()
         {
-            var outlook = new OutlookSession(Env("Alpha"));
-            outlook.Run("mail subject=Draft to=\"Ann <ann@example.org>\"", "select 1");
+            string output = new OutlookSession(Env("Alpha")).Run(
+                "mail subject=Draft to=\"Ann <ann@example.org>\"", "select 1", "click toggleSaveAfterSend", "show 1", "click toggleSaveAfterSend", "show 1");
 
-            string on = outlook.Run("click toggleSaveAfterSend", "show 1");
-            string off = outlook.Run("click toggleSaveAfterSend", "show 1");
-
-            Assert.Equal("'Opslaan na verzenden' image 32x32 #00A000 pressed", Shown(on, "toggleSaveAfterSend"));
-            Assert.Contains("user property PCCUserProperty = save", on);
-            Assert.Equal("'Opslaan na verzenden' image 32x32 #808080 not pressed", Shown(off, "toggleSaveAfterSend"));
-            Assert.DoesNotContain("user property", off);
+            string[] parts = output.Split(new[] { "> click toggleSaveAfterSend\n" }, System.StringSplitOptions.None);
+            Assert.Equal("'Opslaan na verzenden' image 32x32 #00A000 pressed", Shown(parts[1], "toggleSaveAfterSend"));
+            Assert.Contains("user property PCCUserProperty = save", parts[1]);
+            Assert.Equal("'Opslaan na verzenden' image 32x32 #808080 not pressed", Shown(parts[2], "toggleSaveAfterSend"));
+            Assert.DoesNotContain("user property", parts[2]);
         }
     }
 }
