@@ -1,0 +1,47 @@
+// Stand-in for the Profit server as a whole: starts the SOAP services, the REST services and
+// the InSite pages on 127.0.0.1 at one port, working on one data folder.
+using System;
+using System.Collections.Generic;
+using System.ServiceModel;
+
+namespace ProfitServer
+{
+    public class Server : IDisposable
+    {
+        private readonly List<ServiceHost> _hosts = new List<ServiceHost>();
+        private WebServer _web;
+
+        public Server(int port, string dataFolder)
+        {
+            Store = new DataStore(dataFolder, "http://127.0.0.1:" + port + "/");
+        }
+
+        public DataStore Store { get; }
+
+        public void Start()
+        {
+            _web = new WebServer(Store);
+            _web.Start();
+            // SOAP services: see Soap/SoapHosting.cs
+            SoapHosting.Open(Store, _hosts);
+        }
+
+        public void Dispose()
+        {
+            foreach (var host in _hosts)
+            {
+                try
+                {
+                    host.Close();
+                }
+                catch (Exception)
+                {
+                    host.Abort();
+                }
+            }
+
+            _hosts.Clear();
+            _web?.Dispose();
+        }
+    }
+}
