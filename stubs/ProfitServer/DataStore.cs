@@ -10,7 +10,7 @@ using System.Text;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
-namespace ProfitServer
+namespace Jalrator.ProfitServer
 {
     public class DataStore
     {
@@ -34,6 +34,8 @@ namespace ProfitServer
         public string InsiteUrl => BaseUrl + "insite/";
 
         public string RestUrl => BaseUrl + "ProfitRestServices/";
+
+        public HubTickets HubTickets { get; } = new HubTickets();
 
         /// <summary>Set by the notification hub when it starts; handed out in hub tickets.</summary>
         public string HubEndpointUrl { get; set; }
@@ -92,6 +94,19 @@ namespace ProfitServer
             }
         }
 
+        /// <summary>Adds a new one-time password to the user's list and returns it.</summary>
+        public string CreateOtp(string user)
+        {
+            lock (_lock)
+            {
+                var users = ReadJson("users.json");
+                var otp = "OTP-" + NewId().Substring(0, 8);
+                ((JArray)users[user]["OneTimePasswords"]).Add(otp);
+                WriteJson("users.json", users);
+                return otp;
+            }
+        }
+
         public bool DeleteToken(string token)
         {
             lock (_lock)
@@ -114,6 +129,18 @@ namespace ProfitServer
             var folder = Directory.CreateDirectory(Path.Combine(Folder, "files", "upload", fileId)).FullName;
             File.WriteAllBytes(Path.Combine(folder, SafeName(fileName)), data);
             return fileId;
+        }
+
+        /// <summary>Stores (replaces) the file of files/{appConnectorId}/{itemId}/.</summary>
+        public void StoreFile(string appConnectorId, string itemId, string fileName, byte[] data)
+        {
+            var folder = Path.Combine(Folder, "files", SafeId(appConnectorId), SafeId(itemId));
+            if (Directory.Exists(folder))
+            {
+                Directory.Delete(folder, true);
+            }
+
+            File.WriteAllBytes(Path.Combine(Directory.CreateDirectory(folder).FullName, SafeName(fileName)), data);
         }
 
         /// <summary>The single file in files/{appConnectorId}/{itemId}/, or null.</summary>
@@ -375,6 +402,8 @@ namespace ProfitServer
                 return string.Concat(md5.ComputeHash(data).Select(b => b.ToString("x2")));
             }
         }
+
+        private static string SafeId(string id) => new string((id ?? "").Where(c => char.IsLetterOrDigit(c) || c == '-' || c == '_').DefaultIfEmpty('_').ToArray());
 
         private static bool IsSafeId(string id) => !string.IsNullOrEmpty(id) && id.All(c => char.IsLetterOrDigit(c) || c == '-' || c == '_');
 

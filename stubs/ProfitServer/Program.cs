@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 
-namespace ProfitServer
+namespace Jalrator.ProfitServer
 {
     public static class Program
     {

@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.ServiceModel;
 
-namespace ProfitServer
+namespace Jalrator.ProfitServer
 {
     public class Server : IDisposable
     {

@@ -10,7 +10,7 @@ using System.Threading;
 using System.Xml.Linq;
 using Newtonsoft.Json.Linq;
 
-namespace ProfitServer
+namespace Jalrator.ProfitServer
 {
     public class WebServer : IDisposable
     {
