@@ -25,11 +25,10 @@ namespace Jalrator.ProfitServer
             {
                 server.Start();
 
-                // The notification hub (stubs/ProfitServer/Hub) is started here, next to the
-                // services; it sets server.Store.HubEndpointUrl for the hub tickets.
+                // Commands for the notification hub (stubs/ProfitServer/Hub) are added to Commands here.
 
-                Console.WriteLine("Profit server stand-in at {0} (SOAP), {1} (REST), {2} (InSite), data {3}",
-                    server.Store.BaseUrl, server.Store.RestUrl, server.Store.InsiteUrl, server.Store.Folder);
+                Console.WriteLine("Profit server stand-in at {0} (SOAP), {1} (REST), {2} (InSite), {3} (notification hub), data {4}",
+                    server.Store.BaseUrl, server.Store.RestUrl, server.Store.InsiteUrl, server.Store.HubEndpointUrl, server.Store.Folder);
                 Console.CancelKeyPress += (s, e) => { e.Cancel = true; exit.Set(); };
                 new Thread(() => ReadCommands(server)) { IsBackground = true }.Start();
                 exit.WaitOne();

@@ -10,6 +10,7 @@ namespace Jalrator.ProfitServer
     {
         private readonly List<ServiceHost> _hosts = new List<ServiceHost>();
         private WebServer _web;
+        private Hub.NotificationHubServer _hub;
 
         public Server(int port, string dataFolder)
         {
@@ -24,7 +25,12 @@ namespace Jalrator.ProfitServer
             _web.Start();
             // SOAP services: see Soap/SoapHosting.cs
             SoapHosting.Open(Store, _hosts);
+            // Notification hub (Hub/), on a free port of its own; hub tickets name its endpoint.
+            _hub = new Hub.NotificationHubServer(0, Store.HubTickets.Check);
+            Store.HubEndpointUrl = _hub.EndpointUrl;
         }
+
+        public Hub.NotificationHubServer Hub => _hub;
 
         public void Dispose()
         {
@@ -42,6 +48,7 @@ namespace Jalrator.ProfitServer
 
             _hosts.Clear();
             _web?.Dispose();
+            _hub?.Dispose();
         }
     }
 }
