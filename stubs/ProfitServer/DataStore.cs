@@ -208,18 +208,19 @@ namespace Jalrator.ProfitServer
         /// <summary>Stores the assembled content as an upload and removes the chunked file.</summary>
         public string FinishFileUpload(string id, string fileName)
         {
-            var content = Path.Combine(ChunkFolder(id), "content");
-            if (!File.Exists(content))
-            {
-                throw new ProfitException("Chunked file " + id + " has not been finished.");
-            }
-
-            var fileId = StoreUpload(File.ReadAllBytes(content), fileName ?? (string)ChunkInfo(id)["FileName"]);
+            var fileId = StoreUpload(ChunkedFileContent(id), fileName ?? ChunkedFileName(id));
             DeleteChunkedFile(id);
             return fileId;
         }
 
-        public string ChunkedFileName(string id) => (string)ChunkInfo(id)["FileName"];
+        public string ChunkedFileName(string id) => Path.GetFileName((string)ChunkInfo(id)["FileName"]);
+
+        /// <summary>The content of a finished chunked file.</summary>
+        public byte[] ChunkedFileContent(string id)
+        {
+            var content = Path.Combine(ChunkFolder(id), "content");
+            return File.Exists(content) ? File.ReadAllBytes(content) : throw new ProfitException("Chunked file " + id + " has not been finished.");
+        }
 
         public void DeleteChunkedFile(string id)
         {

@@ -129,13 +129,25 @@ namespace Jalrator.ProfitServer
             return new UpdateSubjectAttachmentResponse { Body = new UpdateSubjectAttachmentResponseBody() };
         }
 
-        /// <summary>Stores the uploaded file as the fiscal report under files/fiscalreport/{reportGuid}/.</summary>
+        /// <summary>
+        /// Stores the finished chunked file (or an upload of that id) as the fiscal report under
+        /// files/fiscalreport/{reportGuid}/.
+        /// </summary>
         public UpdateFiscalReportResponse UpdateFiscalReport(UpdateFiscalReportRequest request)
         {
             var body = request.Body;
             User(body.userToken);
-            var upload = _store.GetUpload(body.chunkedFileId) ?? throw new ProfitException("Unknown file " + body.chunkedFileId + ".");
-            _store.StoreFile("fiscalreport", body.reportGuid, Path.GetFileName(upload), File.ReadAllBytes(upload));
+            var upload = _store.GetUpload(body.chunkedFileId);
+            if (upload != null)
+            {
+                _store.StoreFile("fiscalreport", body.reportGuid, Path.GetFileName(upload), File.ReadAllBytes(upload));
+            }
+            else
+            {
+                _store.StoreFile("fiscalreport", body.reportGuid, _store.ChunkedFileName(body.chunkedFileId), _store.ChunkedFileContent(body.chunkedFileId));
+                _store.DeleteChunkedFile(body.chunkedFileId);
+            }
+
             return new UpdateFiscalReportResponse { Body = new UpdateFiscalReportResponseBody() };
         }
 
