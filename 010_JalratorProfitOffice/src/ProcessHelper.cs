@@ -1,3 +1,4 @@
+using System;
 using System.Diagnostics;
 using System.IO;
 using System.Reflection;
@@ -19,6 +20,18 @@ namespace Jalrator.Profit.Office
             }
 
             return _processTitle;
+        }
+
+        /// <summary>
+        /// Opens a document or URL with the shell's default handler. Off Windows (Mono) that is
+        /// xdg-open, called directly since Mono's shell execute does not reach it.
+        /// </summary>
+        public static Process Open(string pathOrUrl)
+        {
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                return Process.Start(pathOrUrl);
+
+            return Process.Start("xdg-open", "\"" + pathOrUrl + "\"");
         }
 
         /// <summary>

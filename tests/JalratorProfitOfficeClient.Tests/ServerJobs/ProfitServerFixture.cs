@@ -63,6 +63,15 @@ public class ProfitServerFixture : IDisposable
     /// <summary>The page at the URL, as xdg-open fetches it.</summary>
     public string Fetch(string url) => new WebClient().DownloadString(url);
 
+    /// <summary>Waits for the xdg-open stand-in (it runs apart from the caller) to log the URL.</summary>
+    public bool WasOpened(string url)
+    {
+        for (int i = 0; i < 100; i++, System.Threading.Thread.Sleep(100))
+            if (File.Exists(XdgOpenLog) && File.ReadAllText(XdgOpenLog).Contains("end-url " + url + " rc=0"))
+                return true;
+        return false;
+    }
+
     /// <summary>The id of the single upload holding a file of that name, or null.</summary>
     public string UploadIdOf(string fileName)
     {

@@ -18,7 +18,7 @@ public class SaveNewTests : IClassFixture<ProfitServerFixture>
 
     /// <summary>
     /// A file up to 5 MiB goes up whole, a larger one in chunks; then the savefile page for the
-    /// new file id is opened (Mono 6.8 cannot start a URL: then the command reports that step).
+    /// new file id is opened.
     /// </summary>
     [Theory]
     [InlineData("Brief.txt", 1000)]
@@ -34,10 +34,8 @@ public class SaveNewTests : IClassFixture<ProfitServerFixture>
         Assert.NotNull(fileId);
         Assert.Equal(content, File.ReadAllBytes(_server.Store.GetUpload(fileId)));
         var url = _server.Store.InsiteUrl + "savefile?fileiddata=" + fileId;
-        if (error == null)
-            Assert.Contains("open-url " + url, File.ReadAllText(_server.XdgOpenLog));
-        else
-            Assert.Equal(AddinSR.OpenBrowserFailed, error.Message);
+        Assert.Null(error);
+        Assert.True(_server.WasOpened(url));
         var page = _server.Fetch(url);
         Assert.Contains(fileName, page);
         Assert.Contains(size.ToString(), page);

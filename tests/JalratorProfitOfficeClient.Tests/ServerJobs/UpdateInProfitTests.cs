@@ -53,10 +53,8 @@ public class UpdateInProfitTests : IClassFixture<ProfitServerFixture>
         var fields = XDocument.Load(_server.Store.GetUpload(fieldsId));
         Assert.Equal(fileId, fields.Descendants("Field").Single(f => (string)f.Attribute("id") == "FiId").Value);
         var url = _server.Store.InsiteUrl + "dossier/correspondentie?poc=1&fileiddata=" + fieldsId;
-        if (error == null)
-            Assert.Contains("open-url " + url, File.ReadAllText(_server.XdgOpenLog));
-        else
-            Assert.Equal(AddinSR.OpenBrowserFailed, error.Message);
+        Assert.Null(error);
+        Assert.True(_server.WasOpened(url));
         var page = _server.Fetch(url);
         Assert.Contains("Correspondentie", page);
         Assert.Contains("Aangifte 2026", page);

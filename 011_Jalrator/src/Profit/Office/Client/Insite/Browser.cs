@@ -17,7 +17,7 @@ namespace Jalrator.Profit.Office.Client.Insite
         /// </summary>
         public static void Open(string url)
         {
-            Process.Start(url);
+            ProcessHelper.Open(url);
         }
 
         public static void OpenSaveEmailPage(EnvironmentSetting settings, string result)
@@ -26,7 +26,7 @@ namespace Jalrator.Profit.Office.Client.Insite
             var url = UrlHelper.AddSlash(settings.InsiteSite) + "saveemail" +
                 "?fileiddata=" + result;
 
-            Process.Start(url);
+            ProcessHelper.Open(url);
         }
 
         public static void OpenSaveFilePage(EnvironmentSetting settings, string dataid)
@@ -34,7 +34,7 @@ namespace Jalrator.Profit.Office.Client.Insite
             var url = UrlHelper.AddSlash(settings.InsiteSite) + "savefile" +
                 "?fileiddata=" + dataid;
 
-            Process.Start(url);
+            ProcessHelper.Open(url);
         }
     }
 }
