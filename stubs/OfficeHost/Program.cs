@@ -17,7 +17,12 @@ namespace OfficeHost
             }
 
             AppDomain.CurrentDomain.UnhandledException += (sender, e) =>
-                Console.WriteLine("[host] an add-in thread failed: " + ((Exception)e.ExceptionObject).GetBaseException().Message);
+            {
+                string message = ((Exception)e.ExceptionObject).GetBaseException().Message;
+                Console.WriteLine(message.Contains("PresentationFramework")
+                    ? "[host] an add-in window (WPF) cannot be shown under Mono; the add-in's log has what it would show"
+                    : "[host] an add-in thread failed: " + message);
+            };
 
             foreach (string addIn in args.Skip(1))
             {
