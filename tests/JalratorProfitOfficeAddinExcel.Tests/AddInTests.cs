@@ -7,9 +7,9 @@ public class AddInTests
     [Fact]
     public void RibbonShowsSaveForANewWorkbookAndUpdateForALinkedOne()
     {
-        using (var excel = new OfficeHostRun(OfficeHostRun.Environment("ENV1", "http://127.0.0.1:9")))
+        using (var excel = new OfficeHostRun(OfficeHostRun.Environment("ENV1", "http://127.0.0.1:9/")))
         {
-            string linked = excel.LinkedWorkbook("ENV1", 42, 0, "FILE-1");
+            string linked = excel.LinkedWorkbook("ENV1", 42, 0, "FILE-1", "doc-token");
 
             string[] output = excel.Run("open " + linked, "new", "activate Offerte.xlsx").Split('\n');
 
@@ -21,7 +21,7 @@ public class AddInTests
     [Fact]
     public void AddInStandsDownInsideAnEmbeddingDocument()
     {
-        using (var excel = new OfficeHostRun(OfficeHostRun.Environment("ENV1", "http://127.0.0.1:9")))
+        using (var excel = new OfficeHostRun(OfficeHostRun.Environment("ENV1", "http://127.0.0.1:9/")))
         {
             string output = excel.Run("embed Document1", "new", "click saveOneButton");
 

@@ -34,14 +34,27 @@ public sealed class OfficeHostRun : IDisposable
 
     public string Folder { get; }
 
-    public static EnvironmentSetting Environment(string id, string server) => new EnvironmentSetting
+    public static EnvironmentSetting Environment(string id, string server, string userToken = null) => new EnvironmentSetting
     {
         EnvironmentId = id,
-        InsiteSite = server + "/insite/",
-        WebServiceUrl = server + "/",
-        RestServiceUrl = server + "/ProfitRestServices",
+        UserToken = userToken,
+        InsiteSite = server + "insite/",
+        WebServiceUrl = server,
+        RestServiceUrl = server + "ProfitRestServices/",
         ProxyType = ProxyType.DoNotUseProxy,
     };
+
+    /// <summary>
+    /// Whether the add-in opened the InSite page: the shell stand-in (stubs/bin/xdg-open) logs it;
+    /// Mono 6.8 cannot start a URL, and then the add-in logs that step as failed.
+    /// </summary>
+    public bool OpenedOrReportedPage(string url)
+    {
+        string opened = Path.Combine(Folder, "xdg-open.log");
+        string log = Path.Combine(Folder, WriteLog.DataFolderName, WriteLog.FileName);
+        return (File.Exists(opened) && File.ReadAllText(opened).Contains("open-url " + url))
+            || (File.Exists(log) && File.ReadAllText(log).Contains(Jalrator.Profit.Office.Addin.Client.SR.OpenBrowserFailed));
+    }
 
     /// <summary>
     /// Starts OfficeHost.exe excel JalratorProfitOfficeAddinExcel.dll, types the commands and quit,
@@ -61,6 +74,8 @@ public sealed class OfficeHostRun : IDisposable
             WorkingDirectory = Folder,
         };
         start.EnvironmentVariables["XDG_CONFIG_HOME"] = Folder;
+        start.EnvironmentVariables["XDG_OPEN_LOG"] = Path.Combine(Folder, "xdg-open.log");
+        start.EnvironmentVariables["PATH"] = ShellStandIn() + Path.PathSeparator + System.Environment.GetEnvironmentVariable("PATH");
         using (Process process = Process.Start(start))
         {
             process.StandardInput.WriteLine(string.Join("\n", commands) + "\nquit");
@@ -75,12 +90,12 @@ public sealed class OfficeHostRun : IDisposable
     /// A workbook file linked to a Profit subject, as Profit hands it out: its POCProps document
     /// property holds the link and its signature.
     /// </summary>
-    public string LinkedWorkbook(string environmentId, long subjectId, long subjectTypeId, string fileId)
+    public string LinkedWorkbook(string environmentId, long subjectId, long subjectTypeId, string fileId, string documentToken)
     {
         string path = Path.Combine(Folder, "Offerte.xlsx");
         new Application().Workbooks.Add().SaveAs(path);
         string data = string.Format("D{0:X}@I{1}@D{2:X}@D{3:X}@D{4:X}@D{5:X}@D{6:X}@I{7}@I{8}@D{9:X}@D{10:X}@D{11:X}@I{12}@I{13}@{14}@L{15}@I{16}@D{17}@I{18}@I{19}~-~*",
-            1, environmentId, subjectId, subjectTypeId & 0xFFFFFFFF, 0, 0, 0, "Offerte", string.Empty, 0, 0, 0, string.Empty, "Offerte.xlsx", "H45000", string.Empty, "user", 0, fileId, "document-token");
+            1, environmentId, subjectId, subjectTypeId & 0xFFFFFFFF, 0, 0, 0, "Offerte", string.Empty, 0, 0, 0, string.Empty, "Offerte.xlsx", "H45000", string.Empty, "user", 0, fileId, documentToken);
         var signature = new StringBuilder();
         foreach (byte b in MD5.Create().ComputeHash(Encoding.Default.GetBytes(data)))
         {
@@ -93,6 +108,23 @@ public sealed class OfficeHostRun : IDisposable
         }
 
         return path;
+    }
+
+    /// <summary>
+    /// The folder of the shell stand-in (stubs/bin), found above the test's folder.
+    /// </summary>
+    private static string ShellStandIn()
+    {
+        for (var folder = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); folder != null; folder = folder.Parent)
+        {
+            string candidate = Path.Combine(folder.FullName, "stubs", "bin");
+            if (File.Exists(Path.Combine(candidate, "xdg-open")))
+            {
+                return candidate;
+            }
+        }
+
+        return string.Empty;
     }
 
     public void Dispose()
