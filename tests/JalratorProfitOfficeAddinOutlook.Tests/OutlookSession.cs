@@ -41,6 +41,14 @@ namespace JalratorProfitOfficeAddinOutlook.Tests
         }
 
         /// <summary>
+        /// What the shell stand-in (stubs/bin/xdg-open) was asked to open.
+        /// </summary>
+        public string OpenedLog
+        {
+            get { return Path.Combine(Folder, "xdg-open.log"); }
+        }
+
+        /// <summary>
         /// Starts OfficeHost.exe outlook JalratorProfitOfficeAddinOutlook.dll, types the commands and
         /// quit, and returns what it printed.
         /// </summary>
@@ -58,6 +66,8 @@ namespace JalratorProfitOfficeAddinOutlook.Tests
                 WorkingDirectory = Folder,
             };
             start.EnvironmentVariables["XDG_CONFIG_HOME"] = Folder;
+            start.EnvironmentVariables["XDG_OPEN_LOG"] = OpenedLog;
+            start.EnvironmentVariables["PATH"] = ShellStandIn() + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH");
             if (mono)
             {
                 // The progress window is a Windows Forms window.
@@ -101,6 +111,39 @@ namespace JalratorProfitOfficeAddinOutlook.Tests
         public static EnvironmentSetting Env(string id, string site = "http://127.0.0.1:9/insite/")
         {
             return new EnvironmentSetting { EnvironmentId = id, InsiteSite = site };
+        }
+
+        /// <summary>
+        /// The environment of the Profit server stand-in, as user jan.
+        /// </summary>
+        public static EnvironmentSetting Env(ProfitServerRun server)
+        {
+            return new EnvironmentSetting
+            {
+                EnvironmentId = ProfitServerRun.EnvironmentId,
+                UserName = "jan",
+                UserToken = ProfitServerRun.UserToken,
+                WebServiceUrl = server.Server.Store.BaseUrl,
+                InsiteSite = server.Server.Store.InsiteUrl,
+                RestServiceUrl = server.Server.Store.RestUrl,
+                ProxyType = Jalrator.Profit.Office.ProxyType.DoNotUseProxy,
+            };
+        }
+
+        /// <summary>
+        /// The folder of the shell stand-in (stubs/bin), found above the test's folder.
+        /// </summary>
+        private static string ShellStandIn()
+        {
+            for (var folder = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); folder != null; folder = folder.Parent)
+            {
+                if (File.Exists(Path.Combine(folder.FullName, "stubs", "bin", "xdg-open")))
+                {
+                    return Path.Combine(folder.FullName, "stubs", "bin");
+                }
+            }
+
+            return string.Empty;
         }
 
         /// <summary>
