@@ -78,9 +78,17 @@ namespace JalratorProfitOfficeAddinOutlook.Tests
             {
                 process.StandardInput.WriteLine(string.Join("\n", commands) + "\nquit");
                 process.StandardInput.Close();
-                string output = process.StandardOutput.ReadToEnd();
-                process.WaitForExit();
-                return output.Replace("\r", string.Empty);
+                var output = process.StandardOutput.ReadToEndAsync();
+                if (!process.WaitForExit(180000))
+                {
+                    // Mono writes the threads' stacks on SIGQUIT.
+                    Process.Start("kill", "-QUIT " + process.Id).WaitForExit();
+                    System.Threading.Thread.Sleep(2000);
+                    process.Kill();
+                    throw new TimeoutException("OfficeHost did not end:\n" + output.Result);
+                }
+
+                return output.Result.Replace("\r", string.Empty);
             }
         }
 
