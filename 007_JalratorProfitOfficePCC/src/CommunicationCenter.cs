@@ -1,5 +1,4 @@
 using Jalrator.NotificationHub.Client;
-using Jalrator.NotificationHub.Core;
 using Jalrator.Profit.Office.Client;
 using System;
 using System.Collections.Concurrent;
@@ -116,7 +115,8 @@ namespace Jalrator.Profit.Office.PCC
 
         private void HandleMessageClicked(object sender, EventArgs eventArgs)
         {
-            _lastNotificationMessage?.HandleClick();
+            // Only the balloon of a ready file carries its notification; other balloons do nothing.
+            (_processIcon.NotifyIcon.Tag as NotificationMessage)?.HandleClick();
         }
 
         private async Task NotificationHandlerAsync(NotificationMessage notification)

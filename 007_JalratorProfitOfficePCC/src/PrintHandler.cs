@@ -65,6 +65,12 @@ namespace Jalrator.Profit.Office.PCC
                         var settings = SettingsManager.Instance.PccSettings.GetEnvironmentSetting(printInfo.EnvironmentId);
                         string localfilePath = await FileDownloader.GetFileAsync(settings, printInfo.DownloadUrl, printInfo.FileName, true);
 
+                        // A failed download (already logged) has nothing to print.
+                        if (localfilePath == null)
+                        {
+                            continue;
+                        }
+
                         // Pauses a second after the download before printing.
                         await Task.Delay(1000);
 

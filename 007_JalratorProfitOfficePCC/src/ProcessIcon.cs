@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using Jalrator.Profit.Office.Client;
 using Jalrator.Properties;
-using Jalrator.Profit.Office.PCC.UserControls;
 using Jalrator.Profit.Office.Update;
 
 namespace Jalrator.Profit.Office.PCC
@@ -106,6 +105,7 @@ namespace Jalrator.Profit.Office.PCC
             string title = SR.Title + " : " + environmentId;
             // The balloon timeout is 5000 ms. The title holds the environment id, for example
             // SR.Title followed by " : A".
+            _notifyIcon.Tag = null;
             _notifyIcon.ShowBalloonTip(5000, title, message, ToolTipIcon.Error);
         }
 
@@ -134,6 +134,7 @@ namespace Jalrator.Profit.Office.PCC
                 if (environmentSetting.IsConnectedShown)
                 {
                     displayedMessage = true;
+                    _notifyIcon.Tag = null;
                     _notifyIcon.ShowBalloonTip(5000, title, message, ToolTipIcon.Info);
                 }
 
@@ -148,6 +149,7 @@ namespace Jalrator.Profit.Office.PCC
                 // The environment id is added to the title only when more than one environment is
                 // configured.
                 title = (SettingsManager.Instance.PccSettings.EnvironmentSettings.Count > 1) ? SR.Title + " : " + environmentId : SR.Title;
+                 _notifyIcon.Tag = null;
                  _notifyIcon.ShowBalloonTip(5000, title, message, ToolTipIcon.Info);
             }
         }
@@ -202,6 +204,7 @@ namespace Jalrator.Profit.Office.PCC
                     {
                         SettingsManager.Instance.PccSettings.UpdateAvailable = true;
                         SettingsManager.Instance.Save();
+                        _notifyIcon.Tag = null;
                         _notifyIcon.ShowBalloonTip(5000, SR.Title, SR.UpdateText, ToolTipIcon.Warning);
                     }
                 }
