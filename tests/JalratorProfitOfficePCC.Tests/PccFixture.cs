@@ -1,0 +1,86 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using Jalrator.Profit.Office.Client;
+using Jalrator.Profit.Office.PCC;
+using Jalrator.ProfitServer;
+using Xunit;
+
+/// <summary>
+/// Gives the PCC tests a display (an Xvfb of their own when none is set), a temporary
+/// application-data folder, the server stand-in on a free 127.0.0.1 port over a copy of its data
+/// folder, one environment pointed at it (user "jan") and the tray icon.
+/// </summary>
+public sealed class PccFixture : IDisposable
+{
+    public const string UserToken = "JanUserToken0001";
+
+    private readonly Process _xvfb;
+
+    public PccFixture()
+    {
+        if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY")))
+        {
+            string display = ":" + new Random().Next(100, 500);
+            _xvfb = Process.Start(new ProcessStartInfo("Xvfb", display + " -nolisten tcp") { UseShellExecute = false });
+            Thread.Sleep(1000);
+            Environment.SetEnvironmentVariable("DISPLAY", display);
+        }
+
+        Folder = Path.Combine(Path.GetTempPath(), "pcc-" + Guid.NewGuid().ToString("N"));
+        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Folder, "config"));
+        Directory.CreateDirectory(Path.Combine(Folder, "config", "Jalrator Software", "OSCSettings"));
+
+        string data = Path.Combine(Folder, "data");
+        foreach (string file in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data"), "*", SearchOption.AllDirectories))
+        {
+            string target = Path.Combine(data, file.Substring(AppDomain.CurrentDomain.BaseDirectory.Length + "data/".Length));
+            Directory.CreateDirectory(Path.GetDirectoryName(target));
+            File.Copy(file, target);
+        }
+
+        Server = new Server(FreePort(), data);
+        Server.Start();
+
+        EnvironmentSetting = new EnvironmentSetting
+        {
+            EnvironmentId = Server.Store.EnvironmentId, UserName = "jan", SettingsVersion = 3, UserToken = UserToken,
+            WebServiceUrl = Server.Store.BaseUrl, RestServiceUrl = Server.Store.RestUrl, InsiteSite = Server.Store.InsiteUrl
+        };
+        SettingsManager.Instance.PccSettings.EnvironmentSettings.Add(EnvironmentSetting.EnvironmentId, EnvironmentSetting);
+        ProcessIcon = new ProcessIcon();
+    }
+
+    public string Folder { get; }
+
+    public Server Server { get; }
+
+    public EnvironmentSetting EnvironmentSetting { get; }
+
+    internal ProcessIcon ProcessIcon { get; }
+
+    public void Dispose()
+    {
+        ProcessIcon.Dispose();
+        Server.Dispose();
+        _xvfb?.Kill();
+        try { Directory.Delete(Folder, true); } catch (IOException) { }
+    }
+
+    private static int FreePort()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        return port;
+    }
+}
+
+[CollectionDefinition("Pcc")]
+public class PccCollection : ICollectionFixture<PccFixture>
+{
+}
