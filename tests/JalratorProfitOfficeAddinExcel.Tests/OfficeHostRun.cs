@@ -45,15 +45,12 @@ public sealed class OfficeHostRun : IDisposable
     };
 
     /// <summary>
-    /// Whether the add-in opened the InSite page: the shell stand-in (stubs/bin/xdg-open) logs it;
-    /// Mono 6.8 cannot start a URL, and then the add-in logs that step as failed.
+    /// Whether the add-in opened the page: the shell stand-in (stubs/bin/xdg-open) logs it.
     /// </summary>
-    public bool OpenedOrReportedPage(string url)
+    public bool OpenedPage(string url)
     {
         string opened = Path.Combine(Folder, "xdg-open.log");
-        string log = Path.Combine(Folder, WriteLog.DataFolderName, WriteLog.FileName);
-        return (File.Exists(opened) && File.ReadAllText(opened).Contains("open-url " + url))
-            || (File.Exists(log) && File.ReadAllText(log).Contains(Jalrator.Profit.Office.Addin.Client.SR.OpenBrowserFailed));
+        return File.Exists(opened) && File.ReadAllText(opened).Contains("open-url " + url);
     }
 
     /// <summary>

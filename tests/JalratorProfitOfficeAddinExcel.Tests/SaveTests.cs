@@ -23,7 +23,7 @@ public class SaveTests
             {
             }
 
-            Assert.True(excel.OpenedOrReportedPage(server.Server.Store.InsiteUrl + "savefile?fileiddata=" + fileId));
+            Assert.True(excel.OpenedPage(server.Server.Store.InsiteUrl + "savefile?fileiddata=" + fileId));
         }
     }
 
