@@ -114,7 +114,7 @@ namespace OfficeHost
             ShowRibbonChanges();
         }
 
-        public string Help
+        private string Help
         {
             get
             {
