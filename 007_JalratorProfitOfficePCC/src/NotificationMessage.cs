@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Threading.Tasks;
 using Jalrator.NotificationHub.Models;
 using Jalrator.Profit.Office.Client;
@@ -69,7 +68,7 @@ namespace Jalrator.Profit.Office.PCC
                     processIcon.ShowEnvironmentErrorMessage(EnvironmentId, Message);
                     break;
                 case NotificationMessageType.Url:
-                    Process.Start(Url);
+                    ProcessHelper.Open(Url);
                     break;
                 case NotificationMessageType.Print:
                     await PrintHandler.AddPrintJob(new PrintInfo
@@ -103,7 +102,7 @@ namespace Jalrator.Profit.Office.PCC
                 return;
             }
 
-            Process.Start(localFilePath);
+            ProcessHelper.Open(localFilePath);
         }
 
         private string GetFileReadyText()

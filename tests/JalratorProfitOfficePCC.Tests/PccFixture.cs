@@ -35,15 +35,18 @@ public sealed class PccFixture : IDisposable
         Directory.CreateDirectory(Path.Combine(Folder, "config", "Jalrator Software", "OSCSettings"));
 
         string data = Path.Combine(Folder, "data");
-        foreach (string file in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data"), "*", SearchOption.AllDirectories))
+        string shipped = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data");
+        foreach (string file in Directory.GetFiles(shipped, "*", SearchOption.AllDirectories))
         {
-            string target = Path.Combine(data, file.Substring(AppDomain.CurrentDomain.BaseDirectory.Length + "data/".Length));
+            string target = Path.Combine(data, file.Substring(shipped.Length + 1));
             Directory.CreateDirectory(Path.GetDirectoryName(target));
             File.Copy(file, target);
         }
 
         Server = new Server(FreePort(), data);
         Server.Start();
+        // The hub client renews its ticket an hour before it expires.
+        Server.Store.HubTickets.Lifetime = TimeSpan.FromHours(8);
 
         EnvironmentSetting = new EnvironmentSetting
         {

@@ -30,13 +30,15 @@ public class PccTests
             await notificationManager.InitializeAsync();
             var notification = new Notification { Id = Guid.NewGuid(), Body = "{\"type\":1,\"fileType\":6,\"fileName\":\"Jaaroverzicht.txt\",\"url\":\"http://127.0.0.1/fileconnector/PCC01/1001\"}" };
 
-            // The hub client makes its first connection about five seconds after it is created.
-            for (int i = 0; i < 60 && _fixture.Server.Hub.NotifyUser("jan", notification) == 0; i++)
+            // The hub client makes its first connection about five seconds after it is created;
+            // the notification is sent again until the connection has taken it.
+            for (int i = 0; i < 60 && !received.Task.IsCompleted; i++)
             {
-                await Task.Delay(500);
+                _fixture.Server.Hub.NotifyUser("jan", notification);
+                await Task.WhenAny(received.Task, Task.Delay(500));
             }
 
-            Assert.Same(received.Task, await Task.WhenAny(received.Task, Task.Delay(10000)));
+            Assert.True(received.Task.IsCompleted);
             var shown = await received.Task;
             await Task.Delay(500);
 
@@ -95,8 +97,6 @@ public class PccTests
     [Fact]
     public async Task The_tray_icon_finds_a_newer_version_on_the_server()
     {
-        SettingsManager.Instance.PccSettings.UpdateAvailable = false;
-
         _fixture.ProcessIcon.Display();
 
         // The check waits five seconds for the connections before it asks the server.
