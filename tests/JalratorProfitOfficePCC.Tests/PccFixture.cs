@@ -18,14 +18,13 @@ public sealed class PccFixture : IDisposable
 {
     public const string UserToken = "JanUserToken0001";
 
-    private readonly Process _xvfb;
-
     public PccFixture()
     {
         if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY")))
         {
             string display = ":" + new Random().Next(100, 500);
-            _xvfb = Process.Start(new ProcessStartInfo("Xvfb", display + " -nolisten tcp") { UseShellExecute = false });
+            // The display ends with the test process, even when that one is ended.
+            Process.Start(new ProcessStartInfo("sh", "-c \"Xvfb " + display + " -nolisten tcp & x=$!; while kill -0 " + Process.GetCurrentProcess().Id + " 2>/dev/null; do sleep 1; done; kill $x\"") { UseShellExecute = false });
             Thread.Sleep(1000);
             Environment.SetEnvironmentVariable("DISPLAY", display);
         }
@@ -69,7 +68,6 @@ public sealed class PccFixture : IDisposable
     {
         ProcessIcon.Dispose();
         Server.Dispose();
-        _xvfb?.Kill();
         try { Directory.Delete(Folder, true); } catch (IOException) { }
     }
 
