@@ -95,6 +95,20 @@ public class PccTests
     }
 
     [Fact]
+    public void A_cvpdf_file_on_the_command_line_becomes_a_pdf_beside_it()
+    {
+        string file = Path.Combine(_fixture.Folder, "brief.cvpdf");
+        File.WriteAllText(file, "Geachte klant");
+
+        using (var communicationCenter = new CommunicationCenter())
+        {
+            communicationCenter.HandleCommandLine(file);
+        }
+
+        Assert.StartsWith("%PDF", File.ReadAllText(Path.Combine(_fixture.Folder, "brief.pdf")));
+    }
+
+    [Fact]
     public async Task The_tray_icon_finds_a_newer_version_on_the_server()
     {
         _fixture.ProcessIcon.Display();
