@@ -64,7 +64,7 @@ namespace Jalrator.Profit.Office.Analysis
 
 			// Event handlers are detached only on explicit disposal, so the commands stop
 			// receiving Excel notifications.
-			if (disposing)
+			if (disposing && _managedExcel != null)
 			{
 				ConnectEvents(false);
 			}

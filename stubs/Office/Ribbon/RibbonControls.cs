@@ -60,9 +60,12 @@ namespace Microsoft.Office.Tools.Ribbon
         public RibbonTab()
         {
             ControlId = new RibbonControlId();
+            Visible = true;
         }
 
         public RibbonControlId ControlId { get; private set; }
+
+        public bool Visible { get; set; }
 
         public IList<RibbonGroup> Groups
         {
