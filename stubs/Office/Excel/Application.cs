@@ -23,7 +23,7 @@ namespace Microsoft.Office.Interop.Excel
     /// <summary>
     /// One Excel instance; <c>new Application()</c> starts it without workbooks.
     /// </summary>
-    public class Application
+    public partial class Application
     {
         public Application()
         {
@@ -127,12 +127,18 @@ namespace Microsoft.Office.Interop.Excel
             if (previous != null && EnableEvents)
             {
                 WorkbookDeactivate?.Invoke(previous);
+                if (workbook != null)
+                {
+                    // A closing workbook's window goes once the workbook is closed (Workbook.Close).
+                    OnWindowDeactivate(previous);
+                }
             }
 
             ActiveWorkbook = workbook;
             if (workbook != null && EnableEvents)
             {
                 WorkbookActivate?.Invoke(workbook);
+                OnWindowActivate(workbook);
             }
         }
 
@@ -180,7 +186,7 @@ namespace Microsoft.Office.Interop.Excel
     /// <summary>
     /// The open workbooks; items are 1-based, or looked up by name.
     /// </summary>
-    public class Workbooks : IEnumerable
+    public partial class Workbooks : IEnumerable
     {
         private readonly Application _application;
         private readonly List<Workbook> _items = new List<Workbook>();
@@ -225,6 +231,7 @@ namespace Microsoft.Office.Interop.Excel
             var workbook = new Workbook(_application, "Book" + _newCount, null);
             _items.Add(workbook);
             Console.WriteLine("[Excel] new workbook " + workbook.Name);
+            _application.OnNewWorkbook(workbook);
             workbook.Activate();
             return workbook;
         }
