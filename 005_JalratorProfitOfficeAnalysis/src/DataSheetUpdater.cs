@@ -455,8 +455,8 @@ namespace Jalrator.Profit.Office.Analysis
 							reader.DataBlockRead += (s, a) => secondaryProgress.Bar.Value = enclosedReader.Position;
 							object[,] data;
 							int rowCount;
-							// The first block overwrites the template's first row and inserts rows
-							// only beyond two, because the data range always keeps two rows. Later
+							// The first block overwrites the template's first row and inserts a row
+							// for each further row, so the template's last row stays empty. Later
 							// blocks go in above the last row, so that row stays at the end.
 							// Example: a first block of 5 rows starts at the first data row and
 							// inserts 4 rows above the last row.
@@ -468,7 +468,7 @@ namespace Jalrator.Profit.Office.Analysis
 								if (totalRowsInserted == 0)
 								{
 									startRow_ofData = dataRange.Com.Row;
-									numberOfRowsToInsert = rowCount > 2 ? rowCount - 1 : 0;
+									numberOfRowsToInsert = rowCount > 1 ? rowCount - 1 : 0;
 								}
 								else
 								{
@@ -517,12 +517,11 @@ namespace Jalrator.Profit.Office.Analysis
 
 						using (secondaryProgress.CreateContext())
 						{
-							// Sorting runs only when at least two rows were written. With more
-							// than two, the range drops its last row, which is left empty after
-							// the inserts.
+							// Sorting runs only when at least two rows were written. The range
+							// then drops its last row, which is left empty after the inserts.
 							if (totalRowsInserted > 1) // 0 = nothing, 1 = only Labels (sorting on that doesn't work)
 							{
-								var remainingDataRange = (totalRowsInserted > 2) ? disposables.Set(dataRange.GetAdjustedRange(0, 0, -1, 0)) : dataRange; // Exclude the last empty row
+								var remainingDataRange = (totalRowsInserted > 1) ? disposables.Set(dataRange.GetAdjustedRange(0, 0, -1, 0)) : dataRange; // Exclude the last empty row
 								ApplySorting(progress, dataSheet, remainingDataRange);
 							}
 
@@ -563,10 +562,10 @@ namespace Jalrator.Profit.Office.Analysis
 									clearRange.Com.Clear();
 								}
 							}
-							// With more than two rows the empty trailing row is deleted. With
+							// With two or more rows the empty trailing row is deleted. With
 							// fewer than two it is only cleared, so the two-row template stays
-							// intact for the next refresh. With exactly two, that row holds data.
-							if (totalRowsInserted > 2)
+							// intact for the next refresh.
+							if (totalRowsInserted > 1)
 							{
 								// Remove the extra unused last empty row.
 								using (var lastRowRange = sheet.GetRowRange(lastRow))

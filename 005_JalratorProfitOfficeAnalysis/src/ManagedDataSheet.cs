@@ -192,6 +192,58 @@ namespace Jalrator.Profit.Office.Analysis
         }
 
         /// <summary>
+        /// Adds a sheet with a pivot table on this sheet's header and data rows (to the last filled
+        /// row when extendBottomRows is set), reusing a pivot cache on the same range. The tag tells
+        /// the pivot table updater how to extend the source later. The graph goes on its own chart
+        /// sheet when graphSheetName is given, otherwise on the pivot table's sheet.
+        /// </summary>
+        public void InsertPivotTable(string pivotSheetName, bool extendBottomRows, bool insertGraph, string graphSheetName)
+        {
+            using (ExcelTask.Create())
+            using (var disposables = new DisposableList())
+            {
+                C<Workbook> nativeWorkbook = _managedWorkbook.NativeWorkbook;
+                var sourceRange = disposables.Set(GetPivotTableDataSourceRange(extendBottomRows));
+
+                C<PivotCache> pivotCache;
+                if (!TryGetPivotCacheWithSameRange(sourceRange, out pivotCache))
+                {
+                    var pivotCaches = disposables.Set(nativeWorkbook.GetPivotCachesObject());
+                    string sourceAddress = _nativeSheet.GetFullAddress(sourceRange.Com.get_Address(true, true, XlReferenceStyle.xlR1C1));
+                    pivotCache = C.Wrap(pivotCaches.Com.Create(XlPivotTableSourceType.xlDatabase, sourceAddress));
+                }
+
+                disposables.Add(pivotCache);
+
+                var pivotSheet = disposables.Set(nativeWorkbook.AddWorksheet());
+                pivotSheet.Com.Name = pivotSheetName;
+                var destination = disposables.Set(pivotSheet.GetRange(3, 1));
+                var pivotTable = disposables.Set(C.Wrap(pivotCache.Com.CreatePivotTable(destination.Com)));
+                pivotTable.Com.Tag = extendBottomRows ? DataSheetPivotTableExtendedTag : DataSheetPivotTableNotExtendedTag;
+
+                if (insertGraph)
+                {
+                    var tableRange = disposables.Set(C.Wrap(pivotTable.Com.TableRange1));
+                    if (graphSheetName != null)
+                    {
+                        var chart = disposables.Set(nativeWorkbook.AddChart());
+                        chart.Com.Name = graphSheetName;
+                        chart.Com.SetSourceData(tableRange.Com);
+                    }
+                    else
+                    {
+                        var chartObjects = disposables.Set(C.Wrap((ChartObjects)pivotSheet.Com.ChartObjects()));
+                        var chartObject = disposables.Set(C.Wrap(chartObjects.Com.Add(300, 20, 400, 250)));
+                        var chart = disposables.Set(C.Wrap(chartObject.Com.Chart));
+                        chart.Com.SetSourceData(tableRange.Com);
+                    }
+                }
+
+                pivotSheet.Com.Activate();
+            }
+        }
+
+        /// <summary>
         /// Drops metadata columns whose header cell is no longer on this sheet, then rebuilds the
         /// header range and throws if the rest are not on one row or not consecutive.
         /// </summary>

@@ -344,7 +344,11 @@ namespace Jalrator.Profit.Office.Analysis
         }
         else
         {
-          Globals.ThisAddIn.Commands.UpdateAllSheets.Execute(managedWorkbook);
+          // The command handles its own errors; a failed refresh must still fail the unattended run.
+          if (!Globals.ThisAddIn.Commands.UpdateAllSheets.Execute(managedWorkbook) && startupInfo.IsUnattended)
+          {
+            throw new Exception("Refreshing the analysis failed.");
+          }
           managedWorkbook.TryExecuteMacro(AnalysisClientConstants.MacroNameAfterStartup);
         }
 

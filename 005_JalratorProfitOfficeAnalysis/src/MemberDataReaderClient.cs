@@ -108,8 +108,14 @@ namespace Jalrator.Profit.Office.Analysis {
                     throw new Exception(string.Format("Record contains {0} fields while {1} were expected from view {2}-{3}", rows.ColumnCount, _viewMetaData.Fields.Count, _viewMetaData.SystemId, _viewMetaData.ViewId));
                 }
 
-                // return result
-                result = (object[,])rows.RowSetData;
+                // return result as [column, row], the layout DataSheetUpdater reads
+                var rowSetData = (object[,])rows.RowSetData;
+                result = new object[rows.ColumnCount, rows.RowCount];
+                for (int col = 0; col < rows.ColumnCount; col++) {
+                    for (int row = 0; row < rows.RowCount; row++) {
+                        result[col, row] = rowSetData[row, col];
+                    }
+                }
                 _nextBlockIndex++;
                 return rows.RowCount;
             }

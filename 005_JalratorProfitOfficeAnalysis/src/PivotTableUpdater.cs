@@ -20,7 +20,7 @@ namespace Jalrator.Profit.Office.Analysis {
 
         private ManagedWorkbook _workbook;
         private KeyedDictionary<string, ManagedDataSheet> _dataSheets;
-        private Dictionary<ManagedDataSheet, string> _pivotTableDataSourceAddresses;
+        private Dictionary<Tuple<ManagedDataSheet, bool>, string> _pivotTableDataSourceAddresses;
 
         private PivotTableUpdater(ManagedWorkbook workbook, ManagedDataSheet singleDataSheet = null) {
             _workbook = workbook;
@@ -34,7 +34,7 @@ namespace Jalrator.Profit.Office.Analysis {
             // Sheet names are matched case-insensitively, as Excel does, so a source reference
             // with different casing still finds its data sheet.
             _dataSheets = new KeyedDictionary<string, ManagedDataSheet>(i => i.Name, dataSheets, StringComparer.OrdinalIgnoreCase);
-            _pivotTableDataSourceAddresses = new Dictionary<ManagedDataSheet, string>();
+            _pivotTableDataSourceAddresses = new Dictionary<Tuple<ManagedDataSheet, bool>, string>();
         }
 
         /// <summary>
@@ -151,15 +151,14 @@ namespace Jalrator.Profit.Office.Analysis {
         }
 
         /// <summary>
-        /// Only the first call per data sheet computes the address, so a later call with a
-        /// different extendBottomRows value gets the address cached by the first call.
+        /// The address is computed once per data sheet and extendBottomRows value.
         /// </summary>
         private string GetPivotTableDataSourceAddress(ManagedDataSheet dataSheet, bool extendBottomRows) {
-            if (!_pivotTableDataSourceAddresses.TryGetValue(dataSheet, out var address)) {
+            if (!_pivotTableDataSourceAddresses.TryGetValue(Tuple.Create(dataSheet, extendBottomRows), out var address)) {
                 using (var bodyRange = dataSheet.GetPivotTableDataSourceRange(extendBottomRows)) {
                     address = GetPivotTableDatSourceAddress(bodyRange);
                 }
-                _pivotTableDataSourceAddresses.Add(dataSheet, address);
+                _pivotTableDataSourceAddresses.Add(Tuple.Create(dataSheet, extendBottomRows), address);
             }
             return address;
         }

@@ -33,6 +33,17 @@ namespace Microsoft.Office.Interop.Excel
 
             return _workbook.PivotCacheList[index - 1];
         }
+
+        /// <summary>
+        /// A new cache on a worksheet range (Sheet!R1C1:R9C3 or A1 style), kept by the workbook.
+        /// </summary>
+        public PivotCache Create(XlPivotTableSourceType SourceType, object SourceData = null, object Version = null)
+        {
+            var cache = new PivotCache(_workbook, SourceType, SourceData);
+            _workbook.PivotCacheList.Add(cache);
+            _workbook.Saved = false;
+            return cache;
+        }
     }
 
     public class PivotCache
@@ -50,6 +61,21 @@ namespace Microsoft.Office.Interop.Excel
         public int Index
         {
             get { return Workbook.PivotCacheList.IndexOf(this) + 1; }
+        }
+
+        /// <summary>
+        /// A pivot table on this cache with its top-left cell at TableDestination, named
+        /// PivotTable1, PivotTable2 ... unless a name is given; the cache is refreshed.
+        /// </summary>
+        public PivotTable CreatePivotTable(object TableDestination, object TableName = null, object ReadData = null, object DefaultVersion = null)
+        {
+            var destination = (Range)TableDestination;
+            int number = destination.Sheet.PivotTableList.Count + 1;
+            var table = new PivotTable(this, Workbook.IsSet(TableName) ? (string)TableName : "PivotTable" + number, destination);
+            destination.Sheet.PivotTableList.Add(table);
+            Refresh();
+            Workbook.Saved = false;
+            return table;
         }
 
         public XlPivotTableMissingItems MissingItemsLimit { get; set; }
@@ -139,10 +165,13 @@ namespace Microsoft.Office.Interop.Excel
     {
         private readonly PivotCache _cache;
 
-        internal PivotTable(PivotCache cache, string name)
+        private readonly Range _location;
+
+        internal PivotTable(PivotCache cache, string name, Range location = null)
         {
             _cache = cache;
             Name = name;
+            _location = location;
         }
 
         public int CacheIndex
@@ -159,6 +188,14 @@ namespace Microsoft.Office.Interop.Excel
         }
 
         public string Tag { get; set; }
+
+        /// <summary>
+        /// The stand-in lays out no pivot table: its range is its top-left cell.
+        /// </summary>
+        public Range TableRange1
+        {
+            get { return _location; }
+        }
 
         public PivotCache PivotCache()
         {

@@ -212,6 +212,8 @@ namespace Microsoft.Office.Interop.Excel
 
         internal List<PivotTable> PivotTableList { get; } = new List<PivotTable>();
 
+        internal List<ChartObject> ChartObjectList { get; } = new List<ChartObject>();
+
         internal Workbook Workbook { get; private set; }
 
         public void Activate()
@@ -223,6 +225,15 @@ namespace Microsoft.Office.Interop.Excel
         public void Delete()
         {
             Workbook.RemoveSheet(this);
+        }
+
+        /// <summary>
+        /// The charts embedded in this sheet.
+        /// </summary>
+        public object ChartObjects(object Index = null)
+        {
+            var chartObjects = new ChartObjects(this);
+            return Workbook.IsSet(Index) ? (object)ChartObjectList[Convert.ToInt32(Index) - 1] : chartObjects;
         }
 
         /// <summary>
@@ -292,7 +303,18 @@ namespace Microsoft.Office.Interop.Excel
             get { return Workbook; }
         }
 
+        /// <summary>
+        /// The range the chart plots; the stand-in draws nothing.
+        /// </summary>
+        public Range SourceRange { get; private set; }
+
         internal Workbook Workbook { get; private set; }
+
+        public void SetSourceData(Range Source, object PlotBy = null)
+        {
+            SourceRange = Source;
+            Workbook.Saved = false;
+        }
 
         public void Activate()
         {
@@ -304,5 +326,44 @@ namespace Microsoft.Office.Interop.Excel
         {
             Workbook.RemoveSheet(this);
         }
+    }
+
+    /// <summary>
+    /// The charts embedded in a worksheet.
+    /// </summary>
+    public class ChartObjects
+    {
+        private readonly Worksheet _sheet;
+
+        internal ChartObjects(Worksheet sheet)
+        {
+            _sheet = sheet;
+        }
+
+        public int Count
+        {
+            get { return _sheet.ChartObjectList.Count; }
+        }
+
+        public ChartObject Add(double Left, double Top, double Width, double Height)
+        {
+            var chartObject = new ChartObject(new Chart(_sheet.Workbook, "Chart " + (_sheet.ChartObjectList.Count + 1)));
+            _sheet.ChartObjectList.Add(chartObject);
+            _sheet.Workbook.Saved = false;
+            return chartObject;
+        }
+    }
+
+    /// <summary>
+    /// A chart embedded in a worksheet.
+    /// </summary>
+    public class ChartObject
+    {
+        internal ChartObject(Chart chart)
+        {
+            Chart = chart;
+        }
+
+        public Chart Chart { get; private set; }
     }
 }
