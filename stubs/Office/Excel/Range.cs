@@ -1,7 +1,9 @@
 // Stand-in for the Office host API: Excel's Range and Interior (Microsoft.Office.Interop.Excel).
 // A range is a rectangle of cells on a worksheet (its Rows and Columns count and index by row or
 // column); it reads and writes the sheet's cells. Formulas are kept as text and not calculated;
-// FillDown and FillUp move their relative A1 references as Excel does.
+// FillDown and FillUp move their relative A1 references as Excel does. A range is live: when rows
+// or columns are inserted or deleted it moves and resizes with its cells, and so do the A1
+// references in formulas and defined names.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -39,6 +41,7 @@ namespace Microsoft.Office.Interop.Excel
             Row2 = row2;
             Column2 = column2;
             Mode = mode;
+            sheet.Track(this);
         }
 
         public Range Cells
@@ -190,6 +193,40 @@ namespace Microsoft.Office.Interop.Excel
 
         internal int Row2 { get; private set; }
 
+        /// <summary>
+        /// Moves this range with inserted (count &gt; 0, at row or column 'at') or deleted
+        /// (count &lt; 0, from 'at' on) rows or columns when it lies within the shifted cells'
+        /// span [from, to] across; whole rows or columns keep their extent. A range whose cells were
+        /// all deleted stays where it was.
+        /// </summary>
+        internal void Shift(bool rows, int at, int count, int from, int to)
+        {
+            if (rows && (Row1 == 1 && Row2 == Worksheet.MaxRows || Column1 < from || Column2 > to))
+            {
+                return;
+            }
+
+            if (!rows && (Column1 == 1 && Column2 == Worksheet.MaxColumns || Row1 < from || Row2 > to))
+            {
+                return;
+            }
+
+            int first = rows ? Row1 : Column1, last = rows ? Row2 : Column2;
+            if (A1.ShiftSpan(ref first, ref last, at, count, rows ? Worksheet.MaxRows : Worksheet.MaxColumns))
+            {
+                if (rows)
+                {
+                    Row1 = first;
+                    Row2 = last;
+                }
+                else
+                {
+                    Column1 = first;
+                    Column2 = last;
+                }
+            }
+        }
+
         internal Worksheet Sheet { get; private set; }
 
         private long CellCount
@@ -280,10 +317,12 @@ namespace Microsoft.Office.Interop.Excel
             if (up)
             {
                 MoveCells(key => key.Column >= Column1 && key.Column <= Column2 && key.Row > Row2, -RowCount, 0);
+                Sheet.Shift(true, Row1, -RowCount, Column1, Column2);
             }
             else
             {
                 MoveCells(key => key.Row >= Row1 && key.Row <= Row2 && key.Column > Column2, 0, -ColumnCount);
+                Sheet.Shift(false, Column1, -ColumnCount, Row1, Row2);
             }
 
             Sheet.Workbook.Changed(Sheet, this);
@@ -388,13 +427,15 @@ namespace Microsoft.Office.Interop.Excel
                 : !IsWholeColumns || IsWholeRows;
             bool fromBelow = Workbook.IsSet(CopyOrigin) && (XlInsertFormatOrigin)Convert.ToInt32(CopyOrigin) == XlInsertFormatOrigin.xlFormatFromRightOrBelow;
 
+            int row1 = Row1, column1 = Column1, rowCount = RowCount, columnCount = ColumnCount;
             if (down)
             {
                 MoveCells(key => key.Column >= Column1 && key.Column <= Column2 && key.Row >= Row1, RowCount, 0);
-                int formatRow = fromBelow ? Row2 + 1 : Row1 - 1;
+                Sheet.Shift(true, row1, rowCount, Column1, Column2);
+                int formatRow = fromBelow ? row1 + rowCount : row1 - 1;
                 foreach (var source in Sheet.CellMap.Where(i => i.Key.Row == formatRow && i.Key.Column >= Column1 && i.Key.Column <= Column2).ToArray())
                 {
-                    for (int row = Row1; row <= Row2; row++)
+                    for (int row = row1; row < row1 + rowCount; row++)
                     {
                         var cell = new Cell();
                         cell.CopyFormat(source.Value);
@@ -405,10 +446,11 @@ namespace Microsoft.Office.Interop.Excel
             else
             {
                 MoveCells(key => key.Row >= Row1 && key.Row <= Row2 && key.Column >= Column1, 0, ColumnCount);
-                int formatColumn = fromBelow ? Column2 + 1 : Column1 - 1;
+                Sheet.Shift(false, column1, columnCount, Row1, Row2);
+                int formatColumn = fromBelow ? column1 + columnCount : column1 - 1;
                 foreach (var source in Sheet.CellMap.Where(i => i.Key.Column == formatColumn && i.Key.Row >= Row1 && i.Key.Row <= Row2).ToArray())
                 {
-                    for (int column = Column1; column <= Column2; column++)
+                    for (int column = column1; column < column1 + columnCount; column++)
                     {
                         var cell = new Cell();
                         cell.CopyFormat(source.Value);
@@ -816,6 +858,120 @@ namespace Microsoft.Office.Interop.Excel
     internal static class A1
     {
         private static readonly Regex _reference = new Regex(@"(?<![A-Za-z0-9_.$])(\$?)([A-Za-z]{1,3})(\$?)(\d{1,7})(?![A-Za-z0-9_(])");
+
+        /// <summary>
+        /// An A1 cell or block reference with an optional sheet name: Data!$B$2:D10, 'My data'!B2.
+        /// </summary>
+        private static readonly Regex _sheetReference = new Regex(
+            @"(?<![A-Za-z0-9_.$'])(?:(?<sheet>'(?:[^']|'')+'|[A-Za-z0-9_.]+)!)?(?<c1>\$?[A-Za-z]{1,3})(?<r1>\$?\d{1,7})(?::(?<c2>\$?[A-Za-z]{1,3})(?<r2>\$?\d{1,7}))?(?![A-Za-z0-9_(!])");
+
+        /// <summary>
+        /// Moves a span [first, last] for count rows or columns inserted at 'at' (count &gt; 0) or
+        /// deleted from 'at' on (count &lt; 0); false when the whole span was deleted.
+        /// </summary>
+        public static bool ShiftSpan(ref int first, ref int last, int at, int count, int max)
+        {
+            if (count > 0)
+            {
+                first = first >= at ? Math.Min(first + count, max) : first;
+                last = last >= at ? Math.Min(last + count, max) : last;
+                return true;
+            }
+
+            int end = at - count - 1;
+            int newFirst = first > end ? first + count : first >= at ? at : first;
+            int newLast = last > end ? last + count : last >= at ? at - 1 : last;
+            if (newLast < newFirst)
+            {
+                return false;
+            }
+
+            first = newFirst;
+            last = newLast;
+            return true;
+        }
+
+        /// <summary>
+        /// Moves the references in a formula that point at the given sheet (by name, or without a
+        /// name when the formula is on that sheet) as Excel does when rows or columns are inserted
+        /// or deleted; references to deleted cells become #REF!. Text in double quotes is left
+        /// alone.
+        /// </summary>
+        public static string ShiftReferences(string formula, string sheetName, bool isOnSheet, bool rows, int at, int count, int from, int to)
+        {
+            string[] parts = formula.Split('"');
+            for (int i = 0; i < parts.Length; i += 2)
+            {
+                parts[i] = _sheetReference.Replace(parts[i], match =>
+                {
+                    var sheet = match.Groups["sheet"];
+                    string name = sheet.Success ? sheet.Value : null;
+                    if (name != null && name.StartsWith("'"))
+                    {
+                        name = name.Substring(1, name.Length - 2).Replace("''", "'");
+                    }
+
+                    if (name == null ? !isOnSheet : !string.Equals(name, sheetName, StringComparison.OrdinalIgnoreCase))
+                    {
+                        return match.Value;
+                    }
+
+                    string c1 = match.Groups["c1"].Value, r1 = match.Groups["r1"].Value;
+                    string c2 = match.Groups["c2"].Success ? match.Groups["c2"].Value : c1;
+                    string r2 = match.Groups["r2"].Success ? match.Groups["r2"].Value : r1;
+                    int row1 = int.Parse(r1.TrimStart('$')), row2 = int.Parse(r2.TrimStart('$'));
+                    int column1 = ParseColumn(c1.TrimStart('$')), column2 = ParseColumn(c2.TrimStart('$'));
+                    int across1 = rows ? column1 : row1, across2 = rows ? column2 : row2;
+                    if (Math.Min(across1, across2) < from || Math.Max(across1, across2) > to)
+                    {
+                        return match.Value;
+                    }
+
+                    int first = rows ? row1 : column1, last = rows ? row2 : column2;
+                    bool ordered = first <= last;
+                    if (!ordered)
+                    {
+                        int swap = first;
+                        first = last;
+                        last = swap;
+                    }
+
+                    if (!ShiftSpan(ref first, ref last, at, count, rows ? Worksheet.MaxRows : Worksheet.MaxColumns))
+                    {
+                        return (sheet.Success ? sheet.Value + "!" : string.Empty) + "#REF!";
+                    }
+
+                    if (!ordered)
+                    {
+                        int swap = first;
+                        first = last;
+                        last = swap;
+                    }
+
+                    if (rows)
+                    {
+                        row1 = first;
+                        row2 = last;
+                    }
+                    else
+                    {
+                        column1 = first;
+                        column2 = last;
+                    }
+
+                    string result = (sheet.Success ? sheet.Value + "!" : string.Empty)
+                        + (c1.StartsWith("$") ? "$" : string.Empty) + Range.ColumnName(column1) + (r1.StartsWith("$") ? "$" : string.Empty) + row1;
+                    if (match.Groups["c2"].Success)
+                    {
+                        result += ":" + (c2.StartsWith("$") ? "$" : string.Empty) + Range.ColumnName(column2) + (r2.StartsWith("$") ? "$" : string.Empty) + row2;
+                    }
+
+                    return result;
+                });
+            }
+
+            return string.Join("\"", parts);
+        }
 
         /// <summary>
         /// Moves the references without '$' by the given rows and columns; text in double quotes

@@ -117,6 +117,8 @@ namespace Microsoft.Office.Interop.Excel
 
         private string _name;
         private XlSheetVisibility _visible = XlSheetVisibility.xlSheetVisible;
+        private readonly List<WeakReference<XlRange>> _liveRanges = new List<WeakReference<XlRange>>();
+        private int _pruneAt = 1024;
 
         internal Worksheet(Workbook workbook, string name)
         {
@@ -248,6 +250,50 @@ namespace Microsoft.Office.Interop.Excel
         internal void SetVisibleOnLoad(XlSheetVisibility visible)
         {
             _visible = visible;
+        }
+
+        /// <summary>
+        /// Keeps a weak reference to every range made on this sheet, so that inserted or deleted
+        /// rows and columns move them.
+        /// </summary>
+        internal void Track(XlRange range)
+        {
+            if (_liveRanges.Count >= _pruneAt)
+            {
+                _liveRanges.RemoveAll(i => !i.TryGetTarget(out XlRange _));
+                _pruneAt = Math.Max(1024, _liveRanges.Count * 2);
+            }
+
+            _liveRanges.Add(new WeakReference<XlRange>(range));
+        }
+
+        /// <summary>
+        /// After rows (or columns) were inserted (count &gt; 0) at 'at' or deleted (count &lt; 0)
+        /// from 'at' on, within the span [from, to] across: moves the live ranges of this sheet
+        /// and the references to it in the formulas and names of the workbook.
+        /// </summary>
+        internal void Shift(bool rows, int at, int count, int from, int to)
+        {
+            foreach (var item in _liveRanges.ToArray())
+            {
+                if (item.TryGetTarget(out XlRange range))
+                {
+                    range.Shift(rows, at, count, from, to);
+                }
+            }
+
+            foreach (Worksheet sheet in Workbook.SheetList.OfType<Worksheet>())
+            {
+                foreach (Cell cell in sheet.CellMap.Values.Where(i => i.Formula != null))
+                {
+                    cell.Formula = A1.ShiftReferences(cell.Formula, Name, sheet == this, rows, at, count, from, to);
+                }
+            }
+
+            foreach (Name name in Workbook.Names)
+            {
+                name.RefersTo = A1.ShiftReferences((string)name.RefersTo, Name, false, rows, at, count, from, to);
+            }
         }
 
         internal Cell GetCell(int row, int column)
