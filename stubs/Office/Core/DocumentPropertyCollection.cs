@@ -14,6 +14,12 @@ namespace Microsoft.Office.Core
     {
         private readonly List<DocumentPropertyItem> _items = new List<DocumentPropertyItem>();
 
+        /// <summary>
+        /// Raised when a property is added, changed or deleted (a workbook is then no longer
+        /// saved).
+        /// </summary>
+        internal event Action Changed;
+
         public int Count
         {
             get { return _items.Count; }
@@ -50,6 +56,7 @@ namespace Microsoft.Office.Core
         {
             var item = new DocumentPropertyItem(this, Name, (MsoDocProperties)Convert.ToInt32(Type), Value);
             _items.Add(item);
+            OnChanged();
             return item;
         }
 
@@ -61,6 +68,12 @@ namespace Microsoft.Office.Core
         internal void Remove(DocumentPropertyItem item)
         {
             _items.Remove(item);
+            OnChanged();
+        }
+
+        internal void OnChanged()
+        {
+            Changed?.Invoke();
         }
     }
 
@@ -70,20 +83,29 @@ namespace Microsoft.Office.Core
     public class DocumentPropertyItem : DocumentProperty
     {
         private readonly DocumentPropertyCollection _owner;
+        private object _value;
 
         internal DocumentPropertyItem(DocumentPropertyCollection owner, string name, MsoDocProperties type, object value)
         {
             _owner = owner;
             Name = name;
             Type = type;
-            Value = value;
+            _value = value;
         }
 
         public string Name { get; set; }
 
         public MsoDocProperties Type { get; private set; }
 
-        public object Value { get; set; }
+        public object Value
+        {
+            get { return _value; }
+            set
+            {
+                _value = value;
+                _owner.OnChanged();
+            }
+        }
 
         public void Delete()
         {

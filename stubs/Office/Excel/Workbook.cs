@@ -41,7 +41,9 @@ namespace Microsoft.Office.Interop.Excel
             Worksheets = new Sheets(this, SheetKind.Worksheet);
             Charts = new Sheets(this, SheetKind.Chart);
             Names = new Names(this);
-            CustomDocumentProperties = new DocumentPropertyCollection();
+            var properties = new DocumentPropertyCollection();
+            properties.Changed += () => _saved = false;
+            CustomDocumentProperties = properties;
             if (fullName == null)
             {
                 AddWorksheet(null);

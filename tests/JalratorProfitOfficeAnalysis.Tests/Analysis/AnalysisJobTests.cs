@@ -194,6 +194,16 @@ public class AnalysisJobTests
         result.Load(ProcessResult.GetResultFilePath(broken));
         Assert.False(result.Success);
         Assert.Equal(new string[0], _addIn.Excel.Workbooks.Cast<Excel.Workbook>().Select(i => i.Name));
+
+        // The refreshed workbook opens again from what its admin sheet holds.
+        _addIn.Errors.Items.Clear();
+        _addIn.Excel.Workbooks.Open(good);
+        var workbook = _addIn.ManagedExcel.ActiveManagedWoorkbook;
+        _addIn.Errors.AssertNone();
+        Assert.True(workbook.IsValidated);
+        Assert.Equal("Omzet!A1:C6", workbook.DataSheets.Single().MemberMetaData.DataRangeReference.TargetAddress);
+        Assert.Equal("Visser Transport", workbook.DataSheets.Single().NativeSheet.Com.Range["A6"].Value);
+        workbook.Close(false);
     }
 
     private static object[] Row(Excel.Worksheet sheet, int row)
