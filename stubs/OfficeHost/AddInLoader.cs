@@ -75,7 +75,7 @@ namespace OfficeHost
 
             _addInFolders.Add(Path.GetDirectoryName(Path.GetFullPath(assemblyPath)));
             Assembly assembly = Assembly.LoadFrom(assemblyPath);
-            Type startupType = assembly.GetTypes()
+            Type startupType = LoadableTypes(assembly)
                 .FirstOrDefault(t => t.GetCustomAttributes(typeof(StartupObjectAttribute), false).Any() && typeof(AddInBase).IsAssignableFrom(t));
             if (startupType == null)
             {
@@ -95,6 +95,22 @@ namespace OfficeHost
             entryPoint.FinishInitialization();
 
             return new LoadedAddIn(assembly.GetName().Name, addIn, ribbon);
+        }
+
+        /// <summary>
+        /// The assembly's types that load here: types built on a framework the host lacks (WPF under
+        /// Mono) are left out.
+        /// </summary>
+        private static IEnumerable<Type> LoadableTypes(Assembly assembly)
+        {
+            try
+            {
+                return assembly.GetTypes();
+            }
+            catch (ReflectionTypeLoadException ex)
+            {
+                return ex.Types.Where(t => t != null);
+            }
         }
 
         /// <summary>
