@@ -19,6 +19,12 @@ namespace Microsoft.Office.Core
             get { return _items.Count; }
         }
 
+        /// <summary>
+        /// Called when a property is added, changed or deleted: the document then has unsaved
+        /// changes, as in Office.
+        /// </summary>
+        internal Action Changed { get; set; }
+
         public DocumentProperty this[object Index]
         {
             get
@@ -50,6 +56,7 @@ namespace Microsoft.Office.Core
         {
             var item = new DocumentPropertyItem(this, Name, (MsoDocProperties)Convert.ToInt32(Type), Value);
             _items.Add(item);
+            Changed?.Invoke();
             return item;
         }
 
@@ -61,6 +68,7 @@ namespace Microsoft.Office.Core
         internal void Remove(DocumentPropertyItem item)
         {
             _items.Remove(item);
+            Changed?.Invoke();
         }
     }
 
@@ -70,6 +78,7 @@ namespace Microsoft.Office.Core
     public class DocumentPropertyItem : DocumentProperty
     {
         private readonly DocumentPropertyCollection _owner;
+        private object _value;
 
         internal DocumentPropertyItem(DocumentPropertyCollection owner, string name, MsoDocProperties type, object value)
         {
@@ -83,7 +92,15 @@ namespace Microsoft.Office.Core
 
         public MsoDocProperties Type { get; private set; }
 
-        public object Value { get; set; }
+        public object Value
+        {
+            get { return _value; }
+            set
+            {
+                _value = value;
+                _owner.Changed?.Invoke();
+            }
+        }
 
         public void Delete()
         {

@@ -41,7 +41,7 @@ namespace Microsoft.Office.Interop.Excel
             Worksheets = new Sheets(this, SheetKind.Worksheet);
             Charts = new Sheets(this, SheetKind.Chart);
             Names = new Names(this);
-            CustomDocumentProperties = new DocumentPropertyCollection();
+            CustomDocumentProperties = new DocumentPropertyCollection { Changed = () => _saved = false };
             if (fullName == null)
             {
                 AddWorksheet(null);
