@@ -171,7 +171,8 @@ namespace Microsoft.Office.Interop.Excel
 
         internal void Removed(Workbook workbook)
         {
-            if (ActiveWorkbook == workbook)
+            // Workbook.Close has already deactivated it when events are on.
+            if (ActiveWorkbook == workbook || ActiveWorkbook == null)
             {
                 // The next workbook becomes active, as in Excel.
                 ActiveWorkbook = null;
