@@ -88,11 +88,11 @@ namespace Microsoft.Office.Interop.Excel
         public WorksheetFunction WorksheetFunction { get; private set; }
 
         /// <summary>
-        /// Closes every workbook without saving.
+        /// Closes every workbook without saving, the active one last, so no other is activated.
         /// </summary>
         public void Quit()
         {
-            foreach (Workbook workbook in Workbooks.Cast<Workbook>().ToArray())
+            foreach (Workbook workbook in Workbooks.Cast<Workbook>().OrderBy(i => i == ActiveWorkbook).ToArray())
             {
                 workbook.Close(false);
             }
