@@ -14,16 +14,16 @@ namespace Microsoft.Office.Core
     {
         private readonly List<DocumentPropertyItem> _items = new List<DocumentPropertyItem>();
 
+        /// <summary>
+        /// Raised when a property is added, changed or deleted (a workbook is then no longer
+        /// saved).
+        /// </summary>
+        internal event Action Changed;
+
         public int Count
         {
             get { return _items.Count; }
         }
-
-        /// <summary>
-        /// Called when a property is added, changed or deleted: the document then has unsaved
-        /// changes, as in Office.
-        /// </summary>
-        internal Action Changed { get; set; }
 
         public DocumentProperty this[object Index]
         {
@@ -56,7 +56,7 @@ namespace Microsoft.Office.Core
         {
             var item = new DocumentPropertyItem(this, Name, (MsoDocProperties)Convert.ToInt32(Type), Value);
             _items.Add(item);
-            Changed?.Invoke();
+            OnChanged();
             return item;
         }
 
@@ -68,6 +68,11 @@ namespace Microsoft.Office.Core
         internal void Remove(DocumentPropertyItem item)
         {
             _items.Remove(item);
+            OnChanged();
+        }
+
+        internal void OnChanged()
+        {
             Changed?.Invoke();
         }
     }
@@ -85,7 +90,7 @@ namespace Microsoft.Office.Core
             _owner = owner;
             Name = name;
             Type = type;
-            Value = value;
+            _value = value;
         }
 
         public string Name { get; set; }
@@ -98,7 +103,7 @@ namespace Microsoft.Office.Core
             set
             {
                 _value = value;
-                _owner.Changed?.Invoke();
+                _owner.OnChanged();
             }
         }
 
