@@ -1,6 +1,6 @@
 // Stand-in for the Office host API: how the stand-in Excel reads and writes workbook files. A file
 // is an OPC package (System.IO.Packaging): the sheets, cells and names go to a part of the
-// stand-in's own, the custom document properties to /docProps/custom.xml as Office writes them,
+// stand-in's own (with the pivot caches and tables), the custom document properties to /docProps/custom.xml as Office writes them,
 // and other parts of the package are kept.
 using System;
 using System.Globalization;
@@ -136,6 +136,11 @@ namespace Microsoft.Office.Interop.Excel
 
         private static void ReadWorkbook(Workbook workbook, XElement xWorkbook)
         {
+            foreach (XElement xCache in xWorkbook.Elements("pivotCache"))
+            {
+                workbook.PivotCacheList.Add(new PivotCache(workbook, (XlPivotTableSourceType)(int)xCache.Attribute("type"), (string)xCache.Attribute("source")));
+            }
+
             foreach (XElement xSheet in xWorkbook.Elements("sheet"))
             {
                 string name = (string)xSheet.Attribute("name");
@@ -164,6 +169,14 @@ namespace Microsoft.Office.Interop.Excel
                     }
 
                     sheet.SetCell((int)xCell.Attribute("r"), (int)xCell.Attribute("c"), cell);
+                }
+
+                foreach (XElement xTable in xSheet.Elements("pivotTable"))
+                {
+                    int row = (int)xTable.Attribute("r"), column = (int)xTable.Attribute("c");
+                    var table = new PivotTable(workbook.PivotCacheList[(int)xTable.Attribute("cache") - 1], (string)xTable.Attribute("name"), new Range(sheet, row, column, row, column));
+                    table.Tag = (string)xTable.Attribute("tag");
+                    sheet.PivotTableList.Add(table);
                 }
 
                 // Hidden states are set last: the last visible sheet cannot be hidden.
@@ -251,6 +264,11 @@ namespace Microsoft.Office.Interop.Excel
         private static byte[] WriteWorkbook(Workbook workbook)
         {
             var xWorkbook = new XElement("workbook");
+            foreach (PivotCache cache in workbook.PivotCacheList)
+            {
+                xWorkbook.Add(new XElement("pivotCache", new XAttribute("type", (int)cache.SourceType), new XAttribute("source", Convert.ToString(cache.SourceData))));
+            }
+
             foreach (object item in workbook.SheetList)
             {
                 if (item is Chart chart)
@@ -291,6 +309,18 @@ namespace Microsoft.Office.Interop.Excel
                     }
 
                     xSheet.Add(xCell);
+                }
+
+                foreach (PivotTable table in sheet.PivotTableList)
+                {
+                    var xTable = new XElement("pivotTable", new XAttribute("name", table.Name), new XAttribute("cache", table.CacheIndex),
+                        new XAttribute("r", table.TableRange1?.Row ?? 1), new XAttribute("c", table.TableRange1?.Column ?? 1));
+                    if (table.Tag != null)
+                    {
+                        xTable.Add(new XAttribute("tag", table.Tag));
+                    }
+
+                    xSheet.Add(xTable);
                 }
 
                 xWorkbook.Add(xSheet);

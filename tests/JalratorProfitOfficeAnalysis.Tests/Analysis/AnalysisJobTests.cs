@@ -70,7 +70,11 @@ public class AnalysisJobTests
         Assert.Equal("Omzet!R1C1:R11C4", PivotSource(workbook, "Draaitabel"));
         Assert.Equal("Omzet!R1C1:R16C4", PivotSource(workbook, "Draaitabel2"));
         Assert.Equal("Grafiek", ((Excel.Chart)workbook.NativeWorkbook.Com.Charts[1]).Name);
+        workbook.NativeWorkbook.Com.Save();
+        string path = workbook.NativeWorkbook.Com.FullName;
         workbook.Close(false);
+        var reopened = (Excel.Worksheet)new Excel.Application().Workbooks.Open(path).Worksheets["Draaitabel2"];
+        Assert.Equal(ManagedDataSheet.DataSheetPivotTableExtendedTag, ((Excel.PivotTables)reopened.PivotTables()).Item(1).Tag);
     }
 
     [Fact]
