@@ -45,19 +45,22 @@ namespace Jalrator.Profit.Office.Analysis
 
 				var memberDtos = metaDataDto.Members ?? new AnalysisMemberMetaDataDto[0];
 
-				// Members the server no longer has lose their data sheet.
-				foreach (var member in metaData.Members.ToArray())
-				{
-					if (!memberDtos.Any(i => i.MemberId.EqualsAnyCase(member.MemberId)))
-					{
-						RemoveMember(workbook, member);
-					}
-				}
-
+				var members = new List<AnalysisMemberMetaData>();
 				foreach (var memberDto in memberDtos)
 				{
 					var member = MergeMember(metaData, memberDto);
 					ValidateMember(progress, workbook, member, recreate);
+					members.Add(member);
+				}
+
+				// Members the server no longer has lose their data sheet; this comes last, so that a
+				// workbook keeps a visible sheet.
+				foreach (var member in metaData.Members.ToArray())
+				{
+					if (!members.Contains(member))
+					{
+						RemoveMember(workbook, member);
+					}
 				}
 
 				progress.Info.Text = SR.SavingStructuralChanges;

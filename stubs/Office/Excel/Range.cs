@@ -866,6 +866,28 @@ namespace Microsoft.Office.Interop.Excel
             @"(?<![A-Za-z0-9_.$'])(?:(?<sheet>'(?:[^']|'')+'|[A-Za-z0-9_.]+)!)?(?<c1>\$?[A-Za-z]{1,3})(?<r1>\$?\d{1,7})(?::(?<c2>\$?[A-Za-z]{1,3})(?<r2>\$?\d{1,7}))?(?![A-Za-z0-9_(!])");
 
         /// <summary>
+        /// References to a deleted sheet become #REF!, as Excel writes them: Data!A1:C5 gives
+        /// #REF!A1:C5.
+        /// </summary>
+        public static string RemoveSheetReferences(string formula, string sheetName)
+        {
+            string[] parts = formula.Split('"');
+            for (int i = 0; i < parts.Length; i += 2)
+            {
+                parts[i] = _sheetReference.Replace(parts[i], match =>
+                {
+                    var sheet = match.Groups["sheet"];
+                    string name = sheet.Success && sheet.Value.StartsWith("'") ? sheet.Value.Substring(1, sheet.Value.Length - 2).Replace("''", "'") : sheet.Value;
+                    return sheet.Success && string.Equals(name, sheetName, StringComparison.OrdinalIgnoreCase)
+                        ? "#REF" + match.Value.Substring(sheet.Length)
+                        : match.Value;
+                });
+            }
+
+            return string.Join("\"", parts);
+        }
+
+        /// <summary>
         /// Moves a span [first, last] for count rows or columns inserted at 'at' (count &gt; 0) or
         /// deleted from 'at' on (count &lt; 0); false when the whole span was deleted.
         /// </summary>

@@ -1,6 +1,7 @@
 // Stand-in for the Office host API: Excel's Workbook, Sheets, Names and Name
 // (Microsoft.Office.Interop.Excel). A workbook is its sheets, names and custom document
-// properties, kept in memory; WorkbookFile writes and reads them.
+// properties, kept in memory; WorkbookFile writes and reads them. Deleting a sheet turns the
+// references to it in formulas and names into #REF!.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -251,6 +252,19 @@ namespace Microsoft.Office.Interop.Excel
             int index = _sheets.IndexOf(sheet);
             _sheets.Remove(sheet);
             _saved = false;
+            if (sheet is Worksheet removed)
+            {
+                foreach (Cell cell in _sheets.OfType<Worksheet>().SelectMany(i => i.CellMap.Values).Where(i => i.Formula != null))
+                {
+                    cell.Formula = A1.RemoveSheetReferences(cell.Formula, removed.Name);
+                }
+
+                foreach (Name name in Names)
+                {
+                    name.RefersTo = A1.RemoveSheetReferences((string)name.RefersTo, removed.Name);
+                }
+            }
+
             if (_activeSheet == sheet)
             {
                 _activeSheet = null;

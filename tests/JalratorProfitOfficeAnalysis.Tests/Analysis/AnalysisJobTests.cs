@@ -158,6 +158,44 @@ public class AnalysisJobTests
     }
 
     [Fact]
+    public void Members_follow_the_server_and_a_deleted_data_sheet_is_made_again()
+    {
+        string analysisFile = Path.Combine(_addIn.DataFolder, "analyses", "A1001", "analysis.json");
+        string analysis = File.ReadAllText(analysisFile);
+        var json = Newtonsoft.Json.Linq.JObject.Parse(analysis);
+        ((Newtonsoft.Json.Linq.JArray)json["Members"]).Add(Newtonsoft.Json.Linq.JObject.Parse("{MemberId:'M2',View:'AN/OMZET'}"));
+        ManagedWorkbook workbook;
+        try
+        {
+            File.WriteAllText(analysisFile, json.ToString());
+            workbook = _addIn.OpenAnalysis();
+            Assert.Equal(new[] { "Omzet", "Omzet (2)" }, workbook.DataSheets.Select(i => i.Name).OrderBy(i => i));
+        }
+        finally
+        {
+            File.WriteAllText(analysisFile, analysis);
+        }
+
+        // The user deletes the sheet; Excel activates the next one, whose check drops the data
+        // sheet (and says so).
+        var deleted = workbook.DataSheets.Single(i => i.Name == "Omzet").NativeSheet.Com;
+        deleted.Activate();
+        _addIn.Errors.Items.Clear();
+        deleted.Delete();
+        Assert.IsType<MessageException>(_addIn.Errors.Items.Single());
+        _addIn.Errors.Items.Clear();
+        bool updated = _addIn.Commands.UpdateAllSheets.Execute();
+
+        _addIn.Errors.AssertNone();
+        Assert.True(updated);
+        Assert.Equal("Omzet", workbook.DataSheets.Single().Name);
+        Assert.Equal("M1", workbook.DataSheets.Single().MemberMetaData.MemberId);
+        Assert.DoesNotContain("Omzet (2)", workbook.GetSheetNames());
+        Assert.Equal("Visser Transport", workbook.DataSheets.Single().NativeSheet.Com.Range["A6"].Value);
+        workbook.Close(false);
+    }
+
+    [Fact]
     public void Saving_in_profit_uploads_the_workbook_and_releases_the_lock()
     {
         var workbook = _addIn.OpenAnalysis();
