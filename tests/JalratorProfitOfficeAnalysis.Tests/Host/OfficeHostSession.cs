@@ -75,17 +75,21 @@ public sealed class OfficeHostSession : IDisposable
     }
 
     /// <summary>
-    /// An analysis workbook of A1001 as Profit hands it over: an empty admin sheet, and its startup
-    /// file next to it.
+    /// An analysis workbook of A1001 as Profit hands it over: an empty admin sheet, and (with a
+    /// mode) its startup file next to it.
     /// </summary>
-    public string AnalysisWorkbook(string name, AnalysisStartupMode mode, bool unattended)
+    public string AnalysisWorkbook(string name, AnalysisStartupMode? mode = null, bool unattended = false)
     {
         string path = Path.Combine(Folder, name);
         Excel.Workbook workbook = new Excel.Application().Workbooks.Add();
         ((Excel.Worksheet)workbook.Worksheets[1]).Name = "JalratorAdminSheet";
         workbook.SaveAs(path);
         workbook.Close(false);
-        new AnalysisStartupInfo(EnvironmentId, "AN", "A1001", mode, false, unattended, false).Save(AnalysisStartupInfo.GetStartupFilePath(path));
+        if (mode != null)
+        {
+            new AnalysisStartupInfo(EnvironmentId, "AN", "A1001", mode.Value, false, unattended, false).Save(AnalysisStartupInfo.GetStartupFilePath(path));
+        }
+
         return path;
     }
 

@@ -40,6 +40,9 @@ public class OfficeHostTests
 
             string output = session.Run("open " + workbook, "new", "activate Omzet.xlsb", "close Omzet.xlsb");
 
+            Assert.Contains("[host] started add-in JalratorProfitOfficeAnalysis (Jalrator.Profit.Office.Analysis.ThisAddIn)", output);
+            Assert.Contains("[ribbon]       debugClearGcButton 'Clear GC'\n", output);
+            Assert.Contains("[host] add-in JalratorProfitOfficeAnalysis shut down", output);
             const string Enabled = "[ribbon] updateAllSheetsButton now updateAllSheetsButton 'All data sheets'\n";
             const string Disabled = "[ribbon] updateAllSheetsButton now updateAllSheetsButton 'All data sheets' disabled\n";
             Assert.Contains(Enabled, OfficeHostSession.Step(output, "open " + workbook));
@@ -47,6 +50,31 @@ public class OfficeHostTests
             Assert.Contains(Enabled, OfficeHostSession.Step(output, "activate Omzet.xlsb"));
             Assert.Contains(Disabled, OfficeHostSession.Step(output, "close Omzet.xlsb"));
             Assert.False(session.Server.Store.HasLock("analysis:A1001", "jan"), session.EventLog);
+        }
+    }
+
+    [Fact]
+    public void Distributed_analysis_prepared_for_publishing_runs_unattended_and_reports_its_result()
+    {
+        using (var session = new OfficeHostSession())
+        {
+            string stored = session.AnalysisWorkbook("Omzet.paxb");
+            AnalysisFileHelper.ScrambleFileHeader(stored);
+            string prepared = new Analysis().PrepareDistributedAnalysis(stored, "Omzet per klant", (int)AnalysisStartupMode.Publish,
+                OfficeHostSession.EnvironmentId, "AN", "A1001", "JanDocumentToken0001");
+            try
+            {
+                string output = session.Run("open \"" + prepared + "\"");
+
+                var result = new ProcessResult();
+                result.Import(File.ReadAllText(ProcessResult.GetResultFilePath(prepared)));
+                Assert.True(result.Success, result.ErrorDetail + session.EventLog);
+                Assert.Contains("[Excel] closed " + prepared, OfficeHostSession.Step(output, "open \"" + prepared + "\""));
+            }
+            finally
+            {
+                Directory.Delete(Path.GetDirectoryName(prepared), true);
+            }
         }
     }
 }
