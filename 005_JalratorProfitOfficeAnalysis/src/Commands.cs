@@ -40,8 +40,8 @@ namespace Jalrator.Profit.Office.Analysis
 
 		public Commands(ManagedExcelApp managedExcel)
 		{
-			// Without a managed Excel no events are connected; Dispose then calls
-			// ConnectEvents(false) on a null field.
+			// Without a managed Excel no events are connected, and Dispose disconnects
+			// nothing either.
 			if (managedExcel != null)
 			{
 				_managedExcel = managedExcel;
