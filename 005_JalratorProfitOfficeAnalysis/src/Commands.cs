@@ -40,8 +40,8 @@ namespace Jalrator.Profit.Office.Analysis
 
 		public Commands(ManagedExcelApp managedExcel)
 		{
-			// Without a managed Excel no events are connected; Dispose then calls
-			// ConnectEvents(false) on a null field.
+			// Without a managed Excel no events are connected, and Dispose disconnects
+			// nothing either.
 			if (managedExcel != null)
 			{
 				_managedExcel = managedExcel;
@@ -64,7 +64,7 @@ namespace Jalrator.Profit.Office.Analysis
 
 			// Event handlers are detached only on explicit disposal, so the commands stop
 			// receiving Excel notifications.
-			if (disposing)
+			if (disposing && _managedExcel != null)
 			{
 				ConnectEvents(false);
 			}
