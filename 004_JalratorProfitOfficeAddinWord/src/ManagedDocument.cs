@@ -37,7 +37,7 @@ namespace Jalrator.Profit.Office.Addin.Word
             {
                 // Only an explicit Dispose releases the COM document; the finalizer path does
                 // nothing.
-                Marshal.ReleaseComObject(_nativeDocument);
+                MarshalHelper.Release(_nativeDocument);
                 _nativeDocument = null;
             }
             // Otherwise, we are being called by the Runtime.
@@ -134,7 +134,7 @@ namespace Jalrator.Profit.Office.Addin.Word
                 fiscalDocument.Close(ref saveChanges);
                 if (DocumentSettings != null && DocumentSettings.FiscalReport && FiscalReport.HasFiscalAddin(_wordApp, this))
                     _wordApp.NativeApplication.Run("ExternalDocumentOpenNoRefresh");
-                Marshal.ReleaseComObject(fiscalDocument);
+                MarshalHelper.Release(fiscalDocument);
 
                 // Return
                 return outputPdfFile;
@@ -194,7 +194,7 @@ namespace Jalrator.Profit.Office.Addin.Word
                 }
 
                 // Released only when it was non-null; the settings object does not hold it.
-                Marshal.ReleaseComObject(properties);
+                MarshalHelper.Release(properties);
             }
 
             return document;

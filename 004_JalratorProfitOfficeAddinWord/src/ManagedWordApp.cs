@@ -35,8 +35,8 @@ namespace Jalrator.Profit.Office.Addin.Word
                 // released object.
                 ConnectEvents(false);
 
-                Marshal.ReleaseComObject(_nativeApplication);
-                Marshal.ReleaseComObject(_nativeDocuments);
+                MarshalHelper.Release(_nativeApplication);
+                MarshalHelper.Release(_nativeDocuments);
 
                 foreach (var managedDocument in _managedDocuments)
                 {
@@ -137,14 +137,14 @@ namespace Jalrator.Profit.Office.Addin.Word
                 OnOpenDocument(nativeDocument);
             }
 
-            Marshal.ReleaseComObject(window);
+            MarshalHelper.Release(window);
         }
 
         private void NativeApplication_WindowDeactivate(Document nativeDocument, Window window)
         {
             ValidateClosedDocuments();
-            Marshal.ReleaseComObject(nativeDocument);
-            Marshal.ReleaseComObject(window);
+            MarshalHelper.Release(nativeDocument);
+            MarshalHelper.Release(window);
         }
 
         private void OnOpenDocument(Document nativeDocument)
@@ -180,7 +180,7 @@ namespace Jalrator.Profit.Office.Addin.Word
             // IsAutosaveEvent is read late-bound from WordBasic. A result of 1 counts as an
             // autosave and any other number as a normal save.
             var isAutoSave = wordBasic.GetType().InvokeMember("IsAutosaveEvent", System.Reflection.BindingFlags.GetProperty, null, wordBasic, null);
-            Marshal.ReleaseComObject(wordBasic);
+            MarshalHelper.Release(wordBasic);
 
             return int.Parse(isAutoSave.ToString()) == 1;
         }
@@ -191,7 +191,7 @@ namespace Jalrator.Profit.Office.Addin.Word
 
             // This releases the caller's wrapper for nativeDocument, so callers must not touch
             // that argument after this call.
-            Marshal.ReleaseComObject(nativeDocument);
+            MarshalHelper.Release(nativeDocument);
 
             return managedDocument != null;
         }

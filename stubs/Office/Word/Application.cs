@@ -20,7 +20,7 @@ namespace Microsoft.Office.Interop.Word
     /// <summary>
     /// One Word instance. <c>new Application()</c> starts it, Quit closes its documents.
     /// </summary>
-    public class Application : _Application
+    public partial class Application : _Application
     {
         public Application()
         {
@@ -71,7 +71,7 @@ namespace Microsoft.Office.Interop.Word
     /// <summary>
     /// The WordBasic commands that are called by name.
     /// </summary>
-    public class WordBasic
+    public partial class WordBasic
     {
         private readonly Application _application;
 

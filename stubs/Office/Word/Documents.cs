@@ -12,10 +12,11 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Xml.Linq;
+using Microsoft.Office.Core;
 
 namespace Microsoft.Office.Interop.Word
 {
-    public class Documents : IEnumerable
+    public partial class Documents : IEnumerable
     {
         private readonly Application _application;
         private readonly List<Document> _items = new List<Document>();
@@ -30,12 +31,21 @@ namespace Microsoft.Office.Interop.Word
             get { return _items.Count; }
         }
 
-        public Document Open(object FileName, object ConfirmConversions = null, object ReadOnly = null)
+        public Document Open(object FileName, object ConfirmConversions = null, object ReadOnly = null,
+            object AddToRecentFiles = null, object PasswordDocument = null, object PasswordTemplate = null,
+            object Revert = null, object WritePasswordDocument = null, object WritePasswordTemplate = null,
+            object Format = null, object Encoding = null, object Visible = null)
         {
             var document = new Document(_application, Path.GetFullPath((string)FileName), IsSet(ReadOnly) && Convert.ToBoolean(ReadOnly));
+            document.Visible = !IsSet(Visible) || Convert.ToBoolean(Visible);
             _items.Add(document);
-            _application.ActiveDocument = document;
-            Console.WriteLine("[Word] opened " + document.FullName);
+            Console.WriteLine("[Word] opened " + document.FullName + (document.ReadOnly ? " (read-only)" : string.Empty) + (document.Visible ? string.Empty : " (hidden)"));
+            _application.RaiseDocumentOpen(document);
+            if (document.Visible)
+            {
+                _application.Activate(document);
+            }
+
             return document;
         }
 
@@ -83,13 +93,13 @@ namespace Microsoft.Office.Interop.Word
     /// <summary>
     /// One open document.
     /// </summary>
-    public class Document : _Document
+    public partial class Document : _Document
     {
         private static readonly Uri _textPartUri = new Uri("/standin/document.txt", UriKind.Relative);
         private static readonly Uri _variablesPartUri = new Uri("/standin/variables.xml", UriKind.Relative);
 
         private readonly Application _application;
-        private readonly bool _readOnly;
+        private bool _readOnly;
 
         internal Document(Application application, string fullName, bool readOnly)
         {
@@ -97,6 +107,7 @@ namespace Microsoft.Office.Interop.Word
             _readOnly = readOnly;
             FullName = fullName;
             Variables = new Variables(this);
+            ActiveWindow = new Window(this);
             Load();
             Saved = true;
         }
@@ -116,23 +127,25 @@ namespace Microsoft.Office.Interop.Word
 
         public void Activate()
         {
-            _application.ActiveDocument = this;
+            _application.Activate(this);
         }
 
         public void Close(object SaveChanges = null, object OriginalFormat = null, object RouteDocument = null)
         {
+            if (_application.RaiseDocumentBeforeClose(this))
+            {
+                Console.WriteLine("[Word] close of " + Name + " cancelled");
+                return;
+            }
+
             if (Documents.IsSet(SaveChanges) && (WdSaveOptions)Convert.ToInt32(SaveChanges) == WdSaveOptions.wdSaveChanges && !Saved)
             {
                 Save();
             }
 
             _application.Documents.Remove(this);
-            if (_application.ActiveDocument == this)
-            {
-                _application.ActiveDocument = null;
-            }
-
-            Console.WriteLine("[Word] closed " + FullName);
+            Console.WriteLine("[Word] closed " + FullName + (Saved ? string.Empty : " (changes discarded)"));
+            _application.Closed(this);
         }
 
         void _Document.Close(ref object SaveChanges, ref object OriginalFormat, ref object RouteDocument)
@@ -178,11 +191,30 @@ namespace Microsoft.Office.Interop.Word
         /// </summary>
         public void Save()
         {
+            if (_application.RaiseDocumentBeforeSave(this, false))
+            {
+                Console.WriteLine("[Word] save of " + Name + " cancelled");
+                return;
+            }
+
+            if (!File.Exists(FullName) && !Path.IsPathRooted(FullName))
+            {
+                // A document that has no file yet is saved under its name in the current folder.
+                FullName = Path.GetFullPath(FullName + ".docx");
+            }
+
             if (_readOnly)
             {
                 throw new IOException("The document is read-only: " + FullName);
             }
 
+            WritePackage();
+            Saved = true;
+            Console.WriteLine("[Word] saved " + FullName);
+        }
+
+        private void WritePackage()
+        {
             if (!IsPackage(FullName) && File.Exists(FullName))
             {
                 File.Delete(FullName);
@@ -194,9 +226,8 @@ namespace Microsoft.Office.Interop.Word
                 var xVariables = new XElement("variables",
                     Variables.Cast<Variable>().Select(v => new XElement("variable", new XAttribute("name", v.Name), v.Value ?? string.Empty)));
                 WritePart(package, _variablesPartUri, "application/xml", Encoding.UTF8.GetBytes(xVariables.ToString()));
+                WriteProperties(package);
             }
-
-            Saved = true;
         }
 
         internal void Changed()
@@ -220,6 +251,7 @@ namespace Microsoft.Office.Interop.Word
 
             using (Package package = Package.Open(FullName, FileMode.Open, FileAccess.Read))
             {
+                CustomPropertiesPart.Read(package, _customDocumentProperties);
                 if (package.PartExists(_textPartUri))
                 {
                     using (var reader = new StreamReader(package.GetPart(_textPartUri).GetStream(), Encoding.UTF8))
