@@ -29,6 +29,8 @@ namespace OfficeHost
             {
                 case "excel":
                     return new ExcelHost();
+                case "word":
+                    return new WordHost();
                 default:
                     return null;
             }

@@ -1,0 +1,147 @@
+// Stand-in for the Office host: Word, the stand-in Word application (stubs/Office) with the commands
+// a user types to work with its documents.
+using System;
+using System.Linq;
+using Microsoft.Office.Core;
+using Word = Microsoft.Office.Interop.Word;
+
+namespace OfficeHost
+{
+    public class WordHost : HostForm
+    {
+        private readonly Word.Application _application = new Word.Application();
+
+        protected override object Application
+        {
+            get { return _application; }
+        }
+
+        protected override string CommandHelp
+        {
+            get
+            {
+                return string.Join(Environment.NewLine, new[]
+                {
+                    "  new [TEMPLATE]          a new document (a copy of TEMPLATE)",
+                    "  open PATH [readonly]    open a document file",
+                    "  activate NAME           activate an open document",
+                    "  type TEXT               add a line of text to the active document",
+                    "  var NAME VALUE          set a document variable of the active document",
+                    "  save [PATH]             save the active document as the user does (to PATH: Save As)",
+                    "  autosave                Word saves the active document by itself (AutoSave)",
+                    "  close [NAME]            close the active or the named document",
+                    "  addin PATH              load a template (.dotm) as an add-in",
+                    "  documents               list the open documents",
+                    "  text [NAME]             show the text of the active or named document",
+                    "  props [NAME]            list the custom document properties of the active or named document",
+                });
+            }
+        }
+
+        protected override bool Execute(string verb, string[] args)
+        {
+            switch (verb)
+            {
+                case "new":
+                    _application.Documents.Add(args.Length > 0 ? args[0] : null);
+                    return true;
+                case "open":
+                    _application.Documents.Open(args[0], ReadOnly: args.Skip(1).Contains("readonly", StringComparer.OrdinalIgnoreCase));
+                    return true;
+                case "activate":
+                    _application.Documents[args[0]].Activate();
+                    return true;
+                case "type":
+                    Word.Document typed = Document(null);
+                    typed.Text += (typed.Text.Length > 0 ? Environment.NewLine : string.Empty) + string.Join(" ", args);
+                    typed.Saved = false;
+                    return true;
+                case "var":
+                    Word.Document target = Document(null);
+                    if (target.Variables.Cast<Word.Variable>().Any(v => string.Equals(v.Name, args[0], StringComparison.OrdinalIgnoreCase)))
+                    {
+                        target.Variables[args[0]].Value = args[1];
+                    }
+                    else
+                    {
+                        target.Variables.Add(args[0], args[1]);
+                    }
+
+                    return true;
+                case "save":
+                    Document(null).UserSave(args.Length > 0 ? args[0] : null);
+                    return true;
+                case "autosave":
+                    Document(null).AutoSave();
+                    return true;
+                case "close":
+                    Document(args).Close();
+                    return true;
+                case "addin":
+                    _application.AddIns.Add(args[0], true);
+                    return true;
+                case "documents":
+                    foreach (Word.Document document in _application.Documents)
+                    {
+                        Console.WriteLine("[Word] " + (document == _application.ActiveDocument ? "* " : "  ") + document.Name
+                            + (document.FullName != document.Name ? " " + document.FullName : string.Empty)
+                            + (document.Saved ? string.Empty : " (unsaved)")
+                            + (document.ReadOnly ? " (read-only)" : string.Empty));
+                    }
+
+                    return true;
+                case "text":
+                    Word.Document shown = Document(args);
+                    Console.WriteLine("[Word] " + shown.Name + ":");
+                    foreach (string line in shown.Text.Split(new[] { Environment.NewLine }, StringSplitOptions.None))
+                    {
+                        Console.WriteLine("[Word]   " + line);
+                    }
+
+                    return true;
+                case "props":
+                    Word.Document owner = Document(args);
+                    var properties = (DocumentPropertyCollection)owner.CustomDocumentProperties;
+                    Console.WriteLine("[Word] " + owner.Name + ": " + properties.Count + " custom properties");
+                    foreach (DocumentPropertyItem property in properties)
+                    {
+                        Console.WriteLine("[Word]   " + property.Name + " = " + property.Value);
+                    }
+
+                    return true;
+                default:
+                    return false;
+            }
+        }
+
+        /// <summary>
+        /// Closes every document as a close from the user would; a close that an event handler
+        /// cancels stops the quit.
+        /// </summary>
+        protected override bool QuitApplication()
+        {
+            foreach (Word.Document document in _application.Documents.Cast<Word.Document>().ToArray())
+            {
+                document.Close();
+                if (_application.Documents.Cast<Word.Document>().Contains(document))
+                {
+                    Console.WriteLine("[Word] quit cancelled");
+                    return false;
+                }
+            }
+
+            Console.WriteLine("[Word] quit");
+            return true;
+        }
+
+        private Word.Document Document(string[] args)
+        {
+            if (args != null && args.Length > 0)
+            {
+                return _application.Documents[args[0]];
+            }
+
+            return _application.ActiveDocument ?? throw new InvalidOperationException("no document is open");
+        }
+    }
+}
