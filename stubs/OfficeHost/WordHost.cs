@@ -31,6 +31,7 @@ namespace OfficeHost
                     "  autosave                Word saves the active document by itself (AutoSave)",
                     "  close [NAME]            close the active or the named document",
                     "  addin PATH              load a template (.dotm) as an add-in",
+                    "  addins                  list the templates loaded as add-ins",
                     "  documents               list the open documents",
                     "  text [NAME]             show the text of the active or named document",
                     "  props [NAME]            list the custom document properties of the active or named document",
@@ -79,6 +80,13 @@ namespace OfficeHost
                     return true;
                 case "addin":
                     _application.AddIns.Add(args[0], true);
+                    return true;
+                case "addins":
+                    foreach (Word.AddIn addIn in _application.AddIns)
+                    {
+                        Console.WriteLine("[Word] add-in " + addIn.Name + (addIn.Installed ? " (loaded)" : " (unloaded)"));
+                    }
+
                     return true;
                 case "documents":
                     foreach (Word.Document document in _application.Documents)

@@ -47,10 +47,20 @@ public sealed class WordSession : IDisposable
         return _host.Output.Substring(start);
     }
 
+    /// <summary>
+    /// Waits until the add-in's background work has printed the text (OfficeHost's wait command
+    /// reads the whole thread pool, which the test runner keeps busy); returns all output so far.
+    /// </summary>
+    public string WaitFor(string text, int seconds = 30)
+    {
+        var stopwatch = System.Diagnostics.Stopwatch.StartNew();
+        while (!_host.Output.Contains(text) && stopwatch.Elapsed.TotalSeconds < seconds)
+            System.Threading.Thread.Sleep(50);
+        return _host.Output;
+    }
+
     public void Dispose()
     {
-        if (!_host.Quitted)
-            Run("quit");
         try { Directory.Delete(Folder, true); } catch (IOException) { }
     }
 

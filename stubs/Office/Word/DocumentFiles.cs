@@ -56,7 +56,8 @@ namespace Microsoft.Office.Interop.Word
 
         /// <summary>
         /// A new document (Document1, Document2 ...), empty or a copy of the content and properties of
-        /// the Template file. A visible one becomes the active document.
+        /// the Template file. A visible one raises NewDocument and becomes the active document; one
+        /// made invisible (Visible false) is Word's own work for the caller and raises no events.
         /// </summary>
         public Document Add(object Template = null, object NewTemplate = null, object DocumentType = null, object Visible = null)
         {
@@ -64,9 +65,9 @@ namespace Microsoft.Office.Interop.Word
             document.Visible = !IsSet(Visible) || Convert.ToBoolean(Visible);
             _items.Add(document);
             Console.WriteLine("[Word] new document " + document.Name + (IsSet(Template) ? " from " + Template : string.Empty) + (document.Visible ? string.Empty : " (hidden)"));
-            _application.RaiseNewDocument(document);
             if (document.Visible)
             {
+                _application.RaiseNewDocument(document);
                 _application.Activate(document);
             }
 

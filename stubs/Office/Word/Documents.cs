@@ -40,9 +40,9 @@ namespace Microsoft.Office.Interop.Word
             document.Visible = !IsSet(Visible) || Convert.ToBoolean(Visible);
             _items.Add(document);
             Console.WriteLine("[Word] opened " + document.FullName + (document.ReadOnly ? " (read-only)" : string.Empty) + (document.Visible ? string.Empty : " (hidden)"));
-            _application.RaiseDocumentOpen(document);
             if (document.Visible)
             {
+                _application.RaiseDocumentOpen(document);
                 _application.Activate(document);
             }
 
