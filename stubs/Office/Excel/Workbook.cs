@@ -23,7 +23,7 @@ namespace Microsoft.Office.Interop.Excel
     /// <summary>
     /// One open workbook. Any change to a cell clears Saved.
     /// </summary>
-    public class Workbook
+    public partial class Workbook
     {
         private readonly List<object> _sheets = new List<object>();
         private object _activeSheet;
@@ -72,12 +72,9 @@ namespace Microsoft.Office.Interop.Excel
         public string FullName { get; private set; }
 
         /// <summary>
-        /// Add-ins in the stand-in never run in place.
+        /// True for a workbook open in place inside another document (Workbooks.AddInplace).
         /// </summary>
-        public bool IsInplace
-        {
-            get { return false; }
-        }
+        public bool IsInplace { get; internal set; }
 
         public string Name { get; private set; }
 
@@ -279,7 +276,7 @@ namespace Microsoft.Office.Interop.Excel
             ActivateSheet(sheet);
         }
 
-        private void SaveCore(string fullName)
+        private void SaveCore(string fullName, bool saveAsUI = false)
         {
             if (ReadOnly && string.Equals(fullName, FullName, StringComparison.OrdinalIgnoreCase))
             {
@@ -289,7 +286,8 @@ namespace Microsoft.Office.Interop.Excel
             bool cancel = false;
             if (Application.EnableEvents)
             {
-                BeforeSave?.Invoke(false, ref cancel);
+                BeforeSave?.Invoke(saveAsUI, ref cancel);
+                Application.OnWorkbookBeforeSave(this, saveAsUI, ref cancel);
             }
 
             if (cancel)
