@@ -8,6 +8,9 @@ using Microsoft.Office.Core;
 using OfficeHost;
 using Word = Microsoft.Office.Interop.Word;
 
+// Each session points the process's XDG_CONFIG_HOME at its own settings, so sessions run one by one.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 /// <summary>
 /// The stand-in Word with the add-in started as OfficeHost starts it (an application domain of its
 /// own, so statics start fresh), with a settings folder of its own holding the given environments.
