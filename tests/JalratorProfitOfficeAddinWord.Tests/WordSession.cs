@@ -111,13 +111,25 @@ public sealed class WordSession : IDisposable
             s.FileName, s.DateTimeString, s.ProfitUser, s.SaveAsPdf, s.FileId, s.DocumentToken, hash);
     }
 
-    public static DocumentSettings Link(long subjectTypeId = -1, string fileName = "Offer", long saveAsPdf = 0)
+    public static DocumentSettings Link(long subjectTypeId = -1, string fileName = "Offer", long saveAsPdf = 0, string environmentId = "ENV1")
     {
         return new DocumentSettings
         {
-            Version = 1, EnvironmentId = "ENV1", SubjectTypeId = subjectTypeId, SubjectDescription = "Offer",
+            Version = 1, EnvironmentId = environmentId, SubjectTypeId = subjectTypeId, SubjectDescription = "Offer",
             SubjectText = "Text", SubjectReference = "REF", FileName = fileName, DateTimeString = "H45000.5",
-            ProfitUser = "user", SaveAsPdf = saveAsPdf, FileId = "F1", DocumentToken = "tok",
+            ProfitUser = "jan", SaveAsPdf = saveAsPdf, FileId = "F1", DocumentToken = "JanDocumentToken0001",
         };
+    }
+
+    /// <summary>
+    /// The text of a document file, as the stand-in Word reads it.
+    /// </summary>
+    public static string TextOf(string path)
+    {
+        var word = new Word.Application();
+        Word.Document document = word.Documents.Open(path, ReadOnly: true);
+        string text = document.Text;
+        document.Close();
+        return text;
     }
 }

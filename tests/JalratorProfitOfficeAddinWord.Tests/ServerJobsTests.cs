@@ -1,0 +1,109 @@
+using System.IO;
+using System.Linq;
+using System.Text;
+using Xunit;
+
+/// <summary>
+/// The add-in's jobs in the stand-in Word, saving to the Profit server stand-in.
+/// </summary>
+public class ServerJobsTests : IClassFixture<ProfitServerFixture>
+{
+    private readonly ProfitServerFixture _server;
+
+    public ServerJobsTests(ProfitServerFixture server)
+    {
+        _server = server;
+    }
+
+    private string[] WaitForUploads(string fileName, int seconds = 30)
+    {
+        var stopwatch = System.Diagnostics.Stopwatch.StartNew();
+        while (_server.Uploads(fileName).Length == 0 && stopwatch.Elapsed.TotalSeconds < seconds)
+            System.Threading.Thread.Sleep(100);
+        return _server.Uploads(fileName);
+    }
+
+    private string Linked(WordSession word, string name, long subjectTypeId, long saveAsPdf = 0)
+    {
+        return word.WriteDocument(name, WordSession.Link(subjectTypeId, saveAsPdf: saveAsPdf, environmentId: _server.Store.EnvironmentId));
+    }
+
+    [Fact]
+    public void Save_new_uploads_the_document_in_its_own_format()
+    {
+        using (var word = new WordSession(_server.Environment))
+        {
+            word.Run("new", "type Offerte voor Jansen", "click saveOneButton");
+
+            string upload = WaitForUploads("Document1.docx").Single();
+            Assert.Equal("Offerte voor Jansen", WordSession.TextOf(upload));
+        }
+    }
+
+    [Fact]
+    public void Update_in_profit_sends_a_linked_document_as_pdf_where_its_settings_ask()
+    {
+        using (var word = new WordSession(_server.Environment))
+        {
+            string path = Linked(word, "Notitie.docx", -3, saveAsPdf: 1);
+            word.Run("open \"" + path + "\"", "click saveAgainButton");
+
+            string upload = WaitForUploads("Notitie.pdf").Single();
+            Assert.StartsWith("%PDF", Encoding.ASCII.GetString(File.ReadAllBytes(upload)));
+            string fileId = Path.GetFileName(Path.GetDirectoryName(upload));
+            word.WaitFor("never", 2);
+            Assert.Contains(Enumerable.Range(1, 5).Select(TryGetSubject), s => s != null && s.Contains(fileId));
+        }
+    }
+
+    private string TryGetSubject(int id)
+    {
+        try { return _server.Store.GetSubject(id)?.ToString(); } catch (System.Exception) { return null; }
+    }
+
+    [Fact]
+    public void A_manual_save_of_a_linked_document_updates_it_in_profit()
+    {
+        using (var word = new WordSession(_server.Environment))
+        {
+            string path = Linked(word, "Aangifte.docx", 1);
+            word.Run("open \"" + path + "\"", "type tweede versie", "save");
+
+            string upload = WaitForUploads("Aangifte.docx").Single();
+            Assert.Contains("tweede versie", WordSession.TextOf(upload));
+            Assert.NotEmpty(WaitForUploads("subject.pccxml"));
+        }
+    }
+
+    [Fact]
+    public void An_autosave_does_not_update_in_profit()
+    {
+        using (var word = new WordSession(_server.Environment))
+        {
+            string path = Linked(word, "Concept.docx", 1);
+            word.Run("open \"" + path + "\"", "type concept", "autosave");
+
+            Assert.Empty(WaitForUploads("Concept.docx", 3));
+        }
+    }
+
+    [Fact]
+    public void A_fiscal_report_is_saved_as_the_report_in_profit()
+    {
+        using (var word = new WordSession(_server.Environment))
+        {
+            string report = word.WriteDocument("Jaarrapport.rtf", WordSession.Link(0, "FiscaleRTFRapportageJalrator", environmentId: _server.Store.EnvironmentId));
+            word.Run("open \"" + report + "\"", "click saveAgainButton");
+
+            var stopwatch = System.Diagnostics.Stopwatch.StartNew();
+            string stored = null;
+            while (stored == null && stopwatch.Elapsed.TotalSeconds < 30)
+            {
+                try { stored = _server.Store.GetFile("fiscalreport", "Jaarrapport"); } catch (System.Exception) { }
+                System.Threading.Thread.Sleep(100);
+            }
+
+            Assert.Equal("Text of Jaarrapport.rtf", WordSession.TextOf(stored));
+        }
+    }
+}
