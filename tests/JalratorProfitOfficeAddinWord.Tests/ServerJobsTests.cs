@@ -37,6 +37,12 @@ public class ServerJobsTests : IClassFixture<ProfitServerFixture>
 
             string upload = WaitForUploads("Document1.docx").Single();
             Assert.Equal("Offerte voor Jansen", WordSession.TextOf(upload));
+            // The InSite page to file the upload is opened (xdg-open fetches it into its log).
+            var stopwatch = System.Diagnostics.Stopwatch.StartNew();
+            while (!_server.OpenedUrls.Contains("Document1.docx") && stopwatch.Elapsed.TotalSeconds < 30)
+                System.Threading.Thread.Sleep(100);
+            Assert.Contains("savefile", _server.OpenedUrls);
+            Assert.Contains("<span id=\"filename\">Document1.docx</span>", _server.OpenedUrls);
         }
     }
 
