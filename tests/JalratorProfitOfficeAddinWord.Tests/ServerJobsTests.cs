@@ -68,6 +68,20 @@ public class ServerJobsTests : IClassFixture<ProfitServerFixture>
     }
 
     [Fact]
+    public void A_read_only_linked_document_is_sent_from_a_copy_and_its_file_is_left_alone()
+    {
+        using (var word = new WordSession(_server.Environment))
+        {
+            string path = Linked(word, "Contract.docx", -3);
+            byte[] before = File.ReadAllBytes(path);
+            word.Run("open \"" + path + "\" readonly", "click saveAgainButton");
+
+            Assert.Equal("Text of Contract.docx", WordSession.TextOf(WaitForUploads("Contract.docx").Single()));
+            Assert.Equal(before, File.ReadAllBytes(path));
+        }
+    }
+
+    [Fact]
     public void A_manual_save_of_a_linked_document_updates_it_in_profit()
     {
         using (var word = new WordSession(_server.Environment))
