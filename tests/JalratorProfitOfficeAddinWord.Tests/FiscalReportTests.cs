@@ -14,13 +14,14 @@ public class FiscalReportTests
     {
         using (var word = new WordSession(WordSession.Environment1()))
         {
-            word.Run(OpenReport(word));
+            string[] open = OpenReport(word);
 
-            string output = word.Run("close", "addins");
+            string output = word.Run(open[0], open[1], "close", "addins");
 
+            // The lock release fails here (no server listens), which is only logged.
             Assert.Contains("[Word] ran macro ExternalDocumentClose of Fiscal.dotm", output);
+            Assert.Matches(@"\[Word\] closed \S*Report\.rtf", output);
             Assert.Contains("[Word] add-in Fiscal.dotm (unloaded)", output);
-            Assert.Contains("closed", output);
         }
     }
 
@@ -29,15 +30,14 @@ public class FiscalReportTests
     {
         using (var word = new WordSession(WordSession.Environment1()))
         {
-            word.Run(OpenReport(word));
+            string[] open = OpenReport(word);
 
-            word.Run("click saveAgainButton");
-            string output = word.WaitFor("ExternalDocumentOpenNoRefresh");
+            string output = word.Run(open[0], open[1], "click saveAgainButton");
 
             int close = output.IndexOf("ran macro ExternalDocumentClose");
             int copy = output.IndexOf("(hidden)", close);
-            int open = output.IndexOf("ran macro ExternalDocumentOpenNoRefresh", copy);
-            Assert.True(close > 0 && copy > close && open > copy);
+            int reopen = output.IndexOf("ran macro ExternalDocumentOpenNoRefresh", copy);
+            Assert.True(close > 0 && copy > close && reopen > copy, output);
         }
     }
 }

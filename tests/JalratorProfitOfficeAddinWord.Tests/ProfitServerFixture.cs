@@ -6,11 +6,10 @@ using System.Net.Sockets;
 using Jalrator.Profit.Office;
 using Jalrator.Profit.Office.Client;
 using Jalrator.ProfitServer;
-using Xunit;
 
 /// <summary>
-/// The add-in's jobs in the stand-in Word against the Profit server stand-in, started on a free
-/// 127.0.0.1 port with a temporary copy of its data folder.
+/// The Profit server stand-in, started on a free 127.0.0.1 port with a temporary copy of its data
+/// folder.
 /// </summary>
 public sealed class ProfitServerFixture : IDisposable
 {
@@ -24,18 +23,6 @@ public sealed class ProfitServerFixture : IDisposable
         probe.Stop();
         Server = new Server(port, DataFolder);
         Server.Start();
-
-        // Mono starts URLs through xdg-open: the stand-in in stubs/bin logs them here.
-        XdgOpenLog = Path.Combine(DataFolder, "xdg-open.log");
-        System.Environment.SetEnvironmentVariable("XDG_OPEN_LOG", XdgOpenLog);
-        for (var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); dir != null; dir = dir.Parent)
-        {
-            if (Directory.Exists(Path.Combine(dir.FullName, "stubs", "bin")))
-            {
-                System.Environment.SetEnvironmentVariable("PATH", Path.Combine(dir.FullName, "stubs", "bin") + Path.PathSeparator + System.Environment.GetEnvironmentVariable("PATH"));
-                break;
-            }
-        }
     }
 
     public Server Server { get; }
@@ -43,8 +30,6 @@ public sealed class ProfitServerFixture : IDisposable
     public DataStore Store => Server.Store;
 
     public string DataFolder { get; }
-
-    public string XdgOpenLog { get; }
 
     public EnvironmentSetting Environment => new EnvironmentSetting
     {
@@ -59,8 +44,6 @@ public sealed class ProfitServerFixture : IDisposable
         return Directory.GetDirectories(Path.Combine(DataFolder, "files", "upload"))
             .Select(d => Path.Combine(d, fileName)).Where(File.Exists).ToArray();
     }
-
-    public string OpenedUrls => File.Exists(XdgOpenLog) ? File.ReadAllText(XdgOpenLog) : string.Empty;
 
     public void Dispose()
     {

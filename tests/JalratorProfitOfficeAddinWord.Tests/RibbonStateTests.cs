@@ -9,17 +9,16 @@ public class RibbonStateTests
         {
             string linked = word.WriteDocument("Offer.docx", WordSession.Link());
 
-            string output = word.Run("new");
-            Assert.Contains("[ribbon] group saveOneGroup now shown", output);
+            string output = word.Run("new", "ribbon", "open \"" + linked + "\"", "props", "ribbon", "activate Document1", "ribbon");
 
-            output = word.Run("open \"" + linked + "\"", "props");
-            Assert.Contains("[ribbon] group updateGroup now shown", output);
-            Assert.Contains("[ribbon] group saveOneGroup now hidden", output);
+            string[] ribbons = output.Split(new[] { "> ribbon" }, System.StringSplitOptions.None);
+            Assert.Contains("group saveOneGroup\n", ribbons[1].Replace("\r", ""));
+            Assert.Contains("group updateGroup (hidden)", ribbons[1]);
+            Assert.Contains("group updateGroup\n", ribbons[2].Replace("\r", ""));
+            Assert.Contains("group saveOneGroup (hidden)", ribbons[2]);
             // The link is taken out of the document once read.
-            Assert.Contains("Offer.docx: 0 custom properties", output);
-
-            output = word.Run("activate Document1");
-            Assert.Contains("[ribbon] group saveOneGroup now shown", output);
+            Assert.Contains("Offer.docx: 0 custom properties", ribbons[1]);
+            Assert.Contains("group saveOneGroup\n", ribbons[3].Replace("\r", ""));
         }
     }
 }

@@ -15,34 +15,22 @@ public class ServerJobsTests : IClassFixture<ProfitServerFixture>
         _server = server;
     }
 
-    private string[] WaitForUploads(string fileName, int seconds = 30)
-    {
-        var stopwatch = System.Diagnostics.Stopwatch.StartNew();
-        while (_server.Uploads(fileName).Length == 0 && stopwatch.Elapsed.TotalSeconds < seconds)
-            System.Threading.Thread.Sleep(100);
-        return _server.Uploads(fileName);
-    }
-
     private string Linked(WordSession word, string name, long subjectTypeId, long saveAsPdf = 0)
     {
         return word.WriteDocument(name, WordSession.Link(subjectTypeId, saveAsPdf: saveAsPdf, environmentId: _server.Store.EnvironmentId));
     }
 
     [Fact]
-    public void Save_new_uploads_the_document_in_its_own_format()
+    public void Save_new_uploads_the_document_in_its_own_format_and_opens_its_page()
     {
         using (var word = new WordSession(_server.Environment))
         {
             word.Run("new", "type Offerte voor Jansen", "click saveOneButton");
 
-            string upload = WaitForUploads("Document1.docx").Single();
-            Assert.Equal("Offerte voor Jansen", WordSession.TextOf(upload));
+            Assert.Equal("Offerte voor Jansen", WordSession.TextOf(_server.Uploads("Document1.docx").Single()));
             // The InSite page to file the upload is opened (xdg-open fetches it into its log).
-            var stopwatch = System.Diagnostics.Stopwatch.StartNew();
-            while (!_server.OpenedUrls.Contains("Document1.docx") && stopwatch.Elapsed.TotalSeconds < 30)
-                System.Threading.Thread.Sleep(100);
-            Assert.Contains("savefile", _server.OpenedUrls);
-            Assert.Contains("<span id=\"filename\">Document1.docx</span>", _server.OpenedUrls);
+            Assert.Contains("savefile", word.OpenedUrls);
+            Assert.Contains("<span id=\"filename\">Document1.docx</span>", word.OpenedUrls);
         }
     }
 
@@ -54,11 +42,10 @@ public class ServerJobsTests : IClassFixture<ProfitServerFixture>
             string path = Linked(word, "Notitie.docx", -3, saveAsPdf: 1);
             word.Run("open \"" + path + "\"", "click saveAgainButton");
 
-            string upload = WaitForUploads("Notitie.pdf").Single();
+            string upload = _server.Uploads("Notitie.pdf").Single();
             Assert.StartsWith("%PDF", Encoding.ASCII.GetString(File.ReadAllBytes(upload)));
             string fileId = Path.GetFileName(Path.GetDirectoryName(upload));
-            word.WaitFor("never", 2);
-            Assert.Contains(Enumerable.Range(1, 5).Select(TryGetSubject), s => s != null && s.Contains(fileId));
+            Assert.Contains(Enumerable.Range(1, 9).Select(TryGetSubject), s => s != null && s.Contains(fileId));
         }
     }
 
@@ -76,7 +63,7 @@ public class ServerJobsTests : IClassFixture<ProfitServerFixture>
             byte[] before = File.ReadAllBytes(path);
             word.Run("open \"" + path + "\" readonly", "click saveAgainButton");
 
-            Assert.Equal("Text of Contract.docx", WordSession.TextOf(WaitForUploads("Contract.docx").Single()));
+            Assert.Equal("Text of Contract.docx", WordSession.TextOf(_server.Uploads("Contract.docx").Single()));
             Assert.Equal(before, File.ReadAllBytes(path));
         }
     }
@@ -89,9 +76,8 @@ public class ServerJobsTests : IClassFixture<ProfitServerFixture>
             string path = Linked(word, "Aangifte.docx", 1);
             word.Run("open \"" + path + "\"", "type tweede versie", "save");
 
-            string upload = WaitForUploads("Aangifte.docx").Single();
-            Assert.Contains("tweede versie", WordSession.TextOf(upload));
-            Assert.NotEmpty(WaitForUploads("subject.pccxml"));
+            Assert.Contains("tweede versie", WordSession.TextOf(_server.Uploads("Aangifte.docx").Single()));
+            Assert.NotEmpty(_server.Uploads("subject.pccxml"));
         }
     }
 
@@ -103,7 +89,7 @@ public class ServerJobsTests : IClassFixture<ProfitServerFixture>
             string path = Linked(word, "Concept.docx", 1);
             word.Run("open \"" + path + "\"", "type concept", "autosave");
 
-            Assert.Empty(WaitForUploads("Concept.docx", 3));
+            Assert.Empty(_server.Uploads("Concept.docx"));
         }
     }
 
@@ -115,15 +101,7 @@ public class ServerJobsTests : IClassFixture<ProfitServerFixture>
             string report = word.WriteDocument("Jaarrapport.rtf", WordSession.Link(0, "FiscaleRTFRapportageJalrator", environmentId: _server.Store.EnvironmentId));
             word.Run("open \"" + report + "\"", "click saveAgainButton");
 
-            var stopwatch = System.Diagnostics.Stopwatch.StartNew();
-            string stored = null;
-            while (stored == null && stopwatch.Elapsed.TotalSeconds < 30)
-            {
-                try { stored = _server.Store.GetFile("fiscalreport", "Jaarrapport"); } catch (System.Exception) { }
-                System.Threading.Thread.Sleep(100);
-            }
-
-            Assert.Equal("Text of Jaarrapport.rtf", WordSession.TextOf(stored));
+            Assert.Equal("Text of Jaarrapport.rtf", WordSession.TextOf(_server.Store.GetFile("fiscalreport", "Jaarrapport")));
         }
     }
 }

@@ -1,70 +1,91 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using System.Runtime.Serialization;
 using Jalrator.Profit.Office.Addin.Client;
 using Jalrator.Profit.Office.Client;
 using Microsoft.Office.Core;
-using OfficeHost;
 using Word = Microsoft.Office.Interop.Word;
 
-// Each session points the process's XDG_CONFIG_HOME at its own settings, so sessions run one by one.
-[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
-
 /// <summary>
-/// The stand-in Word with the add-in started as OfficeHost starts it (an application domain of its
-/// own, so statics start fresh), with a settings folder of its own holding the given environments.
+/// Runs Word in OfficeHost with the add-in, as a user does (a process per session, typed commands),
+/// on settings in a temporary application-data folder of its own holding the given environments.
 /// </summary>
 public sealed class WordSession : IDisposable
 {
-    private readonly HostForm _host;
-
     public WordSession(params EnvironmentSetting[] environments)
     {
         Folder = Path.Combine(Path.GetTempPath(), "w004-" + Guid.NewGuid().ToString("N"));
-        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Folder, "config"));
-        string settingsFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Jalrator Software", "OSCSettings");
+        // Under Mono the application-data folder is $XDG_CONFIG_HOME.
+        string settingsFolder = Path.Combine(Folder, "Jalrator Software", "OSCSettings");
         Directory.CreateDirectory(settingsFolder);
         var settings = new PCCSettings();
         foreach (EnvironmentSetting environment in environments)
             settings.EnvironmentSettings.Add(environment.EnvironmentId, environment);
         using (var stream = File.Create(Path.Combine(settingsFolder, "PCCSettings.xml")))
             new DataContractSerializer(typeof(PCCSettings)).WriteObject(stream, settings);
-
-        string baseDirectory = AppDomain.CurrentDomain.BaseDirectory;
-        _host = HostForm.CreateInNewDomain("word", baseDirectory);
-        _host.CaptureOutput();
-        _host.StartAddIn(Path.Combine(baseDirectory, "JalratorProfitOfficeAddinWord.dll"));
     }
 
     public string Folder { get; }
 
     /// <summary>
-    /// Runs OfficeHost commands and returns what they printed.
+    /// What the shell stand-in (stubs/bin/xdg-open) was asked to open, with the pages it fetched.
     /// </summary>
-    public string Run(params string[] commands)
+    public string OpenedUrls
     {
-        int start = _host.Output.Length;
-        foreach (string command in commands)
-            _host.Execute(command);
-        return _host.Output.Substring(start);
+        get
+        {
+            string log = Path.Combine(Folder, "xdg-open.log");
+            return File.Exists(log) ? File.ReadAllText(log) : string.Empty;
+        }
     }
 
     /// <summary>
-    /// Waits until the add-in's background work has printed the text (OfficeHost's wait command
-    /// reads the whole thread pool, which the test runner keeps busy); returns all output so far.
+    /// Starts OfficeHost.exe word JalratorProfitOfficeAddinWord.dll, types the commands, wait and
+    /// quit, and returns what it printed.
     /// </summary>
-    public string WaitFor(string text, int seconds = 30)
+    public string Run(params string[] commands)
     {
-        var stopwatch = System.Diagnostics.Stopwatch.StartNew();
-        while (!_host.Output.Contains(text) && stopwatch.Elapsed.TotalSeconds < seconds)
-            System.Threading.Thread.Sleep(50);
-        return _host.Output;
+        string baseDirectory = AppDomain.CurrentDomain.BaseDirectory;
+        string host = Path.Combine(baseDirectory, "OfficeHost.exe");
+        string arguments = "word \"" + Path.Combine(baseDirectory, "JalratorProfitOfficeAddinWord.dll") + "\"";
+        bool mono = Type.GetType("Mono.Runtime") != null;
+        var start = new ProcessStartInfo(mono ? "mono" : host, mono ? "\"" + host + "\" " + arguments : arguments)
+        {
+            UseShellExecute = false,
+            RedirectStandardInput = true,
+            RedirectStandardOutput = true,
+            WorkingDirectory = Folder,
+        };
+        start.EnvironmentVariables["XDG_CONFIG_HOME"] = Folder;
+        start.EnvironmentVariables["XDG_OPEN_LOG"] = Path.Combine(Folder, "xdg-open.log");
+        start.EnvironmentVariables["PATH"] = ShellStandIn() + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH");
+        using (Process process = Process.Start(start))
+        {
+            process.StandardInput.WriteLine(string.Join("\n", commands) + "\nwait\nquit");
+            process.StandardInput.Close();
+            string output = process.StandardOutput.ReadToEnd();
+            process.WaitForExit();
+            return output;
+        }
     }
 
     public void Dispose()
     {
         try { Directory.Delete(Folder, true); } catch (IOException) { }
+    }
+
+    private static string ShellStandIn()
+    {
+        for (var folder = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); folder != null; folder = folder.Parent)
+        {
+            string candidate = Path.Combine(folder.FullName, "stubs", "bin");
+            if (File.Exists(Path.Combine(candidate, "xdg-open")))
+                return candidate;
+        }
+
+        return string.Empty;
     }
 
     /// <summary>
