@@ -116,7 +116,7 @@ namespace OfficeHost
             ShowRibbonChanges();
         }
 
-        public string Help
+        private string Help
         {
             get
             {
