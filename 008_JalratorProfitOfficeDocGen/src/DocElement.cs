@@ -106,7 +106,7 @@ namespace Jalrator.Profit.Office.DocGen {
                 element = Create(field, parsedField);
                 return true;
 
-            case FieldParsingResult.ParaSymbol:
+            case FieldParsingResult.NoMatch:
                 element = null;
                 return false;
 

@@ -56,7 +56,7 @@ namespace Jalrator.Profit.Office.DocGen
 						// an empty stack also fails.
 						if (!rangeStack.TryGetTopRange(out var currentRangeDef) || !ReferenceEquals(rootRange, currentRangeDef))
 						{
-							if (dataSource.Range.IsRootRange)
+							if (rootRange.IsRootRange)
 							{
 								throw new ApplicationException(SR.InsertRangeOutOfRootScope(dataSource.Data.Description));
 							}

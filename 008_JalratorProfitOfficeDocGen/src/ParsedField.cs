@@ -143,7 +143,7 @@ namespace Jalrator.Profit.Office.DocGen
                         else
                         {
                             result = new ParsedField(elementType.Value, text, null);
-                            return FieldParsingResult.Error;
+                            return FieldParsingResult.Invalid;
                         }
                     }
                 }

@@ -5,6 +5,7 @@ namespace Jalrator.Profit.Office.DocGen
 {
 	internal class RMenu : RMenuContainer, IRMenuElement
 	{
+		private RibbonMenu _control;
 
 		/// <summary>
 		/// Only a menu created by this class is disposed with it; a designer control passed in

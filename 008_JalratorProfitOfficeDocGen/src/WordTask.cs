@@ -3,8 +3,8 @@ using Microsoft.Office.Interop.Word;
 namespace Jalrator.Profit.Office.DocGen
 {
 	/// <summary>
-	/// Remembers a non-normal cursor at creation and puts it back on dispose; a normal cursor is
-	/// left alone.
+	/// Shows the wait cursor and puts the cursor from before back on dispose; a wait cursor that
+	/// is already shown is left alone.
 	/// </summary>
 	internal class WordTask : DisposableTracker
 	{
@@ -13,9 +13,10 @@ namespace Jalrator.Profit.Office.DocGen
 		public WordTask()
 		{
 			var currentType = Globals.ThisAddIn.Application.System.Cursor;
-			if (currentType != WdCursorType.wdCursorNormal)
+			if (currentType != WdCursorType.wdCursorWait)
 			{
 				_restoreCursor = currentType;
+				Globals.ThisAddIn.Application.System.Cursor = WdCursorType.wdCursorWait;
 			}
 		}
 
