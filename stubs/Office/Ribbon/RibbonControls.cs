@@ -60,9 +60,12 @@ namespace Microsoft.Office.Tools.Ribbon
         public RibbonTab()
         {
             ControlId = new RibbonControlId();
+            Visible = true;
         }
 
         public RibbonControlId ControlId { get; private set; }
+
+        public bool Visible { get; set; }
 
         public IList<RibbonGroup> Groups
         {
@@ -115,6 +118,8 @@ namespace Microsoft.Office.Tools.Ribbon
         public Image Image { get; set; }
 
         public string Label { get; set; }
+
+        public string OfficeImageId { get; set; }
 
         public string ScreenTip { get; set; }
 
@@ -182,6 +187,8 @@ namespace Microsoft.Office.Tools.Ribbon
         }
 
         public string Label { get; set; }
+
+        public string OfficeImageId { get; set; }
 
         public bool ShowImage { get; set; }
     }

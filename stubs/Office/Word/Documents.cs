@@ -121,8 +121,6 @@ namespace Microsoft.Office.Interop.Word
 
         public bool Saved { get; set; }
 
-        public string Text { get; set; }
-
         public Variables Variables { get; private set; }
 
         public void Activate()
@@ -226,6 +224,7 @@ namespace Microsoft.Office.Interop.Word
                 var xVariables = new XElement("variables",
                     Variables.Cast<Variable>().Select(v => new XElement("variable", new XAttribute("name", v.Name), v.Value ?? string.Empty)));
                 WritePart(package, _variablesPartUri, "application/xml", Encoding.UTF8.GetBytes(xVariables.ToString()));
+                WriteCharacters(package);
                 WriteProperties(package);
             }
         }
@@ -258,6 +257,8 @@ namespace Microsoft.Office.Interop.Word
                     {
                         Text = reader.ReadToEnd();
                     }
+
+                    ReadCharacters(package);
                 }
 
                 if (package.PartExists(_variablesPartUri))

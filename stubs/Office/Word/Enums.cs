@@ -39,3 +39,37 @@ namespace Microsoft.Office.Interop.Word
         wdExportCreateNoBookmarks = 0,
     }
 }
+
+namespace Microsoft.Office.Interop.Word
+{
+    public enum WdFieldType
+    {
+        wdFieldEmpty = -1,
+    }
+
+    public enum WdColor
+    {
+        wdColorAutomatic = -16777216,
+        wdColorBlue = 16711680,
+    }
+
+    public enum WdColorIndex
+    {
+        wdNoHighlight = 0,
+        wdAuto = 0,
+        wdYellow = 7,
+        wdRed = 6,
+    }
+
+    public enum WdStoryType
+    {
+        wdMainTextStory = 1,
+    }
+
+    public enum WdCursorType
+    {
+        wdCursorWait = 0,
+        wdCursorIBeam = 1,
+        wdCursorNormal = 2,
+    }
+}
