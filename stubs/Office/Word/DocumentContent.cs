@@ -4,7 +4,8 @@
 // result (MACROBUTTON, ADDIN); fields nest, and a field's data belongs to its begin mark. Ranges are
 // live: they move when text before them is inserted or removed. Paragraphs end at a paragraph mark
 // (\r, with a \n after it) or at a line feed. The formats and the field data are saved in a part of
-// the stand-in's own beside the text. IPersistFile.Save writes a copy without renaming the document.
+// the stand-in's own beside the text, and taken only while that text is unchanged. IPersistFile.Save
+// writes a copy without renaming the document.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -203,7 +204,7 @@ namespace Microsoft.Office.Interop.Word
 
         private void WriteCharacters(Package package)
         {
-            var xCharacters = new XElement("characters");
+            var xCharacters = new XElement("characters", new XAttribute("length", _characters.Count));
             for (int i = 0; i < _characters.Count; i++)
             {
                 Character character = _characters[i];
@@ -229,7 +230,15 @@ namespace Microsoft.Office.Interop.Word
 
             using (Stream stream = package.GetPart(_charactersPartUri).GetStream())
             {
-                foreach (XElement xCharacter in XElement.Load(stream).Elements("c"))
+                // Formats written for another text (the text part was changed without Word) are
+                // not taken.
+                XElement xCharacters = XElement.Load(stream);
+                if ((int)xCharacters.Attribute("length") != _characters.Count)
+                {
+                    return;
+                }
+
+                foreach (XElement xCharacter in xCharacters.Elements("c"))
                 {
                     Character character = _characters[(int)xCharacter.Attribute("at")];
                     character.Color = (WdColor)(int)xCharacter.Attribute("color");

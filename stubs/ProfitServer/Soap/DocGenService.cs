@@ -252,6 +252,22 @@ namespace Jalrator.ProfitServer
 
         private static string Fill(string text, Dictionary<string, string> values, bool xml)
         {
+            if (!xml)
+            {
+                // A Word field (begin mark 19, code with nested fields, end mark 21) that shows a
+                // «field» is filled as a whole; one that shows a [range] mark goes.
+                text = System.Text.RegularExpressions.Regex.Replace(text, "\u0013(?:[^\u0013\u0015]|\u0013[^\u0013\u0015]*\u0015)*\u0015", field =>
+                {
+                    var shown = System.Text.RegularExpressions.Regex.Match(field.Value, "«([^»]*)»");
+                    if (shown.Success)
+                    {
+                        return values.TryGetValue(shown.Groups[1].Value, out var value) ? value : field.Value;
+                    }
+
+                    return System.Text.RegularExpressions.Regex.IsMatch(field.Value, "\\[[^\\]]*\\]") ? string.Empty : field.Value;
+                });
+            }
+
             foreach (var pair in values)
             {
                 var value = xml ? System.Security.SecurityElement.Escape(pair.Value) : pair.Value;
