@@ -244,14 +244,24 @@ namespace OfficeHost
                     return;
                 }
 
-                RibbonButton item = menu.Items.OfType<RibbonButton>().FirstOrDefault(b => b.Name == args[1] || b.Label == args[1]);
+                // Sub menus are opened by their labels: click MENU SUBMENU... ITEM.
+                string path = menu.Name;
+                int depth = 1;
+                while (depth < args.Length - 1 && menu.Items.OfType<RibbonMenu>().FirstOrDefault(m => m.Label == args[depth]) is RibbonMenu subMenu)
+                {
+                    path += " > " + subMenu.Label;
+                    menu = subMenu;
+                    depth++;
+                }
+
+                RibbonButton item = menu.Items.OfType<RibbonButton>().FirstOrDefault(b => b.Name == args[depth] || b.Label == args[depth]);
                 if (item == null || !item.Visible || !item.Enabled)
                 {
-                    Console.WriteLine("[ribbon] menu " + menu.Name + " has no item " + args[1] + " to click");
+                    Console.WriteLine("[ribbon] menu " + path + " has no item " + args[depth] + " to click");
                     return;
                 }
 
-                Console.WriteLine("[ribbon] clicked " + menu.Name + " > " + item.Label);
+                Console.WriteLine("[ribbon] clicked " + path + " > " + item.Label);
                 item.PerformClick();
             }
             else if (control is RibbonButton button)
@@ -329,7 +339,7 @@ namespace OfficeHost
                     Console.WriteLine("[ribbon] " + addIn.Name + " " + ribbon.Name);
                     foreach (RibbonTab tab in ribbon.Tabs)
                     {
-                        Console.WriteLine("[ribbon]   tab " + tab.Name + " (" + tab.Label + ")");
+                        Console.WriteLine("[ribbon]   tab " + tab.Name + " (" + tab.Label + ")" + (tab.Visible ? string.Empty : " (hidden)"));
                         foreach (RibbonGroup group in tab.Groups)
                         {
                             Console.WriteLine("[ribbon]     group " + group.Name + (group.Visible ? string.Empty : " (hidden)"));
@@ -365,6 +375,11 @@ namespace OfficeHost
             var state = new Dictionary<string, string>();
             foreach (RibbonBase ribbon in LiveRibbons())
             {
+                foreach (RibbonTab tab in ribbon.Tabs)
+                {
+                    state["tab " + tab.Name] = tab.Visible ? "shown" : "hidden";
+                }
+
                 foreach (RibbonGroup group in ribbon.Tabs.SelectMany(t => t.Groups))
                 {
                     state["group " + group.Name] = group.Visible ? "shown" : "hidden";
@@ -392,7 +407,8 @@ namespace OfficeHost
         private bool IsShown(RibbonControl control)
         {
             RibbonGroup group = FindControls().First(c => c.Control == control).Group;
-            return group.Visible && control.Visible && control.Enabled;
+            RibbonTab tab = LiveRibbons().SelectMany(r => r.Tabs).First(t => t.Groups.Contains(group));
+            return tab.Visible && group.Visible && control.Visible && control.Enabled;
         }
 
         private static string ControlText(RibbonControl control)
@@ -403,7 +419,7 @@ namespace OfficeHost
                 + (control.Enabled ? string.Empty : " disabled");
             if (control is RibbonMenu menu)
             {
-                text += " [" + string.Join(", ", menu.Items.OfType<RibbonButton>().Select(b => b.Label)) + "]";
+                text += " [" + string.Join(", ", menu.Items.Select(i => (i as RibbonButton)?.Label ?? (i as RibbonMenu)?.Label + " >")) + "]";
             }
 
             return text;

@@ -32,7 +32,9 @@ namespace OfficeHost
                     "  close [NAME]            close the active or the named document",
                     "  addin PATH              load a template (.dotm) as an add-in",
                     "  documents               list the open documents",
-                    "  text [NAME]             show the text of the active or named document",
+                    "  text [NAME]             show the text of the active or named document ({ } are field marks)",
+                    "  select START [END]      select characters START to END of the active document (end: its end)",
+                    "  fields [NAME]           list the fields of the active or named document with their codes",
                     "  props [NAME]            list the custom document properties of the active or named document",
                 });
             }
@@ -93,9 +95,26 @@ namespace OfficeHost
                 case "text":
                     Word.Document shown = Document(args);
                     Console.WriteLine("[Word] " + shown.Name + ":");
-                    foreach (string line in shown.Text.Split(new[] { Environment.NewLine }, StringSplitOptions.None))
+                    foreach (string line in Shown(shown.Text).Split(new[] { "\r\n", "\r", "\n" }, StringSplitOptions.None))
                     {
                         Console.WriteLine("[Word]   " + line);
+                    }
+
+                    return true;
+                case "select":
+                    Word.Selection selection = _application.Selection;
+                    int length = Document(null).Text.Length;
+                    selection.Start = args[0] == "end" ? length : int.Parse(args[0]);
+                    selection.End = args.Length > 1 ? (args[1] == "end" ? length : int.Parse(args[1])) : selection.Start;
+                    Console.WriteLine("[Word] selected " + selection.Start + " to " + selection.End);
+                    return true;
+                case "fields":
+                    Word.Document withFields = Document(args);
+                    Console.WriteLine("[Word] " + withFields.Name + ": " + withFields.Fields.Count + " fields");
+                    foreach (Word.Field field in withFields.Fields)
+                    {
+                        Word.Range code = field.Code;
+                        Console.WriteLine("[Word]   at " + (code.Start - 1) + ": " + Shown(code.Text) + (field.Data.Length > 0 ? " (data: " + field.Data.Length + " characters)" : string.Empty));
                     }
 
                     return true;
@@ -132,6 +151,14 @@ namespace OfficeHost
 
             Console.WriteLine("[Word] quit");
             return true;
+        }
+
+        /// <summary>
+        /// Text with Word's field marks shown as braces.
+        /// </summary>
+        private static string Shown(string text)
+        {
+            return text.Replace((char)19, '{').Replace((char)21, '}');
         }
 
         private Word.Document Document(string[] args)
