@@ -17,7 +17,7 @@ public class JobTests
     {
         string path = _session.WriteTemplate("Open.docx", startupInfoInProperty: true);
 
-        string output = _session.Run("open \"" + path + "\"", "props");
+        string output = _session.Run("open \"" + path + "\"", "props", "ribbon");
 
         Assert.Empty(_session.Errors.Handled);
         Assert.True(_session.IsLocked);
@@ -30,5 +30,115 @@ public class JobTests
         output = _session.Run("close");
         Assert.False(_session.IsLocked);
         Assert.Contains("[ribbon] tab profitDocGenTab now hidden", output);
+    }
+
+    [Fact]
+    public void Insert_field_puts_the_field_with_its_data_at_the_cursor()
+    {
+        string path = _session.WriteTemplate("Field.docx");
+        _session.Run("open \"" + path + "\"", "select end");
+
+        string output = _session.Run("click insertFieldMenu \"Naam relatie\"", "fields", "text");
+
+        Assert.Empty(_session.Errors.Handled);
+        Assert.Contains("[Word] undo step: Insert Field", output);
+        Assert.Contains(": MACROBUTTON AFASDCGNLMNT_FLD «Naam relatie»{ADDIN AFASDCGNLMNT_DT_FLD}", output);
+        Assert.Contains(": ADDIN AFASDCGNLMNT_DT_FLD (data: ", output);
+        Assert.Contains("Geachte heer,", output);
+        Close();
+    }
+
+    [Fact]
+    public void Insert_sub_document_puts_the_range_marks_around_a_placeholder_and_its_fields_go_inside()
+    {
+        string path = _session.WriteTemplate("Sub.docx");
+        _session.Run("open \"" + path + "\"", "select end");
+
+        string output = _session.Run("click insertSubDocumentMenu Offerteregels", "text");
+        Assert.Empty(_session.Errors.Handled);
+        Assert.Contains("[Word] undo step: Insert Sub Document", output);
+        Assert.Contains("{MACROBUTTON AFASDCGNLMNT_RNG [Range:Start - Offerteregels]{ADDIN AFASDCGNLMNT_DT_RNG}}", output);
+        Assert.Contains("Insert text and fields here.", output);
+        Assert.Contains("{MACROBUTTON AFASDCGNLMNT_RNG [Range:End - Offerteregels]{ADDIN AFASDCGNLMNT_DT_RNG}}", output);
+
+        int inside = _session.Word.ActiveDocument.Text.IndexOf("Insert text");
+        output = _session.Run("select " + inside, "click insertFieldMenu Offerteregels Omschrijving", "fields");
+        Assert.Empty(_session.Errors.Handled);
+        Assert.Contains("«Omschrijving»", output);
+
+        // A second time the range is there already.
+        _session.Run("select end", "click insertSubDocumentMenu Offerteregels");
+        Assert.Contains("has already been inserted", Assert.Single(_session.Errors.Handled).Message);
+        _session.Run("save");
+        Close();
+    }
+
+    [Fact]
+    public void Update_reads_the_definition_again_and_rebuilds_the_menus()
+    {
+        string definition = Path.Combine(_session.DataFolder, "definition.json");
+        string original = File.ReadAllText(definition);
+        string path = _session.WriteTemplate("Update.docx");
+        _session.Run("open \"" + path + "\"");
+        try
+        {
+            File.WriteAllText(definition, original.Replace("\"Description\": \"Plaats\"", "\"Description\": \"Woonplaats\""));
+
+            string output = _session.Run("click updateButton");
+
+            Assert.Empty(_session.Errors.Handled);
+            Assert.Contains("insertFieldMenu '&Insert field' [Naam relatie, Woonplaats, Offerteregels >]", output);
+        }
+        finally
+        {
+            File.WriteAllText(definition, original);
+        }
+
+        Close();
+    }
+
+    [Fact]
+    public void Save_in_Profit_uploads_the_template_with_its_fields()
+    {
+        string path = _session.WriteTemplate("Save.docx");
+        _session.Run("open \"" + path + "\"", "select end", "click insertFieldMenu Plaats");
+        Assert.False(_session.Word.ActiveDocument.Saved);
+
+        string output = _session.Run("click saveButton");
+
+        Assert.Empty(_session.Errors.Handled);
+        Assert.True(_session.Word.ActiveDocument.Saved);
+        Assert.Contains("[Word] saved a copy of Save.docx", output);
+        string saved = Path.Combine(_session.DataFolder, "Offertebrief.docx");
+        Assert.True(File.Exists(saved));
+        Assert.False(File.Exists(path + ".adc_tmp"));
+        var word = new Microsoft.Office.Interop.Word.Application();
+        var document = word.Documents.Open(saved);
+        Assert.Equal(2, document.Fields.Count);
+        document.Close();
+        Close();
+    }
+
+    [Fact]
+    public void Preview_opens_the_document_filled_by_the_server()
+    {
+        string path = _session.WriteTemplate("Preview.docx");
+        _session.Run("open \"" + path + "\"", "select end", "click insertFieldMenu \"Naam relatie\"");
+
+        string output = _session.Run("click previewButton", "text", "documents");
+
+        Assert.Empty(_session.Errors.Handled);
+        Assert.Contains("Preview - Preview.docx", output);
+        Assert.Contains("[Word]   Bakker Bouw BV", output);
+        // The preview has no startup info: the add-in leaves it alone.
+        Assert.Contains("[ribbon] tab profitDocGenTab now hidden", output);
+        _session.Run("close", "activate Preview.docx", "save");
+        Close();
+    }
+
+    private void Close()
+    {
+        _session.Run("close");
+        Assert.False(_session.IsLocked);
     }
 }
