@@ -136,6 +136,42 @@ public class JobTests
         Close();
     }
 
+    [Fact]
+    public void A_sub_document_of_the_root_cannot_go_inside_another_range()
+    {
+        string definition = Path.Combine(_session.DataFolder, "definition.json");
+        string original = File.ReadAllText(definition);
+        File.WriteAllText(definition, original.Replace("\"ChildRanges\": [\n      {", "\"ChildRanges\": [\n      { \"Description\": \"Notities\", \"DataSource\": { \"Description\": \"Notities\", \"View\": { \"SystemId\": \"DG\", \"ViewId\": \"NOTITIES\", \"Fields\": [] } } },\n      {"));
+        try
+        {
+            string path = _session.WriteTemplate("Root.docx");
+            _session.Run("open \"" + path + "\"", "select end", "click insertSubDocumentMenu Offerteregels");
+            int inside = _session.Word.ActiveDocument.Text.IndexOf("Insert text");
+
+            _session.Run("select " + inside, "click insertSubDocumentMenu Notities");
+
+            Assert.Equal("Cannot insert [Notities] as an element of the root range.", Assert.Single(_session.Errors.Handled).Message);
+        }
+        finally
+        {
+            File.WriteAllText(definition, original);
+        }
+
+        _session.Run("save");
+        Close();
+    }
+
+    [Fact]
+    public void A_Word_task_shows_the_wait_cursor_until_it_ends()
+    {
+        using (new Jalrator.Profit.Office.DocGen.WordTask())
+        {
+            Assert.Equal(Microsoft.Office.Interop.Word.WdCursorType.wdCursorWait, _session.Word.System.Cursor);
+        }
+
+        Assert.Equal(Microsoft.Office.Interop.Word.WdCursorType.wdCursorNormal, _session.Word.System.Cursor);
+    }
+
     private void Close()
     {
         _session.Run("close");
