@@ -29,10 +29,31 @@ namespace Microsoft.Office.Interop.Word
         private readonly List<WeakReference<Range>> _ranges = new List<WeakReference<Range>>();
         private Selection _selection;
 
+        /// <summary>
+        /// The document's characters. Setting it changes only the characters that differ, so text
+        /// added at the end leaves the fields and formats before it as they are.
+        /// </summary>
         public string Text
         {
             get { return new string(_characters.Select(c => c.Value).ToArray()); }
-            set { Replace(0, _characters.Count, value ?? string.Empty, null); }
+            set
+            {
+                string text = value ?? string.Empty;
+                int prefix = 0;
+                while (prefix < text.Length && prefix < _characters.Count && text[prefix] == _characters[prefix].Value)
+                {
+                    prefix++;
+                }
+
+                int suffix = 0;
+                while (suffix < text.Length - prefix && suffix < _characters.Count - prefix
+                    && text[text.Length - 1 - suffix] == _characters[_characters.Count - 1 - suffix].Value)
+                {
+                    suffix++;
+                }
+
+                Replace(prefix, _characters.Count - suffix, text.Substring(prefix, text.Length - prefix - suffix), null);
+            }
         }
 
         public Fields Fields
