@@ -22,6 +22,8 @@ public sealed class DocGenSession : IDisposable
     public const string DocumentToken = "JanDocumentToken0001";
 
     private readonly HostForm _host;
+    private readonly StringWriter _output = new StringWriter();
+    private readonly TextWriter _writer;
 
     public DocGenSession()
     {
@@ -47,8 +49,10 @@ public sealed class DocGenSession : IDisposable
         using (var stream = File.Create(Path.Combine(settingsFolder, "PCCSettings.xml")))
             new DataContractSerializer(typeof(PCCSettings)).WriteObject(stream, settings);
 
+        // What the host and the add-in print is kept for Run.
+        _writer = TextWriter.Synchronized(_output);
+        Console.SetOut(_writer);
         _host = HostForm.Create("word");
-        _host.CaptureOutput();
         _host.StartAddIn(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "JalratorProfitOfficeDocGen.dll"));
         // Errors the add-in reports are kept here instead of shown in a window.
         ExceptionHandler.Handler = Errors;
@@ -73,10 +77,12 @@ public sealed class DocGenSession : IDisposable
     /// </summary>
     public string Run(params string[] commands)
     {
-        int start = _host.Output.Length;
+        lock (_writer)
+            _output.GetStringBuilder().Clear();
         foreach (string command in commands)
             _host.Execute(command);
-        return _host.Output.Substring(start);
+        lock (_writer)
+            return _output.ToString();
     }
 
     /// <summary>
