@@ -8,6 +8,9 @@ using Microsoft.Office.Core;
 using OfficeHost;
 using Word = Microsoft.Office.Interop.Word;
 
+// Each session points the process's XDG_CONFIG_HOME at its own settings, so sessions run one by one.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 /// <summary>
 /// The stand-in Word with the add-in started as OfficeHost starts it (an application domain of its
 /// own, so statics start fresh), with a settings folder of its own holding the given environments.
@@ -47,10 +50,20 @@ public sealed class WordSession : IDisposable
         return _host.Output.Substring(start);
     }
 
+    /// <summary>
+    /// Waits until the add-in's background work has printed the text (OfficeHost's wait command
+    /// reads the whole thread pool, which the test runner keeps busy); returns all output so far.
+    /// </summary>
+    public string WaitFor(string text, int seconds = 30)
+    {
+        var stopwatch = System.Diagnostics.Stopwatch.StartNew();
+        while (!_host.Output.Contains(text) && stopwatch.Elapsed.TotalSeconds < seconds)
+            System.Threading.Thread.Sleep(50);
+        return _host.Output;
+    }
+
     public void Dispose()
     {
-        if (!_host.Quitted)
-            Run("quit");
         try { Directory.Delete(Folder, true); } catch (IOException) { }
     }
 
@@ -98,13 +111,25 @@ public sealed class WordSession : IDisposable
             s.FileName, s.DateTimeString, s.ProfitUser, s.SaveAsPdf, s.FileId, s.DocumentToken, hash);
     }
 
-    public static DocumentSettings Link(long subjectTypeId = -1, string fileName = "Offer", long saveAsPdf = 0)
+    public static DocumentSettings Link(long subjectTypeId = -1, string fileName = "Offer", long saveAsPdf = 0, string environmentId = "ENV1")
     {
         return new DocumentSettings
         {
-            Version = 1, EnvironmentId = "ENV1", SubjectTypeId = subjectTypeId, SubjectDescription = "Offer",
+            Version = 1, EnvironmentId = environmentId, SubjectTypeId = subjectTypeId, SubjectDescription = "Offer",
             SubjectText = "Text", SubjectReference = "REF", FileName = fileName, DateTimeString = "H45000.5",
-            ProfitUser = "user", SaveAsPdf = saveAsPdf, FileId = "F1", DocumentToken = "tok",
+            ProfitUser = "jan", SaveAsPdf = saveAsPdf, FileId = "F1", DocumentToken = "JanDocumentToken0001",
         };
+    }
+
+    /// <summary>
+    /// The text of a document file, as the stand-in Word reads it.
+    /// </summary>
+    public static string TextOf(string path)
+    {
+        var word = new Word.Application();
+        Word.Document document = word.Documents.Open(path, ReadOnly: true);
+        string text = document.Text;
+        document.Close();
+        return text;
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Office host API: how Office keeps a document's custom document properties in its
+// Stand-in for the Office host API: how Word keeps a document's custom document properties in its
 // file, the /docProps/custom.xml part of an OPC package (System.IO.Packaging), read into and written
 // from the in-memory DocumentPropertyCollection.
 using System;
@@ -8,10 +8,11 @@ using System.IO.Packaging;
 using System.Linq;
 using System.Xml;
 using System.Xml.Linq;
+using Microsoft.Office.Core;
 
-namespace Microsoft.Office.Core
+namespace Microsoft.Office.Interop.Word
 {
-    public static class CustomPropertiesPart
+    internal static class CustomPropertiesPart
     {
         private const string RelationshipType = "http://schemas.openxmlformats.org/officeDocument/2006/relationships/custom-properties";
         private const string ContentType = "application/vnd.openxmlformats-officedocument.custom-properties+xml";
