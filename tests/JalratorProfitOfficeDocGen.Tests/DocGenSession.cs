@@ -89,7 +89,7 @@ public sealed class DocGenSession : IDisposable
     /// A template file with some text, as Profit hands it out: its startup info in a .init file
     /// beside it, or in the document property that 011's DocumentGenerator writes.
     /// </summary>
-    public string WriteTemplate(string name, bool startupInfoInProperty = false, string text = "Geachte heer,\r")
+    public string WriteTemplate(string name, bool startupInfoInProperty = false, string text = "Geachte heer,\r", string environmentId = null)
     {
         var word = new Word.Application();
         Word.Document document = word.Documents.Add();
@@ -97,7 +97,7 @@ public sealed class DocGenSession : IDisposable
         string path = Path.Combine(Folder, name);
         document.SaveAs(path);
         document.Close();
-        var info = new DocumentStartupInfo(EnvironmentId, "DG", DocumentId, DocumentToken);
+        var info = new DocumentStartupInfo(environmentId ?? EnvironmentId, "DG", DocumentId, DocumentToken);
         if (startupInfoInProperty)
         {
             byte[] data = info.ExportData();

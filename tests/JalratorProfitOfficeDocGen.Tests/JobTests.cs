@@ -33,6 +33,19 @@ public class JobTests
     }
 
     [Fact]
+    public void A_template_of_an_environment_without_settings_is_left_alone()
+    {
+        string path = _session.WriteTemplate("Other.docx", environmentId: "OTHER");
+
+        string output = _session.Run("open \"" + path + "\"", "ribbon");
+
+        Assert.Equal("Environment [OTHER] not found in Profit. Please select another environment.", Assert.Single(_session.Errors.Handled).Message);
+        Assert.Contains("tab profitDocGenTab (ASTO) (hidden)", output);
+        Assert.False(_session.IsLocked);
+        _session.Run("close");
+    }
+
+    [Fact]
     public void Insert_field_puts_the_field_with_its_data_at_the_cursor()
     {
         string path = _session.WriteTemplate("Field.docx");
