@@ -119,6 +119,8 @@ namespace Microsoft.Office.Tools.Ribbon
 
         public string Label { get; set; }
 
+        public string OfficeImageId { get; set; }
+
         public string ScreenTip { get; set; }
 
         public bool ShowImage { get; set; }
@@ -185,6 +187,8 @@ namespace Microsoft.Office.Tools.Ribbon
         }
 
         public string Label { get; set; }
+
+        public string OfficeImageId { get; set; }
 
         public bool ShowImage { get; set; }
     }
