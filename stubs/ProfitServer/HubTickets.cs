@@ -12,7 +12,8 @@ namespace Jalrator.ProfitServer
     {
         private readonly byte[] _key = Guid.NewGuid().ToByteArray();
 
-        public TimeSpan Lifetime { get; set; } = TimeSpan.FromHours(1);
+        // Longer than the hour before expiry at which 001 renews its ticket.
+        public TimeSpan Lifetime { get; set; } = TimeSpan.FromHours(8);
 
         public AuthToken Create(string user)
         {

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Threading;
+using Jalrator.NotificationHub.Models;
 
 namespace Jalrator.ProfitServer
 {
@@ -25,7 +26,13 @@ namespace Jalrator.ProfitServer
             {
                 server.Start();
 
-                // Commands for the notification hub (stubs/ProfitServer/Hub) are added to Commands here.
+                // notify <user> <body>: the hub sends a notification (body as PCC reads it) to the user.
+                Commands["notify"] = (s, a) =>
+                {
+                    var parts = a.Split(new[] { ' ' }, 2);
+                    var sent = s.Hub.NotifyUser(parts[0], new Notification { Id = Guid.NewGuid(), Body = parts[1] });
+                    Console.WriteLine("sent to {0} connection(s)", sent);
+                };
 
                 Console.WriteLine("Profit server stand-in at {0} (SOAP), {1} (REST), {2} (InSite), {3} (notification hub), data {4}",
                     server.Store.BaseUrl, server.Store.RestUrl, server.Store.InsiteUrl, server.Store.HubEndpointUrl, server.Store.Folder);

@@ -94,14 +94,16 @@ public class ServerJobsTests : IClassFixture<ProfitServerFixture>
     }
 
     [Fact]
-    public void A_fiscal_report_is_saved_as_the_report_in_profit()
+    public void A_fiscal_report_is_saved_as_the_report_in_profit_and_closing_it_releases_its_lock()
     {
         using (var word = new WordSession(_server.Environment))
         {
             string report = word.WriteDocument("Jaarrapport.rtf", WordSession.Link(0, "FiscaleRTFRapportageJalrator", environmentId: _server.Store.EnvironmentId));
-            word.Run("open \"" + report + "\"", "click saveAgainButton");
+            Assert.True(_server.Store.TryLock("fiscalreport:Jaarrapport", "jan"));
+            word.Run("open \"" + report + "\"", "click saveAgainButton", "wait", "close");
 
             Assert.Equal("Text of Jaarrapport.rtf", WordSession.TextOf(_server.Store.GetFile("fiscalreport", "Jaarrapport")));
+            Assert.False(_server.Store.HasLock("fiscalreport:Jaarrapport", "jan"));
         }
     }
 }

@@ -32,6 +32,13 @@ public sealed class PccFixture : IDisposable
         Folder = Path.Combine(Path.GetTempPath(), "pcc-" + Guid.NewGuid().ToString("N"));
         Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Folder, "config"));
         Directory.CreateDirectory(Path.Combine(Folder, "config", "Jalrator Software", "OSCSettings"));
+        // Files and URLs open through the xdg-open stand-in.
+        XdgOpenLog = Path.Combine(Folder, "xdg-open.log");
+        Environment.SetEnvironmentVariable("XDG_OPEN_LOG", XdgOpenLog);
+        string stubs = AppDomain.CurrentDomain.BaseDirectory;
+        while (!Directory.Exists(Path.Combine(stubs, "stubs", "bin")))
+            stubs = Path.GetDirectoryName(stubs);
+        Environment.SetEnvironmentVariable("PATH", Path.Combine(stubs, "stubs", "bin") + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
 
         string data = Path.Combine(Folder, "data");
         string shipped = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data");
@@ -44,8 +51,6 @@ public sealed class PccFixture : IDisposable
 
         Server = new Server(FreePort(), data);
         Server.Start();
-        // The hub client renews its ticket an hour before it expires.
-        Server.Store.HubTickets.Lifetime = TimeSpan.FromHours(8);
 
         EnvironmentSetting = new EnvironmentSetting
         {
@@ -57,6 +62,8 @@ public sealed class PccFixture : IDisposable
     }
 
     public string Folder { get; }
+
+    public string XdgOpenLog { get; }
 
     public Server Server { get; }
 

@@ -49,9 +49,10 @@ public class PccTests
     }
 
     [Fact]
-    public async Task Only_the_balloon_of_a_ready_file_opens_it_when_clicked()
+    public async Task Only_the_balloon_of_a_ready_file_downloads_and_opens_it_when_clicked()
     {
-        var ready = NotificationMessageFactory.Create(new Notification { Id = Guid.NewGuid(), Body = "{\"type\":1,\"fileType\":2,\"fileName\":\"Omzet.xlsx\",\"url\":\"http://127.0.0.1/fileconnector/PCC01/1001\"}" }, _fixture.EnvironmentSetting.EnvironmentId);
+        string fileName = "Omzet-" + Guid.NewGuid().ToString("N") + ".xlsx";
+        var ready = NotificationMessageFactory.Create(new Notification { Id = Guid.NewGuid(), Body = "{\"type\":1,\"fileType\":2,\"fileName\":\"" + fileName + "\",\"url\":\"http://127.0.0.1/fileconnector/PCC01/1001\"}" }, _fixture.EnvironmentSetting.EnvironmentId);
         var failed = NotificationMessageFactory.Create(new Notification { Id = Guid.NewGuid(), Body = "{\"type\":3,\"message\":\"De analyse is mislukt.\"}" }, _fixture.EnvironmentSetting.EnvironmentId);
 
         await ready.InitializeAsync(_fixture.ProcessIcon);
@@ -59,6 +60,14 @@ public class PccTests
 
         await failed.InitializeAsync(_fixture.ProcessIcon);
         Assert.Null(_fixture.ProcessIcon.NotifyIcon.Tag);
+
+        await ready.HandleClick();
+        string downloaded = Path.Combine(Jalrator.Profit.Office.Addin.Client.FileUtil.GetDefaultDownloadDirectory(), fileName);
+        Assert.True(File.Exists(downloaded));
+        File.Delete(downloaded);
+        for (int i = 0; i < 50 && !(File.Exists(_fixture.XdgOpenLog) && File.ReadAllText(_fixture.XdgOpenLog).Contains("open-file " + downloaded)); i++)
+            await Task.Delay(100);
+        Assert.Contains("open-file " + downloaded, File.ReadAllText(_fixture.XdgOpenLog));
     }
 
     [Fact]

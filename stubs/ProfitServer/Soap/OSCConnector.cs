@@ -136,16 +136,22 @@ namespace Jalrator.ProfitServer
         public UpdateFiscalReportResponse UpdateFiscalReport(UpdateFiscalReportRequest request)
         {
             var body = request.Body;
-            User(body.userToken);
-            var upload = _store.GetUpload(body.chunkedFileId);
+            var user = User(body.userToken);
+            var upload = body.save ? _store.GetUpload(body.chunkedFileId) : null;
             if (upload != null)
             {
                 _store.StoreFile("fiscalreport", body.reportGuid, Path.GetFileName(upload), File.ReadAllBytes(upload));
             }
-            else
+            else if (body.save)
             {
                 _store.StoreFile("fiscalreport", body.reportGuid, _store.ChunkedFileName(body.chunkedFileId), _store.ChunkedFileContent(body.chunkedFileId));
                 _store.DeleteChunkedFile(body.chunkedFileId);
+            }
+
+            // Closing the report ends the user's edit lock on it.
+            if (body.close)
+            {
+                _store.ReleaseLock("fiscalreport:" + body.reportGuid, user);
             }
 
             return new UpdateFiscalReportResponse { Body = new UpdateFiscalReportResponseBody() };

@@ -39,6 +39,10 @@ public class FileUtil
     /// <returns>Local user download directory.</returns>
     public static string GetDefaultDownloadDirectory()
     {
+        // shell32 is Windows only; elsewhere (Mono) the user's Downloads folder.
+        if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+            return Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "Downloads")).FullName;
+
         SHGetKnownFolderPath(Downloads, 0u, IntPtr.Zero, out var pszPath);
         return pszPath;
     }
