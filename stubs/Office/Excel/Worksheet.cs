@@ -117,6 +117,8 @@ namespace Microsoft.Office.Interop.Excel
 
         private string _name;
         private XlSheetVisibility _visible = XlSheetVisibility.xlSheetVisible;
+        private readonly List<WeakReference<XlRange>> _liveRanges = new List<WeakReference<XlRange>>();
+        private int _pruneAt = 1024;
 
         internal Worksheet(Workbook workbook, string name)
         {
@@ -212,6 +214,8 @@ namespace Microsoft.Office.Interop.Excel
 
         internal List<PivotTable> PivotTableList { get; } = new List<PivotTable>();
 
+        internal List<ChartObject> ChartObjectList { get; } = new List<ChartObject>();
+
         internal Workbook Workbook { get; private set; }
 
         public void Activate()
@@ -226,6 +230,15 @@ namespace Microsoft.Office.Interop.Excel
         }
 
         /// <summary>
+        /// The charts embedded in this sheet.
+        /// </summary>
+        public object ChartObjects(object Index = null)
+        {
+            var chartObjects = new ChartObjects(this);
+            return Workbook.IsSet(Index) ? (object)ChartObjectList[Convert.ToInt32(Index) - 1] : chartObjects;
+        }
+
+        /// <summary>
         /// The pivot tables on this sheet (see PivotTables).
         /// </summary>
         public object PivotTables(object Index = null)
@@ -237,6 +250,50 @@ namespace Microsoft.Office.Interop.Excel
         internal void SetVisibleOnLoad(XlSheetVisibility visible)
         {
             _visible = visible;
+        }
+
+        /// <summary>
+        /// Keeps a weak reference to every range made on this sheet, so that inserted or deleted
+        /// rows and columns move them.
+        /// </summary>
+        internal void Track(XlRange range)
+        {
+            if (_liveRanges.Count >= _pruneAt)
+            {
+                _liveRanges.RemoveAll(i => !i.TryGetTarget(out XlRange _));
+                _pruneAt = Math.Max(1024, _liveRanges.Count * 2);
+            }
+
+            _liveRanges.Add(new WeakReference<XlRange>(range));
+        }
+
+        /// <summary>
+        /// After rows (or columns) were inserted (count &gt; 0) at 'at' or deleted (count &lt; 0)
+        /// from 'at' on, within the span [from, to] across: moves the live ranges of this sheet
+        /// and the references to it in the formulas and names of the workbook.
+        /// </summary>
+        internal void Shift(bool rows, int at, int count, int from, int to)
+        {
+            foreach (var item in _liveRanges.ToArray())
+            {
+                if (item.TryGetTarget(out XlRange range))
+                {
+                    range.Shift(rows, at, count, from, to);
+                }
+            }
+
+            foreach (Worksheet sheet in Workbook.SheetList.OfType<Worksheet>())
+            {
+                foreach (Cell cell in sheet.CellMap.Values.Where(i => i.Formula != null))
+                {
+                    cell.Formula = A1.ShiftReferences(cell.Formula, Name, sheet == this, rows, at, count, from, to);
+                }
+            }
+
+            foreach (Name name in Workbook.Names)
+            {
+                name.RefersTo = A1.ShiftReferences((string)name.RefersTo, Name, false, rows, at, count, from, to);
+            }
         }
 
         internal Cell GetCell(int row, int column)
@@ -292,7 +349,18 @@ namespace Microsoft.Office.Interop.Excel
             get { return Workbook; }
         }
 
+        /// <summary>
+        /// The range the chart plots; the stand-in draws nothing.
+        /// </summary>
+        public Range SourceRange { get; private set; }
+
         internal Workbook Workbook { get; private set; }
+
+        public void SetSourceData(Range Source, object PlotBy = null)
+        {
+            SourceRange = Source;
+            Workbook.Saved = false;
+        }
 
         public void Activate()
         {
@@ -304,5 +372,44 @@ namespace Microsoft.Office.Interop.Excel
         {
             Workbook.RemoveSheet(this);
         }
+    }
+
+    /// <summary>
+    /// The charts embedded in a worksheet.
+    /// </summary>
+    public class ChartObjects
+    {
+        private readonly Worksheet _sheet;
+
+        internal ChartObjects(Worksheet sheet)
+        {
+            _sheet = sheet;
+        }
+
+        public int Count
+        {
+            get { return _sheet.ChartObjectList.Count; }
+        }
+
+        public ChartObject Add(double Left, double Top, double Width, double Height)
+        {
+            var chartObject = new ChartObject(new Chart(_sheet.Workbook, "Chart " + (_sheet.ChartObjectList.Count + 1)));
+            _sheet.ChartObjectList.Add(chartObject);
+            _sheet.Workbook.Saved = false;
+            return chartObject;
+        }
+    }
+
+    /// <summary>
+    /// A chart embedded in a worksheet.
+    /// </summary>
+    public class ChartObject
+    {
+        internal ChartObject(Chart chart)
+        {
+            Chart = chart;
+        }
+
+        public Chart Chart { get; private set; }
     }
 }
