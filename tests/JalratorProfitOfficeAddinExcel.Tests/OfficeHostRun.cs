@@ -1,7 +1,4 @@
-using System;
-using System.Diagnostics;
 using System.IO;
-using System.Runtime.Serialization;
 using System.Security.Cryptography;
 using System.Text;
 using Jalrator.Profit.Office;
@@ -12,27 +9,12 @@ using Microsoft.Office.Interop.Excel;
 /// Runs Excel in OfficeHost with the add-in, as a user does, on settings in a temporary
 /// application-data folder of its own.
 /// </summary>
-public sealed class OfficeHostRun : IDisposable
+public sealed class OfficeHostRun : OfficeHostProcess
 {
     public OfficeHostRun(params EnvironmentSetting[] environments)
+        : base("excel", "JalratorProfitOfficeAddinExcel.dll", environments)
     {
-        Folder = Path.Combine(Path.GetTempPath(), "x002-" + Guid.NewGuid().ToString("N"));
-        var settings = new PCCSettings();
-        foreach (EnvironmentSetting environment in environments)
-        {
-            settings.EnvironmentSettings[environment.EnvironmentId] = environment;
-        }
-
-        // Under Mono the application-data folder is $XDG_CONFIG_HOME.
-        string settingsFolder = Path.Combine(Folder, "Jalrator Software", "OSCSettings");
-        Directory.CreateDirectory(settingsFolder);
-        using (FileStream stream = File.Create(Path.Combine(settingsFolder, "PCCSettings.xml")))
-        {
-            new DataContractSerializer(typeof(PCCSettings)).WriteObject(stream, settings);
-        }
     }
-
-    public string Folder { get; }
 
     public static EnvironmentSetting Environment(string id, string server, string userToken = null) => new EnvironmentSetting
     {
@@ -49,38 +31,7 @@ public sealed class OfficeHostRun : IDisposable
     /// </summary>
     public bool OpenedPage(string url)
     {
-        string opened = Path.Combine(Folder, "xdg-open.log");
-        return File.Exists(opened) && File.ReadAllText(opened).Contains("open-url " + url);
-    }
-
-    /// <summary>
-    /// Starts OfficeHost.exe excel JalratorProfitOfficeAddinExcel.dll, types the commands and quit,
-    /// and returns what it printed.
-    /// </summary>
-    public string Run(params string[] commands)
-    {
-        string baseDirectory = AppDomain.CurrentDomain.BaseDirectory;
-        string host = Path.Combine(baseDirectory, "OfficeHost.exe");
-        string arguments = "excel \"" + Path.Combine(baseDirectory, "JalratorProfitOfficeAddinExcel.dll") + "\"";
-        bool mono = Type.GetType("Mono.Runtime") != null;
-        var start = new ProcessStartInfo(mono ? "mono" : host, mono ? "\"" + host + "\" " + arguments : arguments)
-        {
-            UseShellExecute = false,
-            RedirectStandardInput = true,
-            RedirectStandardOutput = true,
-            WorkingDirectory = Folder,
-        };
-        start.EnvironmentVariables["XDG_CONFIG_HOME"] = Folder;
-        start.EnvironmentVariables["XDG_OPEN_LOG"] = Path.Combine(Folder, "xdg-open.log");
-        start.EnvironmentVariables["PATH"] = ShellStandIn() + Path.PathSeparator + System.Environment.GetEnvironmentVariable("PATH");
-        using (Process process = Process.Start(start))
-        {
-            process.StandardInput.WriteLine(string.Join("\n", commands) + "\nquit");
-            process.StandardInput.Close();
-            string output = process.StandardOutput.ReadToEnd();
-            process.WaitForExit();
-            return output;
-        }
+        return File.Exists(OpenedLog) && File.ReadAllText(OpenedLog).Contains("open-url " + url);
     }
 
     /// <summary>
@@ -105,33 +56,5 @@ public sealed class OfficeHostRun : IDisposable
         }
 
         return path;
-    }
-
-    /// <summary>
-    /// The folder of the shell stand-in (stubs/bin), found above the test's folder.
-    /// </summary>
-    private static string ShellStandIn()
-    {
-        for (var folder = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); folder != null; folder = folder.Parent)
-        {
-            string candidate = Path.Combine(folder.FullName, "stubs", "bin");
-            if (File.Exists(Path.Combine(candidate, "xdg-open")))
-            {
-                return candidate;
-            }
-        }
-
-        return string.Empty;
-    }
-
-    public void Dispose()
-    {
-        try
-        {
-            Directory.Delete(Folder, true);
-        }
-        catch (IOException)
-        {
-        }
     }
 }

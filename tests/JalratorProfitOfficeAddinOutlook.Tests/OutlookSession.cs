@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Runtime.Serialization;
 using Jalrator.Profit.Office.Client;
 
 namespace JalratorProfitOfficeAddinOutlook.Tests
@@ -11,84 +10,18 @@ namespace JalratorProfitOfficeAddinOutlook.Tests
     /// Runs Outlook in OfficeHost with the add-in, as a user does, on a PCCSettings.xml with the
     /// given environments in a temporary application-data folder of its own.
     /// </summary>
-    internal sealed class OutlookSession
+    internal sealed class OutlookSession : OfficeHostProcess
     {
         private static readonly object DisplayLock = new object();
         private static string _display;
 
         public OutlookSession(params EnvironmentSetting[] environments)
+            : base("outlook", "JalratorProfitOfficeAddinOutlook.dll", environments)
         {
-            Folder = Path.Combine(Path.GetTempPath(), "o003-" + Guid.NewGuid().ToString("N"));
-            var settings = new PCCSettings();
-            foreach (EnvironmentSetting environment in environments)
-            {
-                settings.EnvironmentSettings.Add(environment.EnvironmentId, environment);
-            }
-
-            // Under Mono the application-data folder is $XDG_CONFIG_HOME.
-            Directory.CreateDirectory(SettingsFolder);
-            using (FileStream file = File.Create(Path.Combine(SettingsFolder, "PCCSettings.xml")))
-            {
-                new DataContractSerializer(typeof(PCCSettings)).WriteObject(file, settings);
-            }
-        }
-
-        public string Folder { get; }
-
-        public string SettingsFolder
-        {
-            get { return Path.Combine(Folder, "Jalrator Software", "OSCSettings"); }
-        }
-
-        /// <summary>
-        /// What the shell stand-in (stubs/bin/xdg-open) was asked to open.
-        /// </summary>
-        public string OpenedLog
-        {
-            get { return Path.Combine(Folder, "xdg-open.log"); }
-        }
-
-        /// <summary>
-        /// Starts OfficeHost.exe outlook JalratorProfitOfficeAddinOutlook.dll, types the commands and
-        /// quit, and returns what it printed.
-        /// </summary>
-        public string Run(params string[] commands)
-        {
-            string baseDirectory = AppDomain.CurrentDomain.BaseDirectory;
-            string host = Path.Combine(baseDirectory, "OfficeHost.exe");
-            string arguments = "outlook \"" + Path.Combine(baseDirectory, "JalratorProfitOfficeAddinOutlook.dll") + "\"";
-            bool mono = Type.GetType("Mono.Runtime") != null;
-            var start = new ProcessStartInfo(mono ? "mono" : host, mono ? "\"" + host + "\" " + arguments : arguments)
-            {
-                UseShellExecute = false,
-                RedirectStandardInput = true,
-                RedirectStandardOutput = true,
-                WorkingDirectory = Folder,
-            };
-            start.EnvironmentVariables["XDG_CONFIG_HOME"] = Folder;
-            start.EnvironmentVariables["XDG_OPEN_LOG"] = OpenedLog;
-            start.EnvironmentVariables["PATH"] = ShellStandIn() + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH");
-            if (mono)
+            if (Type.GetType("Mono.Runtime") != null)
             {
                 // The progress window is a Windows Forms window.
-                start.EnvironmentVariables["DISPLAY"] = Display();
-            }
-
-            using (Process process = Process.Start(start))
-            {
-                process.StandardInput.WriteLine(string.Join("\n", commands) + "\nquit");
-                process.StandardInput.Close();
-                var output = process.StandardOutput.ReadToEndAsync();
-                if (!process.WaitForExit(180000))
-                {
-                    // Mono writes the threads' stacks on SIGQUIT.
-                    Process.Start("kill", "-QUIT " + process.Id).WaitForExit();
-                    System.Threading.Thread.Sleep(2000);
-                    process.Kill();
-                    throw new TimeoutException("OfficeHost did not end:\n" + output.Result);
-                }
-
-                return output.Result.Replace("\r", string.Empty);
+                Variables["DISPLAY"] = Display();
             }
         }
 
@@ -136,22 +69,6 @@ namespace JalratorProfitOfficeAddinOutlook.Tests
                 RestServiceUrl = server.Server.Store.RestUrl,
                 ProxyType = Jalrator.Profit.Office.ProxyType.DoNotUseProxy,
             };
-        }
-
-        /// <summary>
-        /// The folder of the shell stand-in (stubs/bin), found above the test's folder.
-        /// </summary>
-        private static string ShellStandIn()
-        {
-            for (var folder = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); folder != null; folder = folder.Parent)
-            {
-                if (File.Exists(Path.Combine(folder.FullName, "stubs", "bin", "xdg-open")))
-                {
-                    return Path.Combine(folder.FullName, "stubs", "bin");
-                }
-            }
-
-            return string.Empty;
         }
 
         /// <summary>

@@ -1,8 +1,6 @@
-using System;
-using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
-using System.Runtime.Serialization;
 using Jalrator.Profit.Office.Addin.Client;
 using Jalrator.Profit.Office.Client;
 using Microsoft.Office.Core;
@@ -12,80 +10,27 @@ using Word = Microsoft.Office.Interop.Word;
 /// Runs Word in OfficeHost with the add-in, as a user does (a process per session, typed commands),
 /// on settings in a temporary application-data folder of its own holding the given environments.
 /// </summary>
-public sealed class WordSession : IDisposable
+public sealed class WordSession : OfficeHostProcess
 {
     public WordSession(params EnvironmentSetting[] environments)
+        : base("word", "JalratorProfitOfficeAddinWord.dll", environments)
     {
-        Folder = Path.Combine(Path.GetTempPath(), "w004-" + Guid.NewGuid().ToString("N"));
-        // Under Mono the application-data folder is $XDG_CONFIG_HOME.
-        string settingsFolder = Path.Combine(Folder, "Jalrator Software", "OSCSettings");
-        Directory.CreateDirectory(settingsFolder);
-        var settings = new PCCSettings();
-        foreach (EnvironmentSetting environment in environments)
-            settings.EnvironmentSettings.Add(environment.EnvironmentId, environment);
-        using (var stream = File.Create(Path.Combine(settingsFolder, "PCCSettings.xml")))
-            new DataContractSerializer(typeof(PCCSettings)).WriteObject(stream, settings);
     }
-
-    public string Folder { get; }
 
     /// <summary>
     /// What the shell stand-in (stubs/bin/xdg-open) was asked to open, with the pages it fetched.
     /// </summary>
     public string OpenedUrls
     {
-        get
-        {
-            string log = Path.Combine(Folder, "xdg-open.log");
-            return File.Exists(log) ? File.ReadAllText(log) : string.Empty;
-        }
+        get { return File.Exists(OpenedLog) ? File.ReadAllText(OpenedLog) : string.Empty; }
     }
 
     /// <summary>
-    /// Starts OfficeHost.exe word JalratorProfitOfficeAddinWord.dll, types the commands, wait and
-    /// quit, and returns what it printed.
+    /// Types the commands, wait and quit, and returns what OfficeHost printed.
     /// </summary>
-    public string Run(params string[] commands)
+    public override string Run(params string[] commands)
     {
-        string baseDirectory = AppDomain.CurrentDomain.BaseDirectory;
-        string host = Path.Combine(baseDirectory, "OfficeHost.exe");
-        string arguments = "word \"" + Path.Combine(baseDirectory, "JalratorProfitOfficeAddinWord.dll") + "\"";
-        bool mono = Type.GetType("Mono.Runtime") != null;
-        var start = new ProcessStartInfo(mono ? "mono" : host, mono ? "\"" + host + "\" " + arguments : arguments)
-        {
-            UseShellExecute = false,
-            RedirectStandardInput = true,
-            RedirectStandardOutput = true,
-            WorkingDirectory = Folder,
-        };
-        start.EnvironmentVariables["XDG_CONFIG_HOME"] = Folder;
-        start.EnvironmentVariables["XDG_OPEN_LOG"] = Path.Combine(Folder, "xdg-open.log");
-        start.EnvironmentVariables["PATH"] = ShellStandIn() + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH");
-        using (Process process = Process.Start(start))
-        {
-            process.StandardInput.WriteLine(string.Join("\n", commands) + "\nwait\nquit");
-            process.StandardInput.Close();
-            string output = process.StandardOutput.ReadToEnd();
-            process.WaitForExit();
-            return output;
-        }
-    }
-
-    public void Dispose()
-    {
-        try { Directory.Delete(Folder, true); } catch (IOException) { }
-    }
-
-    private static string ShellStandIn()
-    {
-        for (var folder = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); folder != null; folder = folder.Parent)
-        {
-            string candidate = Path.Combine(folder.FullName, "stubs", "bin");
-            if (File.Exists(Path.Combine(candidate, "xdg-open")))
-                return candidate;
-        }
-
-        return string.Empty;
+        return base.Run(commands.Concat(new[] { "wait" }).ToArray());
     }
 
     /// <summary>

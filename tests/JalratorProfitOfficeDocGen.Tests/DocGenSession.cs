@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Runtime.Serialization;
 using Jalrator.Profit.Office;
 using Jalrator.Profit.Office.Client;
@@ -21,6 +19,7 @@ public sealed class DocGenSession : IDisposable
     public const string DocumentId = "DOC1";
     public const string DocumentToken = "JanDocumentToken0001";
 
+    private readonly TestServer _server;
     private readonly HostForm _host;
     private readonly StringWriter _output = new StringWriter();
     private readonly TextWriter _writer;
@@ -28,13 +27,7 @@ public sealed class DocGenSession : IDisposable
     public DocGenSession()
     {
         Folder = Path.Combine(Path.GetTempPath(), "d008-" + Guid.NewGuid().ToString("N"));
-        CopyFolder(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data"), Path.Combine(Folder, "data"));
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-        listener.Stop();
-        Server = new Server(port, Path.Combine(Folder, "data"));
-        Server.Start();
+        _server = new TestServer();
         EnvironmentId = Server.Store.EnvironmentId;
 
         Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Folder, "config"));
@@ -60,13 +53,13 @@ public sealed class DocGenSession : IDisposable
 
     public string Folder { get; }
 
-    public Server Server { get; }
+    public Server Server => _server.Server;
 
     public string EnvironmentId { get; }
 
     public RecordingHandler Errors { get; } = new RecordingHandler();
 
-    public string DataFolder => Path.Combine(Folder, "data", "docgen", DocumentId);
+    public string DataFolder => Path.Combine(_server.DataFolder, "docgen", DocumentId);
 
     public bool IsLocked => Server.Store.HasLock("docgen:" + DocumentId, "jan");
 
@@ -115,17 +108,8 @@ public sealed class DocGenSession : IDisposable
     {
         if (!_host.Quitted)
             Run("quit");
-        Server.Dispose();
+        _server.Dispose();
         try { Directory.Delete(Folder, true); } catch (IOException) { }
-    }
-
-    private static void CopyFolder(string source, string target)
-    {
-        Directory.CreateDirectory(target);
-        foreach (string file in Directory.GetFiles(source))
-            File.Copy(file, Path.Combine(target, Path.GetFileName(file)));
-        foreach (string folder in Directory.GetDirectories(source))
-            CopyFolder(folder, Path.Combine(target, Path.GetFileName(folder)));
     }
 
     public sealed class RecordingHandler : IExceptionHandler

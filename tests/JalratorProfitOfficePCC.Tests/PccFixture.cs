@@ -1,8 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using Jalrator.Profit.Office.Client;
 using Jalrator.Profit.Office.PCC;
@@ -17,6 +15,8 @@ using Xunit;
 public sealed class PccFixture : IDisposable
 {
     public const string UserToken = "JanUserToken0001";
+
+    private readonly TestServer _server;
 
     public PccFixture()
     {
@@ -40,17 +40,7 @@ public sealed class PccFixture : IDisposable
             stubs = Path.GetDirectoryName(stubs);
         Environment.SetEnvironmentVariable("PATH", Path.Combine(stubs, "stubs", "bin") + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
 
-        string data = Path.Combine(Folder, "data");
-        string shipped = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data");
-        foreach (string file in Directory.GetFiles(shipped, "*", SearchOption.AllDirectories))
-        {
-            string target = Path.Combine(data, file.Substring(shipped.Length + 1));
-            Directory.CreateDirectory(Path.GetDirectoryName(target));
-            File.Copy(file, target);
-        }
-
-        Server = new Server(FreePort(), data);
-        Server.Start();
+        _server = new TestServer();
 
         EnvironmentSetting = new EnvironmentSetting
         {
@@ -65,7 +55,7 @@ public sealed class PccFixture : IDisposable
 
     public string XdgOpenLog { get; }
 
-    public Server Server { get; }
+    public Server Server => _server.Server;
 
     public EnvironmentSetting EnvironmentSetting { get; }
 
@@ -74,17 +64,8 @@ public sealed class PccFixture : IDisposable
     public void Dispose()
     {
         ProcessIcon.Dispose();
-        Server.Dispose();
+        _server.Dispose();
         try { Directory.Delete(Folder, true); } catch (IOException) { }
-    }
-
-    private static int FreePort()
-    {
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-        listener.Stop();
-        return port;
     }
 }
 

@@ -1,12 +1,9 @@
 using System;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading.Tasks;
 using Jalrator.Profit.Office;
 using Jalrator.Profit.Office.Client;
 using Jalrator.Profit.Office.Update;
-using Jalrator.ProfitServer;
 using Xunit;
 
 namespace JalratorProfitOfficeUpdate.Tests
@@ -18,8 +15,7 @@ namespace JalratorProfitOfficeUpdate.Tests
     /// </summary>
     public class UpdateCheckTests : IDisposable
     {
-        private readonly string _data = Path.Combine(Path.GetTempPath(), "upd-" + Guid.NewGuid().ToString("N"));
-        private readonly Server _server;
+        private readonly TestServer _server = new TestServer();
 
         static UpdateCheckTests()
         {
@@ -29,14 +25,6 @@ namespace JalratorProfitOfficeUpdate.Tests
 
         public UpdateCheckTests()
         {
-            CopyFolder(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data"), _data);
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            _server = new Server(port, _data);
-            _server.Start();
-
             var environments = SettingsManager.Instance.PccSettings.EnvironmentSettings;
             environments.Clear();
             environments.Add("NoUrl", new EnvironmentSetting { EnvironmentId = "NoUrl", UserToken = "JanUserToken0001" });
@@ -50,19 +38,9 @@ namespace JalratorProfitOfficeUpdate.Tests
         public void Dispose()
         {
             _server.Dispose();
-            try { Directory.Delete(_data, true); } catch (IOException) { }
         }
 
-        private static void CopyFolder(string source, string target)
-        {
-            Directory.CreateDirectory(target);
-            foreach (var file in Directory.GetFiles(source))
-                File.Copy(file, Path.Combine(target, Path.GetFileName(file)));
-            foreach (var dir in Directory.GetDirectories(source))
-                CopyFolder(dir, Path.Combine(target, Path.GetFileName(dir)));
-        }
-
-        private string UpdateJson => Path.Combine(_data, "update", "update.json");
+        private string UpdateJson => Path.Combine(_server.DataFolder, "update", "update.json");
 
         private static string LogFile => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), WriteLog.DataFolderName, WriteLog.FileName);
 
@@ -73,7 +51,7 @@ namespace JalratorProfitOfficeUpdate.Tests
             var info = await UpdateInfoService.GetUpdateInfoAsync();
             Assert.Equal(new Version(2026, 9, 0), info.Version);
 
-            var target = Path.Combine(_data, "downloaded-" + info.FileName);
+            var target = Path.Combine(_server.DataFolder, "downloaded-" + info.FileName);
             using (var downloader = new Downloader())
                 await downloader.DownloadFileAsync(info.FileUrl, info.FileHash, target);
             Assert.Equal(File.ReadAllBytes(_server.Store.UpdateFile(info.FileName)), File.ReadAllBytes(target));
@@ -103,7 +81,7 @@ namespace JalratorProfitOfficeUpdate.Tests
             File.WriteAllText(UpdateJson, "{\"Version\":\"2026.9.0\",\"FileName\":\"JalratorPCCSetup.msi\",\"FileHash\":\"00000000000000000000000000000000\"}");
             var info = await UpdateInfoService.GetUpdateInfoAsync();
 
-            var target = Path.Combine(_data, "downloaded-" + info.FileName);
+            var target = Path.Combine(_server.DataFolder, "downloaded-" + info.FileName);
             using (var downloader = new Downloader())
             {
                 var ex = await Assert.ThrowsAsync<Exception>(() => downloader.DownloadFileAsync(info.FileUrl, info.FileHash, target));

@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using Jalrator.Profit.Office;
 using Jalrator.Profit.Office.Analysis;
 using Jalrator.Profit.Office.Client;
@@ -31,27 +29,11 @@ public class AnalysisAddIn : IDisposable
 {
     public const string EnvironmentId = "JLR12345AA";
 
+    private readonly TestServer _server = new TestServer();
+
     public AnalysisAddIn()
     {
-        DataFolder = Path.Combine(Path.GetTempPath(), "analysis-" + Guid.NewGuid().ToString("N"));
-        CopyFolder(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data"), DataFolder);
-        var probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        Server = new Server(port, DataFolder);
-        Server.Start();
-        SettingsManager.Instance.PccSettings.EnvironmentSettings[EnvironmentId] = new EnvironmentSetting
-        {
-            EnvironmentId = EnvironmentId,
-            UserName = "jan",
-            UserToken = "JanUserToken0001",
-            WebServiceUrl = Server.Store.BaseUrl,
-            InsiteSite = Server.Store.InsiteUrl,
-            RestServiceUrl = Server.Store.RestUrl,
-            SettingsVersion = 3,
-            ProxyType = ProxyType.DoNotUseProxy
-        };
+        SettingsManager.Instance.PccSettings.EnvironmentSettings[EnvironmentId] = _server.NewEnvironment();
 
         Excel = new Excel.Application();
         var addIn = new ThisAddIn(new ExcelApplicationFactory(), null);
@@ -75,11 +57,11 @@ public class AnalysisAddIn : IDisposable
 
     public ThisAddIn AddIn { get; }
 
-    public string DataFolder { get; }
+    public string DataFolder => _server.DataFolder;
 
     public Excel.Application Excel { get; }
 
-    public Server Server { get; }
+    public Server Server => _server.Server;
 
     internal Commands Commands => AddIn.Commands;
 
@@ -131,18 +113,8 @@ public class AnalysisAddIn : IDisposable
             workbook.Close(false);
         }
 
-        Server.Dispose();
+        _server.Dispose();
         SettingsManager.Instance.PccSettings.EnvironmentSettings.Remove(EnvironmentId);
-        try { Directory.Delete(DataFolder, true); } catch (IOException) { }
-    }
-
-    private static void CopyFolder(string source, string target)
-    {
-        Directory.CreateDirectory(target);
-        foreach (var file in Directory.GetFiles(source))
-            File.Copy(file, Path.Combine(target, Path.GetFileName(file)));
-        foreach (var dir in Directory.GetDirectories(source))
-            CopyFolder(dir, Path.Combine(target, Path.GetFileName(dir)));
     }
 
     public class ErrorLog : IExceptionHandler

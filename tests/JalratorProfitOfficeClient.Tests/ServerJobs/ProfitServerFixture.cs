@@ -2,32 +2,19 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
-using Jalrator.Profit.Office;
 using Jalrator.Profit.Office.Client;
-using Jalrator.ProfitServer;
 
 /// <summary>
 /// Starts the Profit server stand-in on a free 127.0.0.1 port with a temporary copy of its data
 /// folder, and an environment pointing at it (also in SettingsManager, for code that looks it up).
 /// </summary>
-public class ProfitServerFixture : IDisposable
+public class ProfitServerFixture : TestServer
 {
     public const string EnvironmentId = "JLR12345AA";
     public const string UserToken = "JanUserToken0001";
 
     public ProfitServerFixture()
     {
-        DataFolder = Path.Combine(Path.GetTempPath(), "psdata-" + Guid.NewGuid().ToString("N"));
-        CopyFolder(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data"), DataFolder);
-
-        var probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        Server = new Server(port, DataFolder);
-        Server.Start();
-
         Environment = NewEnvironment(UserToken);
         SettingsManager.Instance.PccSettings.EnvironmentSettings[EnvironmentId] = Environment;
 
@@ -38,27 +25,9 @@ public class ProfitServerFixture : IDisposable
         System.Environment.SetEnvironmentVariable("PATH", stubsBin + Path.PathSeparator + System.Environment.GetEnvironmentVariable("PATH"));
     }
 
-    public Server Server { get; }
-
-    public DataStore Store => Server.Store;
-
-    public string DataFolder { get; }
-
     public string XdgOpenLog { get; }
 
     public EnvironmentSetting Environment { get; }
-
-    public EnvironmentSetting NewEnvironment(string userToken) => new EnvironmentSetting
-    {
-        EnvironmentId = EnvironmentId,
-        UserName = "jan",
-        UserToken = userToken,
-        WebServiceUrl = Store.BaseUrl,
-        InsiteSite = Store.InsiteUrl,
-        RestServiceUrl = Store.RestUrl,
-        SettingsVersion = 3,
-        ProxyType = ProxyType.DoNotUseProxy
-    };
 
     /// <summary>The page at the URL, as xdg-open fetches it.</summary>
     public string Fetch(string url) => new WebClient().DownloadString(url);
@@ -79,11 +48,10 @@ public class ProfitServerFixture : IDisposable
         return Directory.GetDirectories(uploads).Where(d => File.Exists(Path.Combine(d, fileName))).Select(Path.GetFileName).SingleOrDefault();
     }
 
-    public void Dispose()
+    public override void Dispose()
     {
-        Server.Dispose();
+        base.Dispose();
         SettingsManager.Instance.PccSettings.EnvironmentSettings.Remove(EnvironmentId);
-        try { Directory.Delete(DataFolder, true); } catch (IOException) { }
     }
 
     private static string FindUp(string relative)
@@ -96,14 +64,5 @@ public class ProfitServerFixture : IDisposable
         }
 
         throw new DirectoryNotFoundException(relative);
-    }
-
-    private static void CopyFolder(string source, string target)
-    {
-        Directory.CreateDirectory(target);
-        foreach (var file in Directory.GetFiles(source))
-            File.Copy(file, Path.Combine(target, Path.GetFileName(file)));
-        foreach (var dir in Directory.GetDirectories(source))
-            CopyFolder(dir, Path.Combine(target, Path.GetFileName(dir)));
     }
 }
