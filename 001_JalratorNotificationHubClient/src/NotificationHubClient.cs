@@ -325,15 +325,7 @@ namespace Jalrator.NotificationHub.Client
 
             if (ex is HttpClientException httpClientException && httpClientException.Response?.Content != null)
             {
-                // SignalR.Client 2.4 disposes a failed response before it throws; its body is then unknown.
-                string responseString = null;
-                try
-                {
-                    responseString = await httpClientException.Response.Content.ReadAsStringAsync();
-                }
-                catch (ObjectDisposedException)
-                {
-                }
+                var responseString = await httpClientException.Response.Content.ReadAsStringAsync();
 
                 if (!string.IsNullOrEmpty(responseString))
                 {
