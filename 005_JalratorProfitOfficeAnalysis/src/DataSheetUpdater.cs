@@ -521,7 +521,7 @@ namespace Jalrator.Profit.Office.Analysis
 							// then drops its last row, which is left empty after the inserts.
 							if (totalRowsInserted > 1) // 0 = nothing, 1 = only Labels (sorting on that doesn't work)
 							{
-								var remainingDataRange = (totalRowsInserted > 1) ? disposables.Set(dataRange.GetAdjustedRange(0, 0, -1, 0)) : dataRange; // Exclude the last empty row
+								var remainingDataRange = disposables.Set(dataRange.GetAdjustedRange(0, 0, -1, 0)); // Exclude the last empty row
 								ApplySorting(progress, dataSheet, remainingDataRange);
 							}
 
@@ -573,7 +573,7 @@ namespace Jalrator.Profit.Office.Analysis
 									lastRowRange.Com.Delete(XlDeleteShiftDirection.xlShiftUp);
 								}
 							}
-							else if (totalRowsInserted < 2)
+							else
 							{
 								using (var lastRowRange = sheet.GetRowRange(lastRow))
 								{
