@@ -17,7 +17,6 @@ namespace Jalrator.Profit.Office.PCC
         private readonly ConcurrentDictionary<Guid, bool> _handledNotifications = new ConcurrentDictionary<Guid, bool>();
 
         private readonly NotificationManager _notificationManager;
-        private NotificationMessage _lastNotificationMessage;
 
         /// <summary>
         /// Initializes the context of PCC.
@@ -126,13 +125,9 @@ namespace Jalrator.Profit.Office.PCC
             // grows for the lifetime of the context.
             if (_handledNotifications.TryAdd(notification.MessageId, true))
             {
-                // This is set before initialization, so a balloon click acts on the newest
-                // accepted notification even if its initialization fails.
-                _lastNotificationMessage = notification;
-
                 try
                 {
-                    await _lastNotificationMessage.InitializeAsync(_processIcon);
+                    await notification.InitializeAsync(_processIcon);
                 }
                 catch (Exception ex)
                 {
