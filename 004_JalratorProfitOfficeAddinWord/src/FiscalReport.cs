@@ -13,9 +13,6 @@ namespace Jalrator.Profit.Office.Addin.Word
     /// </summary>
     internal static class FiscalReport
     {
-        private const string _cDotmVersionsInRtf = "DotmVersionsInRTF";
-        private const string _cDotmVersion = "DotmVersion";
-
         /// <summary>
         /// True when a fiscal template for the report is loaded, so its macros can be run.
         /// </summary>
@@ -43,10 +40,7 @@ namespace Jalrator.Profit.Office.Addin.Word
 
         private static List<Word.AddIn> GetFiscalAddins(ManagedWordApp wordApp, ManagedDocument document)
         {
-            Word.Document reportDocument = document.NativeDocument;
-            string[] reportVersions = VariableExists(_cDotmVersionsInRtf, reportDocument)
-                ? reportDocument.Variables[_cDotmVersionsInRtf].Value.Split(';').Select(v => v.Trim()).ToArray()
-                : null;
+            string[] reportVersions = Office.Client.FiscalReport.GetReportDotmVersions(document.NativeDocument);
 
             var fiscalAddins = new List<Word.AddIn>();
             Word.AddIns addIns = wordApp.NativeApplication.AddIns;
@@ -61,11 +55,11 @@ namespace Jalrator.Profit.Office.Addin.Word
                         continue;
 
                     Word.Document dotmDocument = wordApp.NativeDocuments.Open(addIn.FullName, ReadOnly: true, Visible: false);
-                    string dotmVersion = VariableExists(_cDotmVersion, dotmDocument) ? dotmDocument.Variables[_cDotmVersion].Value : null;
+                    bool fits = Office.Client.FiscalReport.IsDotmForReport(dotmDocument, reportVersions);
                     dotmDocument.Close(Word.WdSaveOptions.wdDoNotSaveChanges);
                     MarshalHelper.Release(dotmDocument);
 
-                    if (dotmVersion != null && (reportVersions == null || reportVersions.Contains(dotmVersion)))
+                    if (fits)
                         fiscalAddins.Add(addIn);
                 }
             }
@@ -76,11 +70,6 @@ namespace Jalrator.Profit.Office.Addin.Word
             }
 
             return fiscalAddins;
-        }
-
-        private static bool VariableExists(string variableName, Word.Document document)
-        {
-            return document.Variables.Cast<Word.Variable>().Any(variable => string.Compare(variable.Name, variableName, StringComparison.OrdinalIgnoreCase) == 0);
         }
     }
 }
