@@ -406,7 +406,7 @@ namespace Jalrator.ProfitServer
 
         private static string SafeId(string id) => new string((id ?? "").Where(c => char.IsLetterOrDigit(c) || c == '-' || c == '_').DefaultIfEmpty('_').ToArray());
 
-        private static bool IsSafeId(string id) => !string.IsNullOrEmpty(id) && id.All(c => char.IsLetterOrDigit(c) || c == '-' || c == '_');
+        internal static bool IsSafeId(string id) => !string.IsNullOrEmpty(id) && id.All(c => char.IsLetterOrDigit(c) || c == '-' || c == '_');
 
         private static string SafeName(string fileName)
         {

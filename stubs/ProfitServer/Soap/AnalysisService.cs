@@ -46,7 +46,7 @@ namespace Jalrator.ProfitServer
 
         private string AnalysisFolder(string analysisId)
         {
-            if (string.IsNullOrEmpty(analysisId) || analysisId.Any(c => !char.IsLetterOrDigit(c) && c != '-' && c != '_'))
+            if (!DataStore.IsSafeId(analysisId))
             {
                 throw new ProfitException("Unknown analysis " + analysisId + ".");
             }

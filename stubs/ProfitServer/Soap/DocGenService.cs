@@ -32,7 +32,7 @@ namespace Jalrator.ProfitServer
         private string Folder(string documentId)
         {
             var folder = Path.Combine(_store.Folder, "docgen", documentId ?? "");
-            if (string.IsNullOrEmpty(documentId) || documentId.Any(c => !char.IsLetterOrDigit(c) && c != '-' && c != '_') || !Directory.Exists(folder))
+            if (!DataStore.IsSafeId(documentId) || !Directory.Exists(folder))
             {
                 throw new ProfitException("Unknown document definition " + documentId + ".");
             }
