@@ -92,11 +92,8 @@ namespace Jalrator.ProfitServer
         {
             var body = request.Body;
             User(body.credentials);
-            var folder = Path.Combine(_store.Folder, "analyses");
-            var found = (Directory.Exists(folder) ? Directory.GetDirectories(folder) : new string[0])
-                .Select(d => new { Id = Path.GetFileName(d), Analysis = Analysis(Path.GetFileName(d)) })
-                .FirstOrDefault(a => string.Equals((string)a.Analysis["Description"], body.description, StringComparison.OrdinalIgnoreCase));
-            var result = found == null ? "" : (string)found.Analysis["SystemId"] + found.Id;
+            var id = FindAnalysisId(body.description);
+            var result = id == null ? "" : (string)Analysis(id)["SystemId"] + id;
             return new GetAnalysisSystemIdGuidFromDescriptionResponse { Body = new GetAnalysisSystemIdGuidFromDescriptionResponseBody { GetAnalysisSystemIdGuidFromDescriptionResult = result } };
         }
 
@@ -173,10 +170,15 @@ namespace Jalrator.ProfitServer
 
         private string AnalysisId(string description)
         {
+            return FindAnalysisId(description) ?? throw new ProfitException("Unknown analysis " + description + ".");
+        }
+
+        /// <summary>The id of the analysis with that description, or null.</summary>
+        private string FindAnalysisId(string description)
+        {
             var folder = Path.Combine(_store.Folder, "analyses");
-            var id = (Directory.Exists(folder) ? Directory.GetDirectories(folder) : new string[0]).Select(Path.GetFileName)
+            return (Directory.Exists(folder) ? Directory.GetDirectories(folder) : new string[0]).Select(Path.GetFileName)
                 .FirstOrDefault(d => string.Equals((string)Analysis(d)["Description"], description, StringComparison.OrdinalIgnoreCase));
-            return id ?? throw new ProfitException("Unknown analysis " + description + ".");
         }
 
         #endregion
