@@ -4,7 +4,6 @@ using System;
 using System.Globalization;
 using System.Linq;
 using System.Text;
-using Microsoft.Office.Core;
 using Excel = Microsoft.Office.Interop.Excel;
 
 namespace OfficeHost
@@ -75,13 +74,7 @@ namespace OfficeHost
                     return true;
                 case "props":
                     Excel.Workbook target = Workbook(args);
-                    var properties = (DocumentPropertyCollection)target.CustomDocumentProperties;
-                    Console.WriteLine("[Excel] " + target.Name + ": " + properties.Count + " custom properties");
-                    foreach (DocumentPropertyItem property in properties)
-                    {
-                        Console.WriteLine("[Excel]   " + property.Name + " = " + property.Value);
-                    }
-
+                    ShowProperties("Excel", target.Name, target.CustomDocumentProperties);
                     return true;
                 case "sheets":
                     Excel.Workbook active = Workbook(null);

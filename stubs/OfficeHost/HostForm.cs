@@ -9,6 +9,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Threading;
+using Microsoft.Office.Core;
 using Microsoft.Office.Tools.Ribbon;
 
 namespace OfficeHost
@@ -163,6 +164,19 @@ namespace OfficeHost
         /// Closes the documents as the application does when it quits; false when that was cancelled.
         /// </summary>
         protected abstract bool QuitApplication();
+
+        /// <summary>
+        /// Prints the custom document properties of a workbook or document (the props command).
+        /// </summary>
+        protected static void ShowProperties(string application, string name, object customDocumentProperties)
+        {
+            var properties = (DocumentPropertyCollection)customDocumentProperties;
+            Console.WriteLine("[" + application + "] " + name + ": " + properties.Count + " custom properties");
+            foreach (DocumentPropertyItem property in properties)
+            {
+                Console.WriteLine("[" + application + "]   " + property.Name + " = " + property.Value);
+            }
+        }
 
         private void Quit()
         {

@@ -2,7 +2,6 @@
 // a user types to work with its documents.
 using System;
 using System.Linq;
-using Microsoft.Office.Core;
 using Word = Microsoft.Office.Interop.Word;
 
 namespace OfficeHost
@@ -128,13 +127,7 @@ namespace OfficeHost
                     return true;
                 case "props":
                     Word.Document owner = Document(args);
-                    var properties = (DocumentPropertyCollection)owner.CustomDocumentProperties;
-                    Console.WriteLine("[Word] " + owner.Name + ": " + properties.Count + " custom properties");
-                    foreach (DocumentPropertyItem property in properties)
-                    {
-                        Console.WriteLine("[Word]   " + property.Name + " = " + property.Value);
-                    }
-
+                    ShowProperties("Word", owner.Name, owner.CustomDocumentProperties);
                     return true;
                 default:
                     return false;
