@@ -125,7 +125,7 @@ namespace Jalrator.ProfitServer
             File.WriteAllBytes(AnalysisFile(systemId, analysisId), content);
             var analysis = Analysis(analysisId);
             analysis["ContainsSensitiveData"] = containsSensitiveData;
-            File.WriteAllText(Path.Combine(AnalysisFolder(analysisId), "analysis.json"), analysis.ToString(Formatting.Indented));
+            _store.WriteJson(Path.Combine(AnalysisFolder(analysisId), "analysis.json"), analysis);
         }
 
         public HasValidLockResponse HasValidLock(HasValidLockRequest request)

@@ -203,8 +203,7 @@ namespace Jalrator.ProfitServer
         /// <summary>Field description and id, each mapped to the field's value(s) in data.json.</summary>
         private Dictionary<string, string> PreviewValues(string documentId)
         {
-            var file = Path.Combine(Folder(documentId), "data.json");
-            var data = File.Exists(file) ? JObject.Parse(File.ReadAllText(file)) : new JObject();
+            var data = _store.ReadJson(Path.Combine(Folder(documentId), "data.json"));
             var values = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
             foreach (var source in DataSources((JObject)Definition(documentId)["Range"]))
             {
