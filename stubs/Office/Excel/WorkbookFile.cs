@@ -14,13 +14,7 @@ namespace Microsoft.Office.Interop.Excel
 {
     internal static class WorkbookFile
     {
-        private const string CustomPropertiesRelationship = "http://schemas.openxmlformats.org/officeDocument/2006/relationships/custom-properties";
-        private const string FormatId = "{D5CDD505-2E9C-101B-9397-08002B2CF9AE}";
-
         private static readonly Uri _workbookPartUri = new Uri("/standin/workbook.xml", UriKind.Relative);
-        private static readonly Uri _customPropertiesUri = new Uri("/docProps/custom.xml", UriKind.Relative);
-        private static readonly XNamespace _custom = "http://schemas.openxmlformats.org/officeDocument/2006/custom-properties";
-        private static readonly XNamespace _vt = "http://schemas.openxmlformats.org/officeDocument/2006/docPropsVTypes";
 
         /// <summary>
         /// A file that is no package, or holds no part of the stand-in, opens with one empty sheet.
@@ -48,13 +42,7 @@ namespace Microsoft.Office.Interop.Excel
                     workbook.AddWorksheet(null);
                 }
 
-                if (package.PartExists(_customPropertiesUri))
-                {
-                    using (Stream stream = package.GetPart(_customPropertiesUri).GetStream())
-                    {
-                        ReadCustomProperties((DocumentPropertyCollection)workbook.CustomDocumentProperties, XElement.Load(stream));
-                    }
-                }
+                CustomPropertiesPart.Read(package, (DocumentPropertyCollection)workbook.CustomDocumentProperties);
             }
 
             workbook.Saved = true;
@@ -70,12 +58,7 @@ namespace Microsoft.Office.Interop.Excel
             using (Package package = Package.Open(fullName, FileMode.OpenOrCreate, FileAccess.ReadWrite))
             {
                 WritePart(package, _workbookPartUri, "application/xml", WriteWorkbook(workbook));
-                WritePart(package, _customPropertiesUri, "application/vnd.openxmlformats-officedocument.custom-properties+xml",
-                    WriteCustomProperties((DocumentPropertyCollection)workbook.CustomDocumentProperties));
-                if (!package.GetRelationshipsByType(CustomPropertiesRelationship).Any())
-                {
-                    package.CreateRelationship(_customPropertiesUri, TargetMode.Internal, CustomPropertiesRelationship);
-                }
+                CustomPropertiesPart.Write(package, (DocumentPropertyCollection)workbook.CustomDocumentProperties);
             }
         }
 
@@ -91,46 +74,6 @@ namespace Microsoft.Office.Interop.Excel
                     return DateTime.FromBinary(long.Parse(text, CultureInfo.InvariantCulture));
                 default:
                     return text;
-            }
-        }
-
-        private static void ReadCustomProperties(DocumentPropertyCollection properties, XElement xProperties)
-        {
-            foreach (XElement xProperty in xProperties.Elements(_custom + "property"))
-            {
-                XElement xValue = xProperty.Elements().FirstOrDefault();
-                if (xValue == null)
-                {
-                    continue;
-                }
-
-                MsoDocProperties type;
-                object value;
-                switch (xValue.Name.LocalName)
-                {
-                    case "i4":
-                        type = MsoDocProperties.msoPropertyTypeNumber;
-                        value = int.Parse(xValue.Value, CultureInfo.InvariantCulture);
-                        break;
-                    case "r8":
-                        type = MsoDocProperties.msoPropertyTypeFloat;
-                        value = double.Parse(xValue.Value, CultureInfo.InvariantCulture);
-                        break;
-                    case "bool":
-                        type = MsoDocProperties.msoPropertyTypeBoolean;
-                        value = xValue.Value == "true" || xValue.Value == "1";
-                        break;
-                    case "filetime":
-                        type = MsoDocProperties.msoPropertyTypeDate;
-                        value = DateTime.Parse(xValue.Value, CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind);
-                        break;
-                    default:
-                        type = MsoDocProperties.msoPropertyTypeString;
-                        value = xValue.Value;
-                        break;
-                }
-
-                properties.Add((string)xProperty.Attribute("name"), false, type, value, null);
             }
         }
 
@@ -213,39 +156,6 @@ namespace Microsoft.Office.Interop.Excel
             {
                 return package != null;
             }
-        }
-
-        private static byte[] WriteCustomProperties(DocumentPropertyCollection properties)
-        {
-            int pid = 2;
-            var xProperties = new XElement(_custom + "Properties", new XAttribute(XNamespace.Xmlns + "vt", _vt));
-            foreach (DocumentPropertyItem item in properties)
-            {
-                XElement xValue;
-                switch (item.Type)
-                {
-                    case MsoDocProperties.msoPropertyTypeNumber:
-                        xValue = new XElement(_vt + "i4", Convert.ToInt32(item.Value).ToString(CultureInfo.InvariantCulture));
-                        break;
-                    case MsoDocProperties.msoPropertyTypeFloat:
-                        xValue = new XElement(_vt + "r8", Convert.ToDouble(item.Value).ToString("R", CultureInfo.InvariantCulture));
-                        break;
-                    case MsoDocProperties.msoPropertyTypeBoolean:
-                        xValue = new XElement(_vt + "bool", Convert.ToBoolean(item.Value) ? "true" : "false");
-                        break;
-                    case MsoDocProperties.msoPropertyTypeDate:
-                        xValue = new XElement(_vt + "filetime", Convert.ToDateTime(item.Value).ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ssZ", CultureInfo.InvariantCulture));
-                        break;
-                    default:
-                        xValue = new XElement(_vt + "lpwstr", Convert.ToString(item.Value));
-                        break;
-                }
-
-                xProperties.Add(new XElement(_custom + "property",
-                    new XAttribute("fmtid", FormatId), new XAttribute("pid", pid++), new XAttribute("name", item.Name), xValue));
-            }
-
-            return System.Text.Encoding.UTF8.GetBytes(xProperties.ToString(SaveOptions.DisableFormatting));
         }
 
         private static void WritePart(Package package, Uri uri, string contentType, byte[] content)

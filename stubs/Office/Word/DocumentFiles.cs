@@ -77,8 +77,6 @@ namespace Microsoft.Office.Interop.Word
 
     public partial class Document
     {
-        private const string CustomPropertiesRelationshipType = "http://schemas.openxmlformats.org/officeDocument/2006/relationships/custom-properties";
-
         private readonly DocumentPropertyCollection _customDocumentProperties = new DocumentPropertyCollection();
         private int? _saveFormat;
 
@@ -220,25 +218,6 @@ namespace Microsoft.Office.Interop.Word
             _saveFormat = format;
             Saved = true;
             Console.WriteLine("[Word] saved " + Name + " as " + path);
-        }
-
-        /// <summary>
-        /// The document's custom properties, in place of those the package holds.
-        /// </summary>
-        private void WriteProperties(Package package)
-        {
-            foreach (PackageRelationship relationship in package.GetRelationshipsByType(CustomPropertiesRelationshipType).ToArray())
-            {
-                Uri partUri = PackUriHelper.ResolvePartUri(new Uri("/", UriKind.Relative), relationship.TargetUri);
-                if (package.PartExists(partUri))
-                {
-                    package.DeletePart(partUri);
-                }
-
-                package.DeleteRelationship(relationship.Id);
-            }
-
-            CustomPropertiesPart.Write(package, _customDocumentProperties);
         }
 
         private static int FormatOf(string path)

@@ -225,7 +225,7 @@ namespace Microsoft.Office.Interop.Word
                     Variables.Cast<Variable>().Select(v => new XElement("variable", new XAttribute("name", v.Name), v.Value ?? string.Empty)));
                 WritePart(package, _variablesPartUri, "application/xml", Encoding.UTF8.GetBytes(xVariables.ToString()));
                 WriteCharacters(package);
-                WriteProperties(package);
+                CustomPropertiesPart.Write(package, _customDocumentProperties);
             }
         }
 

@@ -1,6 +1,6 @@
-// Stand-in for the Office host API: how Word keeps a document's custom document properties in its
-// file, the /docProps/custom.xml part of an OPC package (System.IO.Packaging), read into and written
-// from the in-memory DocumentPropertyCollection.
+// Stand-in for the Office host API: how Word and Excel keep a document's custom document properties
+// in its file, the /docProps/custom.xml part of an OPC package (System.IO.Packaging), read into and
+// written from the in-memory DocumentPropertyCollection.
 using System;
 using System.Globalization;
 using System.IO;
@@ -8,9 +8,8 @@ using System.IO.Packaging;
 using System.Linq;
 using System.Xml;
 using System.Xml.Linq;
-using Microsoft.Office.Core;
 
-namespace Microsoft.Office.Interop.Word
+namespace Microsoft.Office.Core
 {
     internal static class CustomPropertiesPart
     {
@@ -80,10 +79,22 @@ namespace Microsoft.Office.Interop.Word
         }
 
         /// <summary>
-        /// Writes the collection as the package's custom properties part (none when it is empty).
+        /// Writes the collection as the package's custom properties part (none when it is empty), in
+        /// place of those the package holds.
         /// </summary>
         public static void Write(Package package, DocumentPropertyCollection properties)
         {
+            foreach (PackageRelationship relationship in package.GetRelationshipsByType(RelationshipType).ToArray())
+            {
+                Uri partUri = PackUriHelper.ResolvePartUri(new Uri("/", UriKind.Relative), relationship.TargetUri);
+                if (package.PartExists(partUri))
+                {
+                    package.DeletePart(partUri);
+                }
+
+                package.DeleteRelationship(relationship.Id);
+            }
+
             if (properties.Count == 0)
             {
                 return;
