@@ -61,11 +61,6 @@ namespace Microsoft.Office.Tools.Ribbon
             return new RibbonButton();
         }
 
-        public RibbonSplitButton CreateRibbonSplitButton()
-        {
-            return new RibbonSplitButton();
-        }
-
         public RibbonMenu CreateRibbonMenu()
         {
             return new RibbonMenu();
