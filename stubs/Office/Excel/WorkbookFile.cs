@@ -50,14 +50,14 @@ namespace Microsoft.Office.Interop.Excel
 
         public static void Save(Workbook workbook, string fullName)
         {
-            if (File.Exists(fullName) && TryOpenClose(fullName) == false)
+            if (File.Exists(fullName) && !PackageFile.IsPackage(fullName))
             {
                 File.Delete(fullName);
             }
 
             using (Package package = Package.Open(fullName, FileMode.OpenOrCreate, FileAccess.ReadWrite))
             {
-                WritePart(package, _workbookPartUri, "application/xml", WriteWorkbook(workbook));
+                PackageFile.WritePart(package, _workbookPartUri, "application/xml", WriteWorkbook(workbook));
                 CustomPropertiesPart.Write(package, (DocumentPropertyCollection)workbook.CustomDocumentProperties);
             }
         }
@@ -147,27 +147,6 @@ namespace Microsoft.Office.Interop.Excel
             catch (Exception)
             {
                 return null;
-            }
-        }
-
-        private static bool TryOpenClose(string path)
-        {
-            using (Package package = TryOpen(path))
-            {
-                return package != null;
-            }
-        }
-
-        private static void WritePart(Package package, Uri uri, string contentType, byte[] content)
-        {
-            if (package.PartExists(uri))
-            {
-                package.DeletePart(uri);
-            }
-
-            using (Stream stream = package.CreatePart(uri, contentType).GetStream())
-            {
-                stream.Write(content, 0, content.Length);
             }
         }
 

@@ -14,6 +14,7 @@ using System.IO.Packaging;
 using System.Linq;
 using System.Text;
 using System.Xml.Linq;
+using Microsoft.Office.Core;
 using IPersistFile = System.Runtime.InteropServices.ComTypes.IPersistFile;
 
 namespace Microsoft.Office.Interop.Word
@@ -239,7 +240,7 @@ namespace Microsoft.Office.Interop.Word
                 }
             }
 
-            WritePart(package, _charactersPartUri, "application/xml", Encoding.UTF8.GetBytes(xCharacters.ToString()));
+            PackageFile.WritePart(package, _charactersPartUri, "application/xml", Encoding.UTF8.GetBytes(xCharacters.ToString()));
         }
 
         private void ReadCharacters(Package package)

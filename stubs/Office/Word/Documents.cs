@@ -213,17 +213,17 @@ namespace Microsoft.Office.Interop.Word
 
         private void WritePackage()
         {
-            if (!IsPackage(FullName) && File.Exists(FullName))
+            if (!PackageFile.IsPackage(FullName) && File.Exists(FullName))
             {
                 File.Delete(FullName);
             }
 
             using (Package package = Package.Open(FullName, FileMode.OpenOrCreate, FileAccess.ReadWrite))
             {
-                WritePart(package, _textPartUri, "text/plain", Encoding.UTF8.GetBytes(Text ?? string.Empty));
+                PackageFile.WritePart(package, _textPartUri, "text/plain", Encoding.UTF8.GetBytes(Text ?? string.Empty));
                 var xVariables = new XElement("variables",
                     Variables.Cast<Variable>().Select(v => new XElement("variable", new XAttribute("name", v.Name), v.Value ?? string.Empty)));
-                WritePart(package, _variablesPartUri, "application/xml", Encoding.UTF8.GetBytes(xVariables.ToString()));
+                PackageFile.WritePart(package, _variablesPartUri, "application/xml", Encoding.UTF8.GetBytes(xVariables.ToString()));
                 WriteCharacters(package);
                 CustomPropertiesPart.Write(package, _customDocumentProperties);
             }
@@ -242,7 +242,7 @@ namespace Microsoft.Office.Interop.Word
                 throw new FileNotFoundException("This file could not be found.", FullName);
             }
 
-            if (!IsPackage(FullName))
+            if (!PackageFile.IsPackage(FullName))
             {
                 Text = File.ReadAllText(FullName);
                 return;
@@ -271,39 +271,6 @@ namespace Microsoft.Office.Interop.Word
                         }
                     }
                 }
-            }
-        }
-
-        private static bool IsPackage(string path)
-        {
-            if (!File.Exists(path))
-            {
-                return false;
-            }
-
-            try
-            {
-                using (Package.Open(path, FileMode.Open, FileAccess.Read))
-                {
-                    return true;
-                }
-            }
-            catch (Exception)
-            {
-                return false;
-            }
-        }
-
-        private static void WritePart(Package package, Uri uri, string contentType, byte[] content)
-        {
-            if (package.PartExists(uri))
-            {
-                package.DeletePart(uri);
-            }
-
-            using (Stream stream = package.CreatePart(uri, contentType).GetStream())
-            {
-                stream.Write(content, 0, content.Length);
             }
         }
     }
