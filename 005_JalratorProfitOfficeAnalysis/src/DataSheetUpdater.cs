@@ -441,7 +441,7 @@ namespace Jalrator.Profit.Office.Analysis
 							// Remove all data rows, except the first and the last one.
 							if (dataRange.GetRowCount() > 2)
 							{
-								var deleteRange = disposables.Set(dataRange.GetAdjustedRange(1, 0, -1, 0));
+								var deleteRange = disposables.Set(sheet.GetRowRange(dataRange.Com.Row + 1, dataRange.GetLastRow() - 1));
 								deleteRange.Com.Delete(XlDeleteShiftDirection.xlShiftUp);
 							}
 							dataRange.Com.Clear();

@@ -101,12 +101,12 @@ namespace Microsoft.Office.Interop.Excel
         }
 
         /// <summary>
-        /// Workbooks of the stand-in hold no VBA, so no macro can be run; Excel fails the same way
-        /// for a macro that does not exist.
+        /// Workbooks of the stand-in hold no VBA: a macro run by name is printed with its arguments.
         /// </summary>
         public object Run(object Macro, object Arg1 = null, object Arg2 = null)
         {
-            throw new COMException("Cannot run the macro '" + Macro + "'. The macro may not be available in this workbook.");
+            Console.WriteLine("[Excel] ran macro " + Macro + string.Concat(new[] { Arg1, Arg2 }.Where(a => a != null).Select(a => " " + a)));
+            return null;
         }
 
         /// <summary>

@@ -65,16 +65,35 @@ public class AnalysisJobTests
         Assert.Equal(new object[] { "F", 1.0, 10.0 }, Row(sheet, 2));
         Assert.Equal(new object[] { "C", 1.0, 1.0 }, Row(sheet, 11));
         Assert.Equal("=C11*2", sheet.Range["D11"].Formula);
-        Assert.Equal("Noot", sheet.Range["D16"].Value);
+        Assert.Equal("Noot", sheet.Range["D13"].Value);
         Assert.Equal("Omzet!A1:C11", dataSheet.MemberMetaData.DataRangeReference.TargetAddress);
         Assert.Equal("Omzet!R1C1:R11C4", PivotSource(workbook, "Draaitabel"));
-        Assert.Equal("Omzet!R1C1:R16C4", PivotSource(workbook, "Draaitabel2"));
+        Assert.Equal("Omzet!R1C1:R13C4", PivotSource(workbook, "Draaitabel2"));
         Assert.Equal("Grafiek", ((Excel.Chart)workbook.NativeWorkbook.Com.Charts[1]).Name);
         workbook.NativeWorkbook.Com.Save();
         string path = workbook.NativeWorkbook.Com.FullName;
         workbook.Close(false);
         var reopened = (Excel.Worksheet)new Excel.Application().Workbooks.Open(path).Worksheets["Draaitabel2"];
         Assert.Equal(ManagedDataSheet.DataSheetPivotTableExtendedTag, ((Excel.PivotTables)reopened.PivotTables()).Item(1).Tag);
+    }
+
+    [Fact]
+    public void Refreshing_again_keeps_one_calculation_cell_per_data_row()
+    {
+        var workbook = _addIn.OpenAnalysis();
+        var dataSheet = workbook.DataSheets.Single();
+        var sheet = dataSheet.NativeSheet.Com;
+        dataSheet.AddCalculationFormula("Dubbel", "=C2*2");
+
+        for (int i = 0; i < 3; i++)
+        {
+            Assert.True(_addIn.Commands.UpdateAllSheets.Execute());
+        }
+
+        _addIn.Errors.AssertNone();
+        var formulas = Enumerable.Range(2, 10).Select(i => (string)sheet.Range["D" + i].Formula);
+        Assert.Equal(Enumerable.Range(2, 5).Select(i => "=C" + i + "*2").Concat(Enumerable.Repeat("", 5)), formulas);
+        workbook.Close(false);
     }
 
     [Fact]
