@@ -16,6 +16,11 @@ namespace Jalrator.Profit.Office.Analysis {
             InitializeComponent();
         }
 
+        private void rangeButton_Click(object sender, RoutedEventArgs e) {
+            // The range window's Apply replaces the items with ranges from smallest to largest value.
+            new InsertRangeWindow(new InsertRangeViewModel(_viewModel)).ShowAppDialog(this);
+        }
+
         private void importButton_Click(object sender, RoutedEventArgs e) {
             // Another category of the workbook is picked and its items copied into this one.
             new ImportCategoryWindow(new ImportCategoryViewModel(_viewModel)).ShowAppDialog(this);
