@@ -2,6 +2,7 @@ using System;
 using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Drawing;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using Jalrator.Profit.Office.Client;
@@ -22,6 +23,11 @@ namespace Jalrator.Profit.Office.PCC
         /// </summary>
         private readonly NotifyIcon _notifyIcon;
 
+        /// <summary>
+        /// Where balloons are shown: the UI thread's context, or the thread pool where none is set.
+        /// </summary>
+        private readonly SynchronizationContext _uiContext;
+
         #endregion
 
         #region Initialize
@@ -33,6 +39,7 @@ namespace Jalrator.Profit.Office.PCC
         {
             // Instantiate the NotifyIcon object.
             _notifyIcon = new NotifyIcon();
+            _uiContext = SynchronizationContext.Current ?? new SynchronizationContext();
 
             // React to changes of the environments and the settings
             SettingsManager.Instance.PccSettings.EnvironmentSettings.CollectionChanged += EnvironmentSettingsChanged;
@@ -106,7 +113,7 @@ namespace Jalrator.Profit.Office.PCC
             // The balloon timeout is 5000 ms. The title holds the environment id, for example
             // SR.Title followed by " : A".
             _notifyIcon.Tag = null;
-            _notifyIcon.ShowBalloonTip(5000, title, message, ToolTipIcon.Error);
+            ShowBalloonTip(title, message, ToolTipIcon.Error);
         }
 
         /// <summary>
@@ -135,7 +142,7 @@ namespace Jalrator.Profit.Office.PCC
                 {
                     displayedMessage = true;
                     _notifyIcon.Tag = null;
-                    _notifyIcon.ShowBalloonTip(5000, title, message, ToolTipIcon.Info);
+                    ShowBalloonTip(title, message, ToolTipIcon.Info);
                 }
 
                 if(displayedMessage)
@@ -150,8 +157,17 @@ namespace Jalrator.Profit.Office.PCC
                 // configured.
                 title = (SettingsManager.Instance.PccSettings.EnvironmentSettings.Count > 1) ? SR.Title + " : " + environmentId : SR.Title;
                  _notifyIcon.Tag = null;
-                 _notifyIcon.ShowBalloonTip(5000, title, message, ToolTipIcon.Info);
+                 ShowBalloonTip(title, message, ToolTipIcon.Info);
             }
+        }
+
+        /// <summary>
+        /// Shows a balloon for 5000 ms on the UI thread: Mono's WinForms makes the balloon a window
+        /// of the calling thread, which needs that thread's message loop to close or be clicked.
+        /// </summary>
+        private void ShowBalloonTip(string title, string message, ToolTipIcon icon)
+        {
+            _uiContext.Post(state => _notifyIcon.ShowBalloonTip(5000, title, message, icon), null);
         }
 
         public NotifyIcon NotifyIcon
@@ -205,7 +221,7 @@ namespace Jalrator.Profit.Office.PCC
                         SettingsManager.Instance.PccSettings.UpdateAvailable = true;
                         SettingsManager.Instance.Save();
                         _notifyIcon.Tag = null;
-                        _notifyIcon.ShowBalloonTip(5000, SR.Title, SR.UpdateText, ToolTipIcon.Warning);
+                        ShowBalloonTip(SR.Title, SR.UpdateText, ToolTipIcon.Warning);
                     }
                 }
             }

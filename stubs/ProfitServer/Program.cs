@@ -1,5 +1,5 @@
-// Stand-in for the Profit server: ProfitServer.exe <port> <dataFolder>. Serves on 127.0.0.1 until
-// "quit" is read from standard input (or the process is ended).
+// Stand-in for the Profit server: ProfitServer.exe <port> <dataFolder>. Serves on 127.0.0.1 (the
+// notification hub on <port>+1) until "quit" is read from standard input (or the process is ended).
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -22,7 +22,8 @@ namespace Jalrator.ProfitServer
 
             var exit = new ManualResetEvent(false);
             Commands["quit"] = (s, a) => exit.Set();
-            using (var server = new Server(port, args[1]))
+            // The hub keeps its address across restarts, as a real server's does: the next port.
+            using (var server = new Server(port, args[1], port + 1))
             {
                 server.Start();
 

@@ -11,9 +11,12 @@ namespace Jalrator.ProfitServer
         private readonly List<ServiceHost> _hosts = new List<ServiceHost>();
         private WebServer _web;
         private Hub.NotificationHubServer _hub;
+        private readonly int _hubPort;
 
-        public Server(int port, string dataFolder)
+        /// <param name="hubPort">The notification hub's port; 0 takes a free one.</param>
+        public Server(int port, string dataFolder, int hubPort = 0)
         {
+            _hubPort = hubPort;
             Store = new DataStore(dataFolder, "http://127.0.0.1:" + port + "/");
         }
 
@@ -25,8 +28,8 @@ namespace Jalrator.ProfitServer
             _web.Start();
             // SOAP services: see Soap/SoapHosting.cs
             SoapHosting.Open(Store, _hosts);
-            // Notification hub (Hub/), on a free port of its own; hub tickets name its endpoint.
-            _hub = new Hub.NotificationHubServer(0, Store.HubTickets.Check);
+            // Notification hub (Hub/), on a port of its own; hub tickets name its endpoint.
+            _hub = new Hub.NotificationHubServer(_hubPort, Store.HubTickets.Check);
             Store.HubEndpointUrl = _hub.EndpointUrl;
         }
 
