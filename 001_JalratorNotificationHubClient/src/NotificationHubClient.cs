@@ -284,7 +284,14 @@ namespace Jalrator.NotificationHub.Client
                     case ConnectionState.Reconnecting:
                         break;
                     case ConnectionState.Disconnected:
-                        await ConnectAsync();
+                        try
+                        {
+                            await ConnectAsync();
+                        }
+                        catch (Exception)
+                        {
+                            // the next poll tries again
+                        }
                         break;
                 }
             }
@@ -345,19 +352,19 @@ namespace Jalrator.NotificationHub.Client
                         // Only these exact messages, compared case-insensitively, are turned into
                         // typed token errors. Any other message falls through to the status-code
                         // check.
-                        if (errorInfo.Message.Equals("Invalid token", StringComparison.OrdinalIgnoreCase))
+                        if (string.Equals(errorInfo.Message, "Invalid token", StringComparison.OrdinalIgnoreCase))
                         {
                             await HandleErrorAsync(new InvalidTokenException(errorInfo));
                             return true;
                         }
 
-                        if (errorInfo.Message.Equals("Token not found", StringComparison.OrdinalIgnoreCase))
+                        if (string.Equals(errorInfo.Message, "Token not found", StringComparison.OrdinalIgnoreCase))
                         {
                             await HandleErrorAsync(new TokenNotFoundException(errorInfo));
                             return true;
                         }
 
-                        if (errorInfo.Message.Equals("Unauthorized", StringComparison.OrdinalIgnoreCase))
+                        if (string.Equals(errorInfo.Message, "Unauthorized", StringComparison.OrdinalIgnoreCase))
                         {
                             await HandleErrorAsync(new UnauthorizedException(errorInfo));
                             return true;
