@@ -213,9 +213,9 @@ namespace Jalrator.Profit.Office.Addin.Outlook
 
 				if (activeMailitem == null && activeExplorer.Selection.Count > 0)
 				{
-					// The first selected item is assigned without a type check, so a selected
-					// non-mail item fails to convert here.
-					activeMailitem = Globals.ThisAddIn.Application.ActiveExplorer().Selection[1];
+					// The first selected item is used only when it is a mail item; any other
+					// selected item leaves the result null.
+					activeMailitem = Globals.ThisAddIn.Application.ActiveExplorer().Selection[1] as Microsoft.Office.Interop.Outlook.MailItem;
 				}
 
 				MarshalHelper.Release(activeExplorer);
