@@ -74,12 +74,14 @@ namespace Jalrator.Profit.Office.Addin.Outlook
 			string guid = ManagedMailItem.Save();
 			try
 			{
-				// A browser failure is wrapped and rethrown, so the mark, dispose and reset below
-				// are skipped and the cached item stays in place.
+				// A browser failure is wrapped and rethrown, so the mark below is skipped; the
+				// cached item is still disposed and reset.
 				Browser.OpenSaveEmailPage(ManagedMailItem.Settings, guid);
 			}
 			catch (Exception ex)
 			{
+				ManagedMailItem.Dispose ();
+				ManagedMailItem = null;
 				throw new ApplicationException (SR.OpenBrowserFailed, ex);
 			}
 			ManagedMailItem.Mark();
