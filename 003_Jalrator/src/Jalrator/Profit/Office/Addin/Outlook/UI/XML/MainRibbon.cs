@@ -140,7 +140,7 @@ namespace Jalrator.Profit.Office.Addin.Outlook.UI.XML
             {
                 // There is no break, so if several entries share the EnvironmentId, the last one
                 // wins.
-                if (setting.Value.EnvironmentId == this._chosenEnvironment)
+                if (setting.Key == this._chosenEnvironment || setting.Value.EnvironmentId == this._chosenEnvironment)
                 {
                     chosenEnvironment = i;
                 }
