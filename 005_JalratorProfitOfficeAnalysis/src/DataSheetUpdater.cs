@@ -426,7 +426,7 @@ namespace Jalrator.Profit.Office.Analysis
 						}
 						else
 						{
-							var unitId = _managedWorkbook.StartupInfo.UnitId;
+							var unitId = startupInfoOrNull?.UnitId;
 							reader = new MemberDataReaderClient(_managedWorkbook.Client, view, startupModuleData, srcSystemFilter, unitId);
 						}
 						using (reader)
