@@ -107,6 +107,7 @@ namespace Jalrator.Profit.Office.Analysis
 				}
 				catch
 				{
+					_singleton._usageCounter++;
 					_singleton.Dispose();
 					_singleton = null;
 					throw;
@@ -127,6 +128,8 @@ namespace Jalrator.Profit.Office.Analysis
 			if (enabledState != excel.EnableEvents)
 			{
 				var restoreValue = !enabledState;
+
+				excel.EnableEvents = enabledState;
 
 				return this.CreateDisposable(() => excel.EnableEvents = restoreValue);
 			}
