@@ -528,6 +528,7 @@ namespace Jalrator.Profit.Office.Analysis
         return;
       }
 
+      _isCheetChanging = true;
       try
       {
         // Chart sheets also raise this event; only worksheets that belong to a tracked data sheet
