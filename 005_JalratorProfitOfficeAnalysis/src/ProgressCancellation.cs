@@ -48,8 +48,10 @@ namespace Jalrator.Profit.Office.Analysis
             _isCancelled.Value = source.IsCancelled;
             _isRunning.Value = source.IsRunning;
             // The source is shared with the snapshot instead of copied, so a cancel in either one
-            // cancels both.
-            _cancellationTokenSource = source._cancellationTokenSource;
+            // cancels both; a fresh source is used when it is cancelled but the imported state is not.
+            _cancellationTokenSource = source.IsCancelled || !source._cancellationTokenSource.IsCancellationRequested
+                ? source._cancellationTokenSource
+                : new CancellationTokenSource();
             // The enabled state is recomputed once all three inputs it depends on are set.
             ValidateEnabledState();
 
