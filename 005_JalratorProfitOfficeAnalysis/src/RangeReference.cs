@@ -76,8 +76,7 @@ namespace Jalrator.Profit.Office.Analysis
 			if (TryParseTargetAddress(out sheetName, out address))
 			{
 				C<Worksheet> sheet = null;
-				// If the named sheet is not in the workbook, sheet stays null and the exception
-				// below is thrown instead of returning false.
+				// If the named sheet is not in the workbook, sheet stays null and false is returned.
 				if (sheetName != null)
 					workBook.TryGetWorksheet(sheetName, out sheet);
 				else if (_storageCell != null)
@@ -97,7 +96,7 @@ namespace Jalrator.Profit.Office.Analysis
 						}
 					}
 				}
-				else
+				else if (sheetName == null)
 				{
 					// Thrown when an address without a sheet name cannot be resolved because there
 					// is no storage cell to give the sheet.
@@ -281,7 +280,7 @@ namespace Jalrator.Profit.Office.Analysis
 
 		// Regular expression that matches an optionally quoted sheet name ('.*' or a string containing no "!" character) plus a Range address. The latter
 		// is either a Column/Row number or a range in A1 or R1C1 format, all relative (<100000) or abolute ($).
-		private static readonly Regex _referenceRegex = new Regex(@"^=?((?<1>'([^']|'')+'|[^!]+)\!)?(?<2>(\d+|[A-Za-z]\d+[A-Za-z]\d+|[A-Za-z]+\d*)(:(\d+|[A-Za-z]\d+[A-Za-z]\d+|[A-Za-z]+\d*))?)$", RegexOptions.ExplicitCapture);
+		private static readonly Regex _referenceRegex = new Regex(@"^=?((?<1>'([^']|'')+'|[^!]+)\!)?(?<2>(\$?\d+|[A-Za-z]\d+[A-Za-z]\d+|\$?[A-Za-z]+\$?\d*)(:(\$?\d+|[A-Za-z]\d+[A-Za-z]\d+|\$?[A-Za-z]+\$?\d*))?)$", RegexOptions.ExplicitCapture);
 
 		private C<Range> _storageCell;
 		private string _targetAddress;
