@@ -116,8 +116,8 @@ namespace Jalrator.Profit.Office.PCC
                     printerExist = printerExist.Substring(printerExist.LastIndexOf('\\') + 1);
                 }
 
-                // A null requested name throws here.
-                if (printer.Contains(printerExist))
+                // A null requested name matches no printer.
+                if (printer != null && printer.Contains(printerExist))
                 {
                     printerName = printerMatched.GetPropertyValue("Name").ToString();
                     return true;
