@@ -109,6 +109,8 @@ namespace Jalrator.Profit.Office.DocGen
 			InsertSubDocumentBinding.ValidateEnabled();
 
 			SaveInProfit.ValidateEnabled();
+			InsertField.ValidateEnabled();
+			InsertSubDocument.ValidateEnabled();
 			UpdateDocument.ValidateEnabled();
 			GeneratePreview.ValidateEnabled();
 			ToggleShowData.ValidateEnabled();
