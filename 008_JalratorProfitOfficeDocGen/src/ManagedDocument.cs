@@ -181,7 +181,7 @@ namespace Jalrator.Profit.Office.DocGen
 
 				docFilePath = Path.ChangeExtension( docFilePath, _docxExtension );
 
-				_nativeDocument.Com.SaveAs2( docFilePath );
+				_nativeDocument.Com.SaveAs2( FileName: docFilePath, FileFormat: WdSaveFormat.wdFormatXMLDocument );
 				uploadFilePath = docFilePath;
 			}
 			else
