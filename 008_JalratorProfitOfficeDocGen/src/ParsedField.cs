@@ -298,7 +298,14 @@ namespace Jalrator.Profit.Office.DocGen
         {
             // An odd-length string fills the last UTF-16 unit with a NUL, so GetFieldData's
             // trailing-NUL trim keeps the round trip exact.
-            field.Com.Data = Encoding.Unicode.GetString(_westernEuropeIsoEncoding.GetBytes(data));
+            byte[] bytes = _westernEuropeIsoEncoding.GetBytes(data);
+
+            if ((bytes.Length % 2) != 0)
+            {
+                Array.Resize(ref bytes, bytes.Length + 1);
+            }
+
+            field.Com.Data = Encoding.Unicode.GetString(bytes);
         }
 
         /// <summary>
