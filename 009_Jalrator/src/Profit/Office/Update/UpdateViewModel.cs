@@ -77,6 +77,7 @@ namespace Jalrator.Profit.Office.Update
             
             if (UpdateInfo == null)
             {
+                UpdateAvailable = false;
                 SettingsManager.Instance.PccSettings.UpdateAvailable = false;
                 SettingsManager.Instance.Save();
                 return SR.LastChecked($"{SR.Today} {DateTime.Now:HH:mm}");
