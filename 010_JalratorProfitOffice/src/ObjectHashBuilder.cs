@@ -163,7 +163,7 @@ namespace Jalrator.Profit.Office
                 if (length > 0)
                 {
                     var arrayType = type.GetElementType();
-                    var writeValueMethod = GetWriteMethod(Type.GetTypeCode(arrayType));
+                    var writeValueMethod = GetWriteMethod(Type.GetTypeCode(Nullable.GetUnderlyingType(arrayType) ?? arrayType));
                     Action<ObjectHashBuilder, object> writerMethod;
                     if (IsNullableType(arrayType))
                         writerMethod = (b, v) =>
@@ -182,7 +182,7 @@ namespace Jalrator.Profit.Office
             }
             else
             {
-                GetWriteMethod(Type.GetTypeCode(type))(this, value);
+                GetWriteMethod(Type.GetTypeCode(Nullable.GetUnderlyingType(type) ?? type))(this, value);
             }
         }
     }
