@@ -31,7 +31,7 @@ public abstract class BaseAppCommand : IAppCommand
 			try
 			{
 				_running = true;
-				ExecuteInner(parameter, new Progress<int>(ReportProgress));
+				ExecuteInner(parameter, new SyncProgress(ReportProgress));
 			}
 			catch (Exception ex)
 			{
@@ -58,5 +58,23 @@ public abstract class BaseAppCommand : IAppCommand
 	protected virtual void ReportProgress(int value)
 	{
 		this.ProcessChanged?.Invoke(this, new ProcessChangedEventArgs(value));
+	}
+
+	/// <summary>
+	/// Reports progress directly on the calling thread.
+	/// </summary>
+	private sealed class SyncProgress : IProgress<int>
+	{
+		private readonly Action<int> _report;
+
+		public SyncProgress(Action<int> report)
+		{
+			_report = report;
+		}
+
+		public void Report(int value)
+		{
+			_report(value);
+		}
 	}
 }
