@@ -63,7 +63,7 @@ namespace Jalrator.Profit.Office.Client
                         {
                             // Example: 25 MiB − 2 × 10 MiB = 5 MiB for the last chunk, so only
                             // real file bytes are sent.
-                            readSize = (int) (fileSize - (chunkCount - 1)*_maxChunkSize);
+                            readSize = (int) (fileSize - (chunkCount - 1)*(long) _maxChunkSize);
                             chunk = new byte[readSize];
                         }
 
