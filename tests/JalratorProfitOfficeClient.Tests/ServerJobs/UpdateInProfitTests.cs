@@ -61,6 +61,24 @@ public class UpdateInProfitTests : IClassFixture<ProfitServerFixture>
     }
 
     [Fact]
+    public void A_subject_type_listed_twice_with_its_profile_is_still_found()
+    {
+        string file = Path.Combine(_server.DataFolder, "subjecttypes.json");
+        string types = File.ReadAllText(file);
+        try
+        {
+            // Profit lists type 1 again under a shorter address, with the same profile.
+            File.WriteAllText(file, types.TrimEnd().TrimEnd(']') + ",{Id:'1',Name:'Correspondentie',Path:'dossier/corr',Profiles:[{Id:'101',Name:'Brief',Path:'dossier/corr/brief'}]}]");
+
+            Assert.Null(Update("Aangifte 2027.txt", new DocumentSettings { SubjectTypeId = 1, SubjectDescription = "Aangifte 2027" }));
+        }
+        finally
+        {
+            File.WriteAllText(file, types);
+        }
+    }
+
+    [Fact]
     public void A_negative_subject_type_sends_a_new_subject_with_the_fields()
     {
         Assert.Null(Update("Notitie.txt", new DocumentSettings { SubjectTypeId = -3, SubjectDescription = "Notitie klant" }));

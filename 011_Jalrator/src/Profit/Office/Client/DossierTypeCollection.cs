@@ -86,6 +86,8 @@ namespace Jalrator.Profit.Office.Client
                         if (_cache[dossiertypeid].Url.Length > d.Url.Length)
                         {
                             tempLst.Remove(_cache[dossiertypeid]);
+                            foreach (var oldProfile in _cache[dossiertypeid].Profiles)
+                                _cache.Remove(oldProfile.Id);
                             _cache[dossiertypeid] = d;
                         }
                         else
