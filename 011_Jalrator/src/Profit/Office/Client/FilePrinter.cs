@@ -60,13 +60,15 @@ namespace Jalrator.Profit.Office.Client {
         CreateNoWindow = false,
         WindowStyle = System.Diagnostics.ProcessWindowStyle.Normal
       };
-      var p = new System.Diagnostics.Process() { StartInfo = startInfo };
-      p.Start();
-      p.WaitForInputIdle();
+      for (int i = 0; i < copies; i++) {
+        var p = new System.Diagnostics.Process() { StartInfo = startInfo };
+        p.Start();
+        p.WaitForInputIdle();
 
-      await Task.Delay(5000);
-      if (!p.CloseMainWindow())
-        p.Kill();
+        await Task.Delay(5000);
+        if (!p.CloseMainWindow())
+          p.Kill();
+      }
     }
     private static async Task PrintWordAsync(string fileName, string printer, int copies) {
       Word._Application wordInstance = new Word.Application();
