@@ -70,7 +70,7 @@ namespace Jalrator.Profit.Office.Client
             {
                 ".ashx",
                 ".asmx",
-                ".aspq",
+                ".aspx",
                 ".axd",
                 ".cshtm",
                 ".cshtml",
