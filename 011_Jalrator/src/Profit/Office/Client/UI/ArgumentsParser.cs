@@ -42,7 +42,9 @@ namespace Jalrator.Profit.Office.Client.UI
                 }
 
                 // Look for new parameters (-,/ or --) and a possible enclosed value (=,:)
-                string[] parts = _spliter.Split(arg, 3);
+                string[] parts = currentArgument != null && !arg.StartsWith("-") && !arg.StartsWith("/")
+                    ? new[] { arg }
+                    : _spliter.Split(arg, 3);
 
                 switch (parts.Length)
                 {
