@@ -76,15 +76,15 @@ namespace Jalrator.Profit.Office.Client.UI
                         throw new ProfitConnectionException("De InSite url is niet bekend binnen Profit.");
                     }
                 }
-                // A missing or differing version element counts as a mismatch; the Profit version
-                // elements are then read without null checks.
+                // A missing or differing version element counts as a mismatch; missing Profit version
+                // elements are then read as empty.
                 if (xResult.Element("ServiceVersion") == null || xResult.Element("ServiceVersion").Value != ServiceVersion ||
                     xResult.Element("OSCVersion") == null || xResult.Element("OSCVersion").Value != OSCVersion)
                 {
-                    var profitVersion = xResult.Element("ProfitVersion").Value;
-                    var profitSubVersion = xResult.Element("ProfitSubVersion").Value;
-                    var profitBuild = xResult.Element("ProfitBuild").Value;
-                    var profitUpdate = xResult.Element("ProfitUpdate").Value;
+                    var profitVersion = (string)xResult.Element("ProfitVersion");
+                    var profitSubVersion = (string)xResult.Element("ProfitSubVersion");
+                    var profitBuild = (string)xResult.Element("ProfitBuild");
+                    var profitUpdate = (string)xResult.Element("ProfitUpdate");
                     var version = FileVersionInfo.GetVersionInfo(typeof(SettingsManager).Assembly.Location).ProductVersion;
 
                     throw new ProfitConnectionException(
