@@ -13,8 +13,10 @@ namespace Jalrator.Profit.Office.Client.UI
     {
         private delegate bool EnumThreadDelegate(IntPtr hWnd, IntPtr lParam);
 
-        [DllImport("user32.dll")]
-        private static extern bool CloseWindow(IntPtr hWnd);
+        private const uint WM_CLOSE = 0x0010;
+
+        [DllImport("user32.dll", SetLastError = true)]
+        private static extern bool PostMessage(IntPtr hWnd, uint Msg, IntPtr wParam, IntPtr lParam);
 
         [DllImport("user32.dll")]
         private static extern bool EnumThreadWindows(int dwThreadId, EnumThreadDelegate lpfn, IntPtr lParam);
@@ -33,7 +35,7 @@ namespace Jalrator.Profit.Office.Client.UI
             {
                 if (string.Compare(GetClassName(handle), "MsoSplash", true) == 0)
                 {
-                    CloseWindow(handle);
+                    PostMessage(handle, WM_CLOSE, IntPtr.Zero, IntPtr.Zero);
                 }
             }
         }
