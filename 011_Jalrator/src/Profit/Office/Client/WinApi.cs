@@ -47,12 +47,12 @@ namespace Jalrator.Profit.Office.Client
             {
                 try
                 {
-                    process.WaitForInputIdle(1000);
+                    currentProcess.WaitForInputIdle(1000);
                     // SetForegroundWindow returns false when Windows refuses the switch. Focus is
                     // only set on success; otherwise the next attempt runs.
-                    if (SetForegroundWindow(process.MainWindowHandle))
+                    if (SetForegroundWindow(currentProcess.MainWindowHandle))
                     {
-                        SetFocus(process.MainWindowHandle);
+                        SetFocus(currentProcess.MainWindowHandle);
                         break;
                     }
                 }
