@@ -28,7 +28,7 @@ namespace Jalrator.NotificationHub.Client
         private Timer _tokenExpiredTimer;
         private readonly object _lockObject = new object();
         private bool _isDisposed;
-        private int _connectCounterer = 0;
+        private int _connectCounter = 0;
         #endregion
 
 
@@ -169,7 +169,7 @@ namespace Jalrator.NotificationHub.Client
                 return;
             }
 
-            if(_connectCounterer > 0)
+            if(_connectCounter > 0)
             {
                 try
                 {
@@ -191,7 +191,7 @@ namespace Jalrator.NotificationHub.Client
             }
 
             // Only the very first attempt of this instance connects without the random delay.
-            _connectCounterer++;
+            _connectCounter++;
 
             try
             {
@@ -222,8 +222,7 @@ namespace Jalrator.NotificationHub.Client
 
                 try
                 {
-                    var clientTransport = WebSocketTransportFactory.Create();
-                    await _hubConnection.Start(clientTransport);
+                    await _hubConnection.Start(WebSocketTransportFactory.Create());
                     // A successful start resets the unknown-error back-off to its one-second step.
                     _unknownErrorCounter = 0;
                 }
@@ -275,9 +274,7 @@ namespace Jalrator.NotificationHub.Client
                     break;
                 }
 
-                var connectionState = _hubConnection.State;
-
-                switch (connectionState)
+                switch (_hubConnection.State)
                 {
                     case ConnectionState.Connecting:
                     case ConnectionState.Connected:
