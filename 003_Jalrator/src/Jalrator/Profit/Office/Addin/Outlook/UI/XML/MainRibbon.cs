@@ -135,24 +135,24 @@ namespace Jalrator.Profit.Office.Addin.Outlook.UI.XML
             
             var i = 0;
             
-            var chosenEnvironment = -1;
+            var chosenIndex = -1;
             foreach (var setting in environmentSettings)
             {
                 // There is no break, so if several entries share the EnvironmentId, the last one
                 // wins.
                 if (setting.Key == this._chosenEnvironment || setting.Value.EnvironmentId == this._chosenEnvironment)
                 {
-                    chosenEnvironment = i;
+                    chosenIndex = i;
                 }
                 i++;
             }
             // A chosen environment that is no longer in the filtered set falls back to the first
             // item.
-            if (chosenEnvironment == -1)
+            if (chosenIndex == -1)
             {
-                chosenEnvironment = 0;
+                chosenIndex = 0;
             }
-            return chosenEnvironment;
+            return chosenIndex;
 
         }
 
