@@ -380,7 +380,7 @@ namespace Jalrator.Profit.Office.Addin.Outlook
 					flags &= ~textPrintingOrNotPrintingProperty;
 
 					//set new value
-					object[] args = new object[] { (object)flags };
+					object[] args = new object[] { flags };
 					userPropertyType.InvokeMember(printingOrNotPrintingProperty,
 						System.Reflection.BindingFlags.SetProperty, null, userProperty, args);
 

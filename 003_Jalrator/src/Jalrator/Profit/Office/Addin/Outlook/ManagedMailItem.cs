@@ -414,15 +414,14 @@ namespace Jalrator.Profit.Office.Addin.Outlook
     public string SaveAttachment(string attachmentFileName, int index)
     {
       var tempFilePath = Addin.Client.FileUtil.GetTempFilePath(Path.GetFileName(attachmentFileName));
-      var remotePath = string.Empty;
 
       // Both file name and index must match, and zero-size entries are skipped, because two
       // attachments can share name and index. With no match, an empty string is returned and
       // nothing is uploaded.
-      var attachment = MailFunctions.GetAttachments(this._nativeMailItem).Where(a => a.FileName == attachmentFileName && a.Index == index && a.Size > 0).FirstOrDefault(); // de fout in open51 komt omdat index en filename hetzelfde zijn en een attachment file size 0 heeft
+      var attachment = MailFunctions.GetAttachments(this._nativeMailItem).Where(a => a.FileName == attachmentFileName && a.Index == index && a.Size > 0).FirstOrDefault();
       if (attachment == null)
       {
-        return remotePath;
+        return string.Empty;
       }
 
       attachment.SaveAsFile(tempFilePath);

@@ -43,8 +43,7 @@ namespace Jalrator.Profit.Office.Addin.Outlook
 				// later reads see the same item.
 				if (_managedMailItem == null)
 				{
-					Microsoft.Office.Interop.Outlook.MailItem managedMailItem = MailFunctions.GetActiveMailitem ();
-					_managedMailItem = new ManagedMailItem(managedMailItem);
+					_managedMailItem = new ManagedMailItem(MailFunctions.GetActiveMailitem ());
 				}
 				return _managedMailItem;
 			}
