@@ -85,21 +85,19 @@ namespace Jalrator.Profit.Office.Addin.Word
             // A read-only document is handled like a new one, so it is saved to a temp copy and
             // never over its own path.
             bool isNewDocument = ((!File.Exists(nativeDocumentPath)) | _nativeDocument.ReadOnly);
-            string docFilename1 = null;
             string docFilename;
             
             if (isNewDocument)
             {
                 // Create a file path with a the docx extention in the temp folder
                 string guessName = FileUtil.GetTempFilePath(_nativeDocument.Name);
-                docFilename1 = FileUtil.NextAvailableFilename(Path.ChangeExtension(guessName, DocxExtension));
+                docFilename = FileUtil.NextAvailableFilename(Path.ChangeExtension(guessName, DocxExtension));
                 // Delete the old file if it exists
-                if (File.Exists(docFilename1))
-                    File.Delete(docFilename1);
+                if (File.Exists(docFilename))
+                    File.Delete(docFilename);
                 // After SaveAs the open document points at the temp file, so later saves go there
                 // and not to the original location.
-                _nativeDocument.SaveAs(docFilename1, WdSaveFormat.wdFormatDocumentDefault);
-                docFilename = docFilename1;
+                _nativeDocument.SaveAs(docFilename, WdSaveFormat.wdFormatDocumentDefault);
             }
             else
             {
@@ -114,11 +112,11 @@ namespace Jalrator.Profit.Office.Addin.Word
             try
             {
                 // Convert to the actual final file:
-                string outputPdfFile = FileUtil.GetTempFilePath(Path.GetFileName(docFilename));
+                string outputFile = FileUtil.GetTempFilePath(Path.GetFileName(docFilename));
                 if (saveAsPdf)
-                    outputPdfFile = Path.ChangeExtension(outputPdfFile, PdfExtention);
-                if (File.Exists(outputPdfFile))
-                    File.Delete(outputPdfFile);
+                    outputFile = Path.ChangeExtension(outputFile, PdfExtention);
+                if (File.Exists(outputFile))
+                    File.Delete(outputFile);
 
                 // The fiscal add-in is told the document closed before the copy is made and
                 // reopened after it; these two calls must stay paired.
@@ -126,18 +124,18 @@ namespace Jalrator.Profit.Office.Addin.Word
                     _wordApp.NativeApplication.Run("ExternalDocumentClose");
                 // The conversion runs on a hidden second document built from the saved file, so
                 // the user's document keeps its path and format.
-                Word.Document fiscalDocument = _wordApp.NativeDocuments.Add(docFilename, Type.Missing, Type.Missing, false);
+                Word.Document copyDocument = _wordApp.NativeDocuments.Add(docFilename, Type.Missing, Type.Missing, false);
                 // Without PDF the copy keeps the format read from the existing file; a new
                 // document uses the default format.
-                fiscalDocument.SaveAs(outputPdfFile, saveAsPdf ? (int)WdSaveFormat.wdFormatPDF : originalFormat);
+                copyDocument.SaveAs(outputFile, saveAsPdf ? (int)WdSaveFormat.wdFormatPDF : originalFormat);
                 object saveChanges = WdSaveOptions.wdDoNotSaveChanges;
-                fiscalDocument.Close(ref saveChanges);
+                copyDocument.Close(ref saveChanges);
                 if (DocumentSettings != null && DocumentSettings.FiscalReport && FiscalReport.HasFiscalAddin(_wordApp, this))
                     _wordApp.NativeApplication.Run("ExternalDocumentOpenNoRefresh");
-                MarshalHelper.Release(fiscalDocument);
+                MarshalHelper.Release(copyDocument);
 
                 // Return
-                return outputPdfFile;
+                return outputFile;
             }
             catch (Exception ex)
             {
