@@ -19,10 +19,10 @@ namespace Jalrator.Profit.Office.DocGen
 			var dataSource = (DocDefDataSource)item.DataItem;
 
 			// check if definition selection is root
-			var rootRange = dataSource.Range.ParentRange;
+			var parentRange = dataSource.Range.ParentRange;
 			// A data source whose range has no parent is the root and cannot be inserted as a
 			// sub-document.
-			if (rootRange == null)
+			if (parentRange == null)
 			{
 				throw new ApplicationException("Can not insert a root range element.");
 			}
@@ -54,15 +54,15 @@ namespace Jalrator.Profit.Office.DocGen
 						var rangeStack = RangeStack.Build(managedDocument, index, selection.Com.Start);
 						// The innermost open range at the cursor must be exactly the parent range;
 						// an empty stack also fails.
-						if (!rangeStack.TryGetTopRange(out var currentRangeDef) || !ReferenceEquals(rootRange, currentRangeDef))
+						if (!rangeStack.TryGetTopRange(out var currentRangeDef) || !ReferenceEquals(parentRange, currentRangeDef))
 						{
-							if (rootRange.IsRootRange)
+							if (parentRange.IsRootRange)
 							{
 								throw new ApplicationException(SR.InsertRangeOutOfRootScope(dataSource.Data.Description));
 							}
 							else
 							{
-								throw new ApplicationException(SR.InsertRangeOutOfScope(dataSource.Data.Description, rootRange.Data.Description));
+								throw new ApplicationException(SR.InsertRangeOutOfScope(dataSource.Data.Description, parentRange.Data.Description));
 							}
 						}
 

@@ -125,7 +125,7 @@ namespace Jalrator.Profit.Office.DocGen
 			// Word versions above 12 save a copy through IPersistFile without changing the open
 			// document's file name; older versions save under the new name and then back to the
 			// old one.
-			if ( (int)_wordApp.Version > 12 )
+			if ( _wordApp.Version > 12 )
 			{
 				try
 				{

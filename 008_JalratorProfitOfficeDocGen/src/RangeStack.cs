@@ -15,7 +15,7 @@ namespace Jalrator.Profit.Office.DocGen
         /// <summary>
         /// Bouw een informatie bereik opslag op voor de opgegeven van de wordfields index.
         /// </summary>
-        public static RangeStack Build(ManagedDocument document, DocElementIndex index, int length)
+        public static RangeStack Build(ManagedDocument document, DocElementIndex index, int position)
         {
             RangeStack rangeStack = new RangeStack();
             rangeStack.Push(document.Definition.RootRange);
@@ -28,7 +28,7 @@ namespace Jalrator.Profit.Office.DocGen
                     {
                         // This assumes the valid entries come in document order; the break skips
                         // every later marker.
-                        if (range.Com.Start >= length)
+                        if (range.Com.Start >= position)
                         {
                             break;
                         }
@@ -116,12 +116,11 @@ namespace Jalrator.Profit.Office.DocGen
         /// </summary>
         public bool TryGetTopRange(out DocDefRange range)
         {
-            // This holds the count, not the last index. Zero means the stack is empty.
-            int lastIndex = _ranges.Count;
+            int count = _ranges.Count;
 
-            if (lastIndex > 0)
+            if (count > 0)
             {
-                range = _ranges[lastIndex - 1];
+                range = _ranges[count - 1];
                 return true;
             }
 
