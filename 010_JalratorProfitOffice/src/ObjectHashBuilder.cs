@@ -17,7 +17,7 @@ namespace Jalrator.Profit.Office
     {
         private static readonly Type _dataContractAttributeType = typeof (DataContractAttribute);
         private static readonly Type _dataMemberAttributeType = typeof (DataMemberAttribute);
-        private static readonly Type _typestampType = typeof (TimeSpan);
+        private static readonly Type _timeSpanType = typeof (TimeSpan);
         private static readonly Action<ObjectHashBuilder, object>[] _writeMethods = BuildWriteMethods();
         private StringBuilder _buf = new StringBuilder();
         private Dictionary<int, int> _instances;
@@ -127,7 +127,7 @@ namespace Jalrator.Profit.Office
         private void WriteObject(object item)
         {
             var itemType = item.GetType();
-            if (itemType == _typestampType)
+            if (itemType == _timeSpanType)
             {
                 var value = (TimeSpan)item;
                 _writer.Write(value.Ticks);
@@ -156,8 +156,8 @@ namespace Jalrator.Profit.Office
                 if (type.GetArrayRank() != 1)
                     throw new Exception("Only arrays with a single rank are supported.");
 
-                var assign = (Array)value;
-                var length = assign.Length;
+                var array = (Array)value;
+                var length = array.Length;
                 _writer.Write(length);
 
                 if (length > 0)
@@ -176,7 +176,7 @@ namespace Jalrator.Profit.Office
                     else
                         writerMethod = writeValueMethod;
 
-                    foreach (var item in assign)
+                    foreach (var item in array)
                         writerMethod(this, item);
                 }
             }

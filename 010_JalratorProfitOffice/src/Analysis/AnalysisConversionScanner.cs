@@ -67,7 +67,7 @@ namespace Jalrator.Profit.Office.Analysis
         /// Gets the conversion identifier for the specified analysis file path.
         /// </summary>
         /// <param name="filePath">The path to the analysis file.</param>
-        private static string GetConversionIdAsync(string filePath)
+        private static string GetConversionId(string filePath)
         {
             // A failure on one file must not abort the whole scan, so it is logged and reported as
             // the error identifier instead.
@@ -145,7 +145,7 @@ namespace Jalrator.Profit.Office.Analysis
                 // Group 1 is the 32 hex digits after the "Jalrator" prefix, matched
                 // case-insensitively, so the id keeps the case used in the file name.
                 var id = match.Groups[1].Value;
-                result.Add(id + ";" + GetConversionIdAsync(analysisFilePath));
+                result.Add(id + ";" + GetConversionId(analysisFilePath));
             }
         }
         #endregion Folder/File Scanning
