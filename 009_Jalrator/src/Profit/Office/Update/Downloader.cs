@@ -14,13 +14,13 @@ namespace Jalrator.Profit.Office.Update
         private readonly WebClient _webClient;
         private string _progressText;
         private int _progressPercentage;
-        private CancellationTokenSource _cancellationToken;
+        private CancellationTokenSource _cancellationTokenSource;
         internal Downloader()
         {
             _webClient = new WebClient();
             _webClient.DownloadProgressChanged += WebClientOnDownloadProgressChanged;
-            _cancellationToken = new CancellationTokenSource();
-            _cancellationToken.Token.Register(() => { _webClient.CancelAsync(); });
+            _cancellationTokenSource = new CancellationTokenSource();
+            _cancellationTokenSource.Token.Register(() => { _webClient.CancelAsync(); });
         }
         public void Dispose()
         {
@@ -41,10 +41,10 @@ namespace Jalrator.Profit.Office.Update
         }
         public CancellationTokenSource CancellationToken
         {
-            get { return _cancellationToken; }
+            get { return _cancellationTokenSource; }
             set
             {
-                _cancellationToken = value;
+                _cancellationTokenSource = value;
                 OnPropertyChanged();
             }
         }
