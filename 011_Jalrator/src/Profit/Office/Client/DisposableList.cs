@@ -25,10 +25,10 @@ namespace Jalrator.Profit.Office.Client
 
         public int FindIndex(TKey key)
         {
-            for (int i = Count, c = 0; c < i; ++c)
+            for (int count = Count, i = 0; i < count; ++i)
             {
-                if (_keyMatching(_keyProvider(this[c]), key))
-                    return c;
+                if (_keyMatching(_keyProvider(this[i]), key))
+                    return i;
             }
             return -1;
         }

@@ -18,27 +18,27 @@ namespace Jalrator.Profit.Office.Client
 
         public static void HandleEmbeddedPccException(FaultException ex)
         {
-            var faultException = ex.CreateMessageFault();
+            var messageFault = ex.CreateMessageFault();
 
             //Only get messages that are sent by the PCC
-            if (faultException.HasDetail)
+            if (messageFault.HasDetail)
             {
 
-                XmlElement faultExceptionXml = null;
+                XmlElement detail = null;
 
                 // A detail that cannot be read as XML is ignored rather than thrown.
                 try
                 {
-                    faultExceptionXml = faultException.GetDetail<XmlElement>();
+                    detail = messageFault.GetDetail<XmlElement>();
 
                 }
                 catch { }
 
-                if (faultExceptionXml != null && faultExceptionXml.Name == "ProfitApplicationException")
+                if (detail != null && detail.Name == "ProfitApplicationException")
                 {
                     // Both known numbers raise the same exception type so callers can tell them
                     // from recoverable errors.
-                    if (TryGetFaultErrorNumber(faultExceptionXml, out var errorNumber))
+                    if (TryGetFaultErrorNumber(detail, out var errorNumber))
                     {
                         // Handle specific exceptions so that they can be separately recognised.
                         if (errorNumber.Equals(AppConnectorBlockedErrorNumber))

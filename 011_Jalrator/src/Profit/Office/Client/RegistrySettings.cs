@@ -6,8 +6,8 @@ namespace Jalrator.Profit.Office.Client {
   public class RegistrySettings {
 
     public static void DeleteAddinKeys() {
-      var _keyNames = Settings.GetAddinRegistrykeys();
-      foreach (string keyName in _keyNames) {
+      var keyNames = Settings.GetAddinRegistrykeys();
+      foreach (string keyName in keyNames) {
         if (OpenCurrentUserKey(keyName, false)) {
           DeleteCurrentUserKeyTree(keyName, false);
         }
@@ -20,8 +20,8 @@ namespace Jalrator.Profit.Office.Client {
     public static void DeleteCurrentUserKeyTree(string keyName, bool wow6432) {
       try {
         RegistryView view = wow6432 ? RegistryView.Registry32 : RegistryView.Registry64;
-        using (RegistryKey hklmHive = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, view)) {
-          hklmHive.DeleteSubKeyTree(keyName, false);
+        using (RegistryKey currentUserHive = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, view)) {
+          currentUserHive.DeleteSubKeyTree(keyName, false);
         }
       } catch (SecurityException ex) {
         WriteLog.WriteErrorLog(string.Format("Error Deleting key {0}", keyName), ex);
@@ -34,8 +34,8 @@ namespace Jalrator.Profit.Office.Client {
     public static bool OpenCurrentUserKey(string keyName, bool wow6432) {
       RegistryView view = wow6432 ? RegistryView.Registry32 : RegistryView.Registry64;
       try {
-        using (RegistryKey hklmHive = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, view)) {
-          using (RegistryKey key = hklmHive.OpenSubKey(keyName, true)) {
+        using (RegistryKey currentUserHive = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, view)) {
+          using (RegistryKey key = currentUserHive.OpenSubKey(keyName, true)) {
             return key != null;
           }
         }

@@ -5,7 +5,7 @@ namespace Jalrator.Profit.Office.Addin.Client
 {
     public abstract class BaseManagedApplication : IManagedApplication
     {
-        protected abstract void Dispose(bool connect);
+        protected abstract void Dispose(bool disposing);
 
         public abstract IManagedItem ActiveManagedItem { get; }
 

@@ -216,11 +216,11 @@ namespace Jalrator.Profit.Office.Addin.Client
 
             if (value[0] == 'H')
             {
-                float l1 = float.Parse(value2.Trim(), CultureInfo.GetCultureInfo("en"));
+                float days = float.Parse(value2.Trim(), CultureInfo.GetCultureInfo("en"));
 
                 DateTime dt = new DateTime(1899, 12, 30);
 
-                return dt.AddDays(l1);
+                return dt.AddDays(days);
             }
 
             throw new InvalidOperationException("Invalid type specified");

@@ -23,7 +23,7 @@ public class ProfitFileService
 	public static string UploadFile(string tempFile, EnvironmentSetting setting, string documentToken = null)
 	{
 		FileInfo fileInfo = new FileInfo(tempFile);
-		string result = ((fileInfo.Length <= 5242880) ? FileUploader.UploadFile(tempFile, setting, documentToken) : ChunkedFileUploader.UploadFile(tempFile, setting, documentToken));
+		string result = ((fileInfo.Length <= _minChunkSize) ? FileUploader.UploadFile(tempFile, setting, documentToken) : ChunkedFileUploader.UploadFile(tempFile, setting, documentToken));
 		// Deletes the temp file's whole folder after the upload. If the upload throws, no cleanup
 		// happens here.
 		if (File.Exists(tempFile))

@@ -20,7 +20,7 @@ public static class ProfitSaveFunctions
 		}
 		string tempFile = ExceptionHandler.HandleResult(() => item.Save());
 		progress.Report(26);
-		string text = Path.GetFileNameWithoutExtension(tempFile);
+		string fiscalReportGuid = Path.GetFileNameWithoutExtension(tempFile);
 		string fileId;
 		try
 		{
@@ -40,11 +40,11 @@ public static class ProfitSaveFunctions
 		try
 		{
 			// The report name is the temp file name without its extension.
-			client.UpdateFiscalReport(fileId, text, item.DocumentSettings.DocumentToken, close: false, save: true);
+			client.UpdateFiscalReport(fileId, fiscalReportGuid, item.DocumentSettings.DocumentToken, close: false, save: true);
 		}
-		catch (Exception innerException2)
+		catch (Exception innerException)
 		{
-			throw new ApplicationException(SR.FiscalSaveFailed, innerException2);
+			throw new ApplicationException(SR.FiscalSaveFailed, innerException);
 		}
 		progress.Report(76);
 	}
@@ -75,9 +75,9 @@ public static class ProfitSaveFunctions
 		{
 			client.SendSubject(fileId, Path.GetFileName(tempFile), item.DocumentSettings.SubjectTypeId, xDocument.ToString(), item.DocumentSettings.DocumentToken);
 		}
-		catch (Exception innerException2)
+		catch (Exception innerException)
 		{
-			throw new ApplicationException(SR.UpdateSubjectFailed, innerException2);
+			throw new ApplicationException(SR.UpdateSubjectFailed, innerException);
 		}
 		progress.Report(76);
 	}
@@ -114,18 +114,18 @@ public static class ProfitSaveFunctions
 			// to the browser page.
 			temporaryFileId = client.UploadFile(valuesXmlBytes, "subject.pccxml", pccToken);
 		}
-		catch (Exception innerException2)
+		catch (Exception innerException)
 		{
-			throw new ApplicationException(SR.FileUploadFailed, innerException2);
+			throw new ApplicationException(SR.FileUploadFailed, innerException);
 		}
 		progress.Report(76);
 		try
 		{
 			Browser.Open(Browser.BuildUrl(dossierType, temporaryFileId));
 		}
-		catch (Exception innerException3)
+		catch (Exception innerException)
 		{
-			throw new ApplicationException(SR.OpenBrowserFailed, innerException3);
+			throw new ApplicationException(SR.OpenBrowserFailed, innerException);
 		}
 	}
 
@@ -156,9 +156,9 @@ public static class ProfitSaveFunctions
 			// keeps the old id.
 			item.DocumentSettings.FileId = fileId;
 		}
-		catch (Exception innerException2)
+		catch (Exception innerException)
 		{
-			throw new ApplicationException(SR.UpdateSubjectFailed, innerException2);
+			throw new ApplicationException(SR.UpdateSubjectFailed, innerException);
 		}
 		progress.Report(76);
 	}

@@ -18,9 +18,9 @@ public class SaveInProfitCommand : BaseAppCommand
     {
         // Progress steps are 10, 26, 51, 76 and 100, then 0 to reset the indicator.
         progress.Report(10);
-        string text = ExceptionHandler.HandleResult(() => AppCommands.ManagedApplication.ActiveManagedItem.Save());
+        string filePath = ExceptionHandler.HandleResult(() => AppCommands.ManagedApplication.ActiveManagedItem.Save());
         // A null or empty path from Save ends the command without uploading.
-        if (string.IsNullOrEmpty(text))
+        if (string.IsNullOrEmpty(filePath))
         {
             return;
         }
@@ -33,10 +33,10 @@ public class SaveInProfitCommand : BaseAppCommand
         progress.Report(26);
         EnvironmentSetting environmentSettings = AppCommands.ManagedApplication.GetEnvironmentSettings(tag);
         progress.Report(51);
-        string text2 = "";
+        string fileId = "";
         try
         {
-            text2 = ProfitFileService.UploadFile(text, environmentSettings);
+            fileId = ProfitFileService.UploadFile(filePath, environmentSettings);
         }
         catch (Exception innerException)
         {
@@ -46,11 +46,11 @@ public class SaveInProfitCommand : BaseAppCommand
         progress.Report(76);
         try
         {
-            Browser.OpenSaveFilePage(environmentSettings, text2);
+            Browser.OpenSaveFilePage(environmentSettings, fileId);
         }
-        catch (Exception innerException2)
+        catch (Exception innerException)
         {
-            throw new ApplicationException(SR.OpenBrowserFailed, innerException2);
+            throw new ApplicationException(SR.OpenBrowserFailed, innerException);
         }
         progress.Report(100);
         progress.Report(0);

@@ -118,15 +118,15 @@ public class AnalysisClient
 		Exception exception = null;
 		try
 		{
-			using AnalysisClientConnection arg = OpenConnection();
+			using AnalysisClientConnection connection = OpenConnection();
 			// The first call makes a GetProfitSettings round trip, so a bad connection fails here
 			// instead of inside the requested call.
 			if (!_isConnectionVerified)
 			{
-				arg.Client.GetProfitSettings(GetProfitCredentials());
+				connection.Client.GetProfitSettings(GetProfitCredentials());
 				_isConnectionVerified = true;
 			}
-			return func(arg);
+			return func(connection);
 		}
 		catch (FaultException ex)
 		{
@@ -134,9 +134,9 @@ public class AnalysisClient
 			// inner exception.
 			exception = ((!ex.TryGetEmbeddedException(out var embeddedException)) ? ex : embeddedException);
 		}
-		catch (Exception ex3)
+		catch (Exception ex)
 		{
-			exception = ex3;
+			exception = ex;
 		}
 		if (exception != null)
 		{

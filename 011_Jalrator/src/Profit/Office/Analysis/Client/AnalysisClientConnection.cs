@@ -19,7 +19,7 @@ internal class AnalysisClientConnection : ConnectionBase<AnalysisServiceSoapClie
 		AnalysisClientConnection analysisClientConnection = new AnalysisClientConnection();
 		try
 		{
-			analysisClientConnection.Initialize(settings, "AnalysisService.asmx");
+			analysisClientConnection.Initialize(settings, _serviceName);
 			return analysisClientConnection;
 		}
 		catch

@@ -11,10 +11,10 @@ namespace Jalrator.Profit.Office.Client.Insite
         /// </summary>
         public static void IgnoreBadCertificates()
         {
-            ServicePointManager.ServerCertificateValidationCallback = AcceptAllCertifications;
+            ServicePointManager.ServerCertificateValidationCallback = AcceptValidCertificates;
         }
 
-        private static bool AcceptAllCertifications(object sender, X509Certificate certification, X509Chain chain, System.Net.Security.SslPolicyErrors sslPolicyErrors)
+        private static bool AcceptValidCertificates(object sender, X509Certificate certificate, X509Chain chain, System.Net.Security.SslPolicyErrors sslPolicyErrors)
         {
             // Accepts only certificates without policy errors.
             return sslPolicyErrors == System.Net.Security.SslPolicyErrors.None;
