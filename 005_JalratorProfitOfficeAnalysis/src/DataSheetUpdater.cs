@@ -142,14 +142,14 @@ namespace Jalrator.Profit.Office.Analysis
 					}
 					else
 					{
-						var thousandSeparator = field.GroupDigits ? "#,##0" : "0";
+						var integerFormat = field.GroupDigits ? "#,##0" : "0";
 						if (field.DecimalCount > 0)
 						{
-							sheetRange.Com.NumberFormat = thousandSeparator + "."+ new string('0', field.DecimalCount); // "#,##0.00" with 2 decimals.
+							sheetRange.Com.NumberFormat = integerFormat + "."+ new string('0', field.DecimalCount); // "#,##0.00" with 2 decimals.
 						}
 						else
 						{
-							sheetRange.Com.NumberFormat = thousandSeparator;
+							sheetRange.Com.NumberFormat = integerFormat;
 						}
 					}
 					sheetRange.Com.HorizontalAlignment = XlHAlign.xlHAlignRight;

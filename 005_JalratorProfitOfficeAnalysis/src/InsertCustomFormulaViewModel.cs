@@ -127,7 +127,7 @@ namespace Jalrator.Profit.Office.Analysis
         private static List<CustomFormulaItem> CreateFunctionList()
         {
             // Create the day of the week list.
-            var dayNameShortList = new string[]
+            var dayNames = new string[]
             {
                 SR.DayNameMonday,
                 SR.DayNameTuesday,
@@ -139,13 +139,13 @@ namespace Jalrator.Profit.Office.Analysis
             };
             // These long names are the full localized names; only the two-letter lists below are
             // shortened.
-            var dayNameLongList = BuildParameterList(dayNameShortList);
+            var dayNameLongList = BuildParameterList(dayNames);
             // Short names are the first two characters; Substring throws if a localized name is
             // shorter than two characters.
-            var dayNameList = BuildParameterList(dayNameShortList.Select(i => i.Substring(0, 2)).ToArray());
+            var dayNameShortList = BuildParameterList(dayNames.Select(i => i.Substring(0, 2)).ToArray());
 
             // Create the month list.
-            var monthNameShortList = new string[]
+            var monthNames = new string[]
             {
                 SR.MonthNameJanuary,
                 SR.MonthNameFebruary,
@@ -160,8 +160,8 @@ namespace Jalrator.Profit.Office.Analysis
                 SR.MonthNameNovember,
                 SR.MonthNameDecember
             };
-            var monthNameLongList = BuildParameterList(monthNameShortList);
-            var monthNameList = BuildParameterList(monthNameShortList.Select(i => i.Substring(0, 2)).ToArray());
+            var monthNameLongList = BuildParameterList(monthNames);
+            var monthNameShortList = BuildParameterList(monthNames.Select(i => i.Substring(0, 2)).ToArray());
 
             // Create the predefined custom functions.
             var list = new List<CustomFormulaItem>();
@@ -178,13 +178,13 @@ namespace Jalrator.Profit.Office.Analysis
             // of the day name lists.
             AddItem(list, SR.CalcFieldDateToDayOfWeekNumber, "=WEEKDAY(#,2)");
             AddItem(list, SR.CalcFieldDateToDayOgWeekName, "=CHOOSE(WEEKDAY(#,2)," + dayNameLongList + ")");
-            AddItem(list, SR.CalcFieldDateToDayOfWeekNameShort, "=CHOOSE(WEEKDAY(#,2)," + dayNameList + ")");
+            AddItem(list, SR.CalcFieldDateToDayOfWeekNameShort, "=CHOOSE(WEEKDAY(#,2)," + dayNameShortList + ")");
             AddItem(list, SR.CalcFieldDateToMonthName, "=CHOOSE(MONTH(#)," + monthNameLongList + ")");
-            AddItem(list, SR.CalcFieldDateToMonthNameShort, "=CHOOSE(MONTH(#)," + monthNameList + ")");
+            AddItem(list, SR.CalcFieldDateToMonthNameShort, "=CHOOSE(MONTH(#)," + monthNameShortList + ")");
             // The format "00 " pads the month and adds a space, e.g. month 3 gives "03 " before
             // the name, so text sorts in month order.
             AddItem(list, SR.CalcFieldDateToMonthNumberAndName, "=TEXT(MONTH(#),\"00 \")&CHOOSE(MONTH(#)," + monthNameLongList + ")");
-            AddItem(list, SR.CalcFieldDateToMonthNumberAndNameShort, "=TEXT(MONTH(#),\"00 \")&CHOOSE(MONTH(#)," + monthNameList + ")");
+            AddItem(list, SR.CalcFieldDateToMonthNumberAndNameShort, "=TEXT(MONTH(#),\"00 \")&CHOOSE(MONTH(#)," + monthNameShortList + ")");
             // The year part uses the same Thursday shift as the week number, so a date near New
             // Year gets the ISO year of its week, e.g. 2021/53 for the start of January.
             AddItem(list, SR.CalcFieldDateToYearAndWeekNumber, "=TEXT(YEAR(#+(MOD(8-WEEKDAY(#),7)-3)),\"0\")&\"/\"&TEXT(INT((#-(DATE(YEAR(#+(MOD(8-WEEKDAY(#),7)-3)),1,1))-3+MOD(WEEKDAY(DATE(YEAR(#+(MOD(8-WEEKDAY(#),7)-3)),1,1))+1,7))/7)+1,\"00\")");

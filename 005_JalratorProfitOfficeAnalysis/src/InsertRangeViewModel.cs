@@ -154,9 +154,9 @@ namespace Jalrator.Profit.Office.Analysis
 				{
 					// A step below (max - min) / 100 would create more than 100 ranges. For
 					// example, 0 to 50 allows a step of at least 0.5.
-					var maxStepValue = difference / MaxCategoryItemCount;
+					var minStepValue = difference / MaxCategoryItemCount;
 
-					if (stepValue < maxStepValue)
+					if (stepValue < minStepValue)
 					{
 						result.AddError(SR.StepSizeExceedsMaxSteps(MaxCategoryItemCount));
 					}

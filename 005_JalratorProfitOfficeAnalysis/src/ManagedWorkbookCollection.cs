@@ -497,8 +497,8 @@ namespace Jalrator.Profit.Office.Analysis
       {
         _isOpeningWorkbook = true;
 
-        String workbookName = nativeWorkbook.Com.FullName;
-        String startupFilePath = AnalysisStartupInfo.GetStartupFilePath(workbookName);
+        String workbookFullName = nativeWorkbook.Com.FullName;
+        String startupFilePath = AnalysisStartupInfo.GetStartupFilePath(workbookFullName);
         AnalysisStartupInfo startupInfo = null;
 
         // startup file
@@ -577,7 +577,7 @@ namespace Jalrator.Profit.Office.Analysis
           if (needsLock && startupInfo.IsUnattended)
           {
             ProcessResult result = exception != null ? ProcessResult.FromException(exception) : new ProcessResult() { Success = true };
-            String resultFilePath = ProcessResult.GetResultFilePath(workbookName);
+            String resultFilePath = ProcessResult.GetResultFilePath(workbookFullName);
             result.Save(resultFilePath);
           }
         }
@@ -602,8 +602,8 @@ namespace Jalrator.Profit.Office.Analysis
 
     private bool TryGetDisconnectedWorkbook(C<Workbook> nativeWorkbook, out WorkbookWrapper workbookWrapper)
     {
-      Dictionary<string, WorkbookWrapper> managedWorkbooks = this.GetWorkbookIndex(_disconnectedWorkbooks);
-      return managedWorkbooks.TryGetValue(nativeWorkbook.Com.Name, out workbookWrapper);
+      Dictionary<string, WorkbookWrapper> disconnectedWorkbooks = this.GetWorkbookIndex(_disconnectedWorkbooks);
+      return disconnectedWorkbooks.TryGetValue(nativeWorkbook.Com.Name, out workbookWrapper);
     }
 
     private bool TryGetManagedWorkbook(C<Workbook> nativeWorkbook, out ManagedWorkbook managedWorkbook)

@@ -28,8 +28,7 @@ namespace Jalrator.Profit.Office.Analysis {
             if (singleDataSheet == null) {
                 dataSheets = workbook.DataSheets;
             } else {
-                ICollection<ManagedDataSheet> c = new ManagedDataSheet[] { singleDataSheet };
-                dataSheets = c;
+                dataSheets = new ManagedDataSheet[] { singleDataSheet };
             }
             // Sheet names are matched case-insensitively, as Excel does, so a source reference
             // with different casing still finds its data sheet.
@@ -253,8 +252,8 @@ namespace Jalrator.Profit.Office.Analysis {
         /// row and overlaps the data.
         /// </summary>
         private void UpdateDataSheetPivotTable(C<Excel.PivotTable> pivotTable, ManagedDataSheet dataSheet) {
-            var extendBottomRows = pivotTable.Com.Tag == "1";
-            var extend = extendBottomRows || pivotTable.Com.Tag == "2";
+            var extendBottomRows = pivotTable.Com.Tag == ManagedDataSheet.DataSheetPivotTableExtendedTag;
+            var extend = extendBottomRows || pivotTable.Com.Tag == ManagedDataSheet.DataSheetPivotTableNotExtendedTag;
             using (var nativePivotCache = pivotTable.Com.PivotCache().Wrap()) {
                 if (nativePivotCache.Com.SourceType == Excel.XlPivotTableSourceType.xlDatabase) {
                     var dataSource = pivotTable.Com.SourceData as string;

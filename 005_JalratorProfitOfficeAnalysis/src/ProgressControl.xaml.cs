@@ -27,14 +27,14 @@ namespace Jalrator.Profit.Office.Analysis
             var source = infoTextBox.DataContext as ProgressText;
             // The spinner shows when there is no bound text source, or when it is in use but has
             // no text.
-            var invisibilityRequested = source == null || (source.IsUsed && string.IsNullOrEmpty(source.Text));
+            var isSpinnerRequested = source == null || (source.IsUsed && string.IsNullOrEmpty(source.Text));
             // The spinner counts as showing only once the storyboard exists and the ellipse is
             // visible.
-            var invisibilityImplemented = _storyBoard != null && ellipse.Visibility == Visibility.Visible;
+            var isSpinnerShown = _storyBoard != null && ellipse.Visibility == Visibility.Visible;
             // Acts only on a change, so repeated text updates do not restart the animation.
-            if (invisibilityRequested != invisibilityImplemented)
+            if (isSpinnerRequested != isSpinnerShown)
             {
-                if (invisibilityRequested)
+                if (isSpinnerRequested)
                 {
                     // The storyboard is built once, on first use, and reused afterwards.
                     if (_storyBoard == null)

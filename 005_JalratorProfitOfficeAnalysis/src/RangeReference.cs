@@ -80,7 +80,7 @@ namespace Jalrator.Profit.Office.Analysis
 				if (sheetName != null)
 					workBook.TryGetWorksheet(sheetName, out sheet);
 				else if (_storageCell != null)
-					sheet = C.Wrap((Worksheet)_storageCell.Com.Worksheet);
+					sheet = C.Wrap(_storageCell.Com.Worksheet);
 				if (sheet != null)
 				{
 					using (sheet)

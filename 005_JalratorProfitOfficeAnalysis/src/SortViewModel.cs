@@ -105,8 +105,7 @@ namespace Jalrator.Profit.Office.Analysis
 
                     using (var disposables = new DisposableList())
                     {
-                        var fieldRange = uiField.FieldRange;
-                        sortColumn.CellReference.SetTargetRange(disposables.Set(fieldRange.GetOffset(1, 0)));
+                        sortColumn.CellReference.SetTargetRange(disposables.Set(uiField.FieldRange.GetOffset(1, 0)));
                     }
 
                     sortColumn.Order = ((UISortDirection)_sortDirectionViews[index].CurrentItem).SortOrder;

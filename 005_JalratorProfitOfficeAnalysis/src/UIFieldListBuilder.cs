@@ -17,16 +17,16 @@ namespace Jalrator.Profit.Office.Analysis
         /// <param name="fields">List where we want these <see cref="UIField"/> instances to be added to.</param>
         public static void BuildColumnList(ManagedDataSheet dataSheet, IList<UIField> fields)
         {
-            using (DisposableList sheetStack = new DisposableList())
+            using (DisposableList disposables = new DisposableList())
             {
-                var columns = sheetStack.Set(CreateFieldList(dataSheet));
+                var columns = disposables.Set(CreateFieldList(dataSheet));
 
                 var fieldPerColumn = new Dictionary<int, UIField>();
                 // Keyed by sheet column number; two fields on the same column make Add throw, so
                 // each column may hold at most one field.
                 columns.Iterate(i => fieldPerColumn.Add(i.FieldRange.Com.Column, i));
 
-                var headerRange = sheetStack.Set(dataSheet.GetFullHeaderRange());
+                var headerRange = disposables.Set(dataSheet.GetFullHeaderRange());
                 var headerValues = headerRange.GetValueArray();
                 int minRow = headerRange.Com.Row;
                 int minColumn = headerRange.Com.Column;

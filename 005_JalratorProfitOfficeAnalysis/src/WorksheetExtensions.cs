@@ -49,9 +49,9 @@ namespace Jalrator.Profit.Office.Analysis
 		public static C<Range> GetAdjustedRange(this C<Range> range, int bottomRows)
 			=> range.GetAdjustedRange(0, 0, bottomRows, 0);
 
-		public static C<Range> GetCellRange(this C<Worksheet> range, int row, int column)
+		public static C<Range> GetCellRange(this C<Worksheet> sheet, int row, int column)
 		{
-			using (var cells = range.Com.Cells.Wrap<Range>())
+			using (var cells = sheet.Com.Cells.Wrap<Range>())
 			{
 				return cells.GetCellRange(row, column);
 			}
@@ -75,11 +75,11 @@ namespace Jalrator.Profit.Office.Analysis
 			}
 
 			using (var columns = sheet.Com.Columns.Wrap<Range>())
-			using (var application = new CC())
+			using (var c = new CC())
 			{
 				// The column objects fetched for the corners are handed to CC, so they are
 				// disposed when it is, after the combined range has been built.
-				return C.Wrap<Range>((Range)sheet.Com.Range[application.Add(columns.Com[columnLeft]), application.Add(columns.Com[columnRight])]);
+				return C.Wrap<Range>((Range)sheet.Com.Range[c.Add(columns.Com[columnLeft]), c.Add(columns.Com[columnRight])]);
 			}
 		}
 
@@ -162,12 +162,12 @@ namespace Jalrator.Profit.Office.Analysis
 
 		public static C<Range> GetRange(this C<Worksheet> sheet, int startRow, int startColumn, int endRow, int endColumn)
 		{
-			using (var application = new CC())
+			using (var c = new CC())
 			using (var cells = sheet.Com.Cells.Wrap<Range>())
 			{
 				// The corner cells are registered with CC for the same reason, keeping only the
 				// returned range alive.
-				return C.Wrap<Range>((Range)sheet.Com.Range[application.Add(cells.Com[startRow, startColumn]), application.Add(cells.Com[endRow, endColumn])]);
+				return C.Wrap<Range>((Range)sheet.Com.Range[c.Add(cells.Com[startRow, startColumn]), c.Add(cells.Com[endRow, endColumn])]);
 			}
 		}
 
@@ -195,9 +195,9 @@ namespace Jalrator.Profit.Office.Analysis
 			}
 
 			using (var rows = sheet.Com.Rows.Wrap<Range>())
-			using (var application = new CC())
+			using (var c = new CC())
 			{
-				return C.Wrap<Range>((Range)sheet.Com.Range[application.Add(rows.Com[startRow]), application.Add(rows.Com[endRow])]);
+				return C.Wrap<Range>((Range)sheet.Com.Range[c.Add(rows.Com[startRow]), c.Add(rows.Com[endRow])]);
 			}
 		}
 
@@ -246,9 +246,8 @@ namespace Jalrator.Profit.Office.Analysis
 
 		public static C<Workbook> GetWorkbook(this C<Worksheet> sheet)
 		{
-			Worksheet ptr = sheet.Com;
 			// The worksheet's parent is read late-bound and wrapped as the workbook.
-			dynamic native = ptr.Parent;
+			dynamic native = sheet.Com.Parent;
 			return C.Wrap<Workbook>(native);
 		}
 

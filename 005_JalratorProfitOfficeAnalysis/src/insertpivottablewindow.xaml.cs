@@ -7,15 +7,15 @@ namespace Jalrator.Profit.Office.Analysis {
     /// Interaction logic for InsertPivotTableWindow.xaml
     /// </summary>
     internal partial class InsertPivotTableWindow : Window {
-        private InsertPivotTableViewModel _view;
+        private InsertPivotTableViewModel _viewModel;
 
         public InsertPivotTableWindow()
             : this(null) {
         }
 
-        public InsertPivotTableWindow(InsertPivotTableViewModel view) {
-            _view = view;
-            this.DataContext = _view;
+        public InsertPivotTableWindow(InsertPivotTableViewModel viewModel) {
+            _viewModel = viewModel;
+            this.DataContext = _viewModel;
 
             InitializeComponent();
 
@@ -50,7 +50,7 @@ namespace Jalrator.Profit.Office.Analysis {
         }
 
         private void okButton_Click(object sender, RoutedEventArgs e) {
-            var ok = ExceptionHandler.Handle(() => _view.Apply());
+            var ok = ExceptionHandler.Handle(() => _viewModel.Apply());
             if (ok) {
                 this.DialogResult = true;
                 this.Close();
