@@ -107,19 +107,19 @@ namespace Jalrator.Profit.Office.PCC
         {
             ManagementObjectSearcher printerQuery = new ManagementObjectSearcher("SELECT * from Win32_Printer");
 
-            foreach (ManagementObject printerMatched in printerQuery.Get())
+            foreach (ManagementObject installedPrinter in printerQuery.Get())
             {
-                var printerExist = printerMatched.GetPropertyValue("Name").ToString();
+                var installedPrinterName = installedPrinter.GetPropertyValue("Name").ToString();
 
-                if (Convert.ToBoolean(printerMatched.GetPropertyValue("Network")))
+                if (Convert.ToBoolean(installedPrinter.GetPropertyValue("Network")))
                 {
-                    printerExist = printerExist.Substring(printerExist.LastIndexOf('\\') + 1);
+                    installedPrinterName = installedPrinterName.Substring(installedPrinterName.LastIndexOf('\\') + 1);
                 }
 
                 // A null requested name matches no printer.
-                if (printer != null && printer.Contains(printerExist))
+                if (printer != null && printer.Contains(installedPrinterName))
                 {
-                    printerName = printerMatched.GetPropertyValue("Name").ToString();
+                    printerName = installedPrinter.GetPropertyValue("Name").ToString();
                     return true;
                 }
             }
