@@ -54,4 +54,26 @@ public class DocDefinitionSerializationTests
         Assert.Equal("Datum", definition.Range.DataSource.View.Fields[0].Description);
         Assert.Equal("Klant", definition.Range.SiblingDataSources[0].Description);
     }
+
+    [Fact]
+    public void BinaryDataHoldingATypeOutsideTheDefinitionIsRefused()
+    {
+        var definition = Definition();
+        definition.Range.ChildRangesSafeArray.Add(new System.Text.StringBuilder("Regels"));
+
+        Assert.Throws<SerializationException>(() => SerializationHelper.DeserializeFromBytes<CDocDefinition>(SerializationHelper.SerializeToBytes(definition)));
+    }
+
+    [Fact]
+    public void BinaryFormattedExceptionIsReadBackWithItsInnerExceptionAndData()
+    {
+        var sent = new System.InvalidOperationException("Geen rechten", new System.ArgumentException("Dossier"));
+        sent.Data["Dossier"] = "D1";
+
+        var exception = SerializationHelper.DeserializeFromBytes<System.Exception>(SerializationHelper.SerializeToBytes(sent));
+
+        Assert.IsType<System.InvalidOperationException>(exception);
+        Assert.Equal("Dossier", exception.InnerException.Message);
+        Assert.Equal("D1", exception.Data["Dossier"]);
+    }
 }
