@@ -32,8 +32,9 @@ namespace Jalrator.Profit.Office.Analysis
         {
             this.MinValue = source.MinValue;
             this.MaxValue = source.MaxValue;
-            this.Value = source.Value;
+            // The mode comes before the value, as switching value mode on resets the value.
             this.IsUsingValue = source.IsUsingValue;
+            this.Value = source.Value;
             base.ImportFrom(source);
         }
 

@@ -25,6 +25,21 @@ public class ProgressTaskTests
     }
 
     [Fact]
+    public void ContextKeepsTheValueOfABarInValueMode()
+    {
+        var bar = new ProgressTask().Primary.Bar;
+        bar.Value = 40;
+
+        using (bar.CreateContext())
+        {
+            bar.IsUsingValue = false;
+        }
+
+        Assert.True(bar.IsUsingValue);
+        Assert.Equal(40, bar.Value);
+    }
+
+    [Fact]
     public void WorkWithoutProgressWindowReturnsItsError()
     {
         var result = new ProgressVoidHandler(new ProgressTask()).Execute(task => throw new System.InvalidOperationException("failed"));
