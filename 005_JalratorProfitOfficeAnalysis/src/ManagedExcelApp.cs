@@ -39,10 +39,10 @@ namespace Jalrator.Profit.Office.Analysis
 
             if (disposing)
             {
-                // Events are disconnected only when someone is subscribed to Disposing.
+                // Events are disconnected whether or not anyone is subscribed to Disposing.
+                ConnectEvents(false);
                 if (Disposing is object)
                 {
-                    ConnectEvents(false);
                     Disposing(this, EventArgs.Empty);
                 }
 
