@@ -252,7 +252,18 @@ namespace Jalrator.Profit.Office.PCC
             if (fileName.Length < 4)
                 return;
 
-            var fileInfo = new FileInfo(fileName);
+            FileInfo fileInfo;
+            try
+            {
+                fileInfo = new FileInfo(fileName);
+            }
+            catch (Exception ex) when (ex is ArgumentException || ex is NotSupportedException)
+            {
+                // Text that is no path, such as a path in quotes, is dropped like any other name
+                // that is no .poci file.
+                FileName.Text = null;
+                return;
+            }
 
             // Only files with the exact lowercase ".poci" extension are added. Any other extension
             // is dropped without a message.
@@ -303,21 +314,22 @@ namespace Jalrator.Profit.Office.PCC
         private void LvEnvironmentSettings_OnClick(object sender, RoutedEventArgs e)
         {
             // Only clicks on column headers sort the list. Every header sorts by EnvironmentId,
-            // whichever column was clicked.
+            // whichever column was clicked. The list's view of the bound settings is sorted, so
+            // added and deleted environments still show.
             if (e.OriginalSource is GridViewColumnHeader headerClicked)
             {
+                var sortDescriptions = LvEnvironmentSettings.Items.SortDescriptions;
+                sortDescriptions.Clear();
                 // The first click sorts descending, because the field starts out as Ascending.
                 if (_direction == ListSortDirection.Ascending)
                 {
-                    (LvEnvironmentSettings).ItemsSource =
-                    SettingsManager.Instance.PccSettings.EnvironmentSettings.OrderByDescending(ez => ez.Value.EnvironmentId);
+                    sortDescriptions.Add(new SortDescription("Value.EnvironmentId", ListSortDirection.Descending));
                     _direction = ListSortDirection.Descending;
                 }
                 else
                 {
                     _direction = ListSortDirection.Ascending;
-                    (LvEnvironmentSettings).ItemsSource =
-                     SettingsManager.Instance.PccSettings.EnvironmentSettings.OrderBy(ez => ez.Value.EnvironmentId);
+                    sortDescriptions.Add(new SortDescription("Value.EnvironmentId", ListSortDirection.Ascending));
                 }
             }
         }
